@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+using TowerDefence.Core;
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
+
+
+
+
+namespace TowerDefence.Units
+{
+    /// <summary>
+    /// Base class for tower handlers that hold the shooter paused until the tower has targets.
+    /// </summary>
+    public abstract class AngleTowerHandlerBase : ProfessinVillagerRoleHandler
+	{
+        protected delegate bool ConditionFunc();
+        protected delegate void ExecFunc();
+
+        /// <summary>
+        /// Set on end or break so that a pending waitFor loop exits instead of polling forever.
+        /// </summary>
+        protected bool ended;
+
+        /// <summary>
+        /// Guards against overlapping waits; while one coroutine is polling, further wait calls do
+        /// not start another.
+        /// </summary>
+        protected bool waited;
+
+
+        protected abstract TowerBase tower();
+
+
+        protected AngleTowerHandlerBase()
+        {
+        }
+
+        public override void OnRoleBreaked(IEntityRole entityRole)
+        {
+            base.OnRoleBreaked(entityRole);
+            ended = true;
+        }
+
+        public override void OnRoleEnded(IEntityRole entityRole)
+        {
+            base.OnRoleEnded(entityRole);
+            ended = true;
+        }
+
+		/// <summary>
+		/// Pauses the role, then plays it again once targets exist, and only if the role is still
+		/// paused and not ended.
+		/// </summary>
+		protected void wait(Villager villager, IEntityRole entityRole)
+		{
+            entityRole.Pause();
+			villager.StartCoroutine(waitFor(new ConditionFunc(()=>{
+				List<Transform> targets = tower().GetTargets();
+        		return (targets != null) && (targets.Count > 0);
+			}), () => {
+				if ( (entityRole.IsPaused) && (!entityRole.IsEnded) )
+				{
+					entityRole.Play();
+				}
+			}));
+		}
+
+        /// <summary>
+        /// Polls once a frame; exec also runs when the loop ends because the role ended, so exec
+        /// must check state itself.
+        /// </summary>
+        protected IEnumerator waitFor(ConditionFunc condition, ExecFunc exec)
+        {
+            if (waited)
+            {
+                yield break;
+            }
+            waited = true;
+
+			while ( (!condition()) && (!ended) )
+            {
+                yield return new WaitForEndOfFrame();
+            }
+				
+            waited = false;
+
+            exec();
+        }
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using Panda.Examples.Shooter;
+
+namespace TowerDefence.Units
+{
+    /// <summary>
+    /// Keeps the fireplace role running by starting the next action after each one ends, until the
+    /// role ends.
+    /// </summary>
+    public class FireplaceRoleHandler : EmptyRoleHandler
+	{
+		protected FireplaceVillagerRole theRole;
+		public FireplaceRoleHandler(FireplaceVillagerRole role)
+		{
+			theRole = role;
+		}
+		
+		public override void OnRolePlayed(IEntityRole entityRole)
+		{
+            // The villager's profession is applied before the first action starts.
+            theRole.Villager.Profession.Set();
+			theRole.HandleAction();
+		}
+
+		public override void OnRoleActionEnded(IEntityRole entityRole, EntityAction endedAction)
+		{
+			if (!theRole.IsEnded)
+			{
+				theRole.HandleAction();
+			}
+		}
+
+		
+		public override void OnRoleEnded(IEntityRole entityRole)
+		{
+		}
+	}
+}

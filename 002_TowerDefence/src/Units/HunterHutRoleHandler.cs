@@ -1,0 +1,38 @@
+using UnityEngine;
+using TowerDefence.Core;
+using TowerDefence.GUI;
+
+namespace TowerDefence.Units
+{
+    /// <summary>
+    /// Keeps the hunter hut role running by starting the next action after each one ends, until the
+    /// role ends.
+    /// </summary>
+    public class HunterHutRoleHandler : EmptyRoleHandler
+	{
+		protected HunterHutVillagerRole theRole;
+		public HunterHutRoleHandler(HunterHutVillagerRole role)
+		{
+			theRole = role;
+		}
+		
+		public override void OnRolePlayed(IEntityRole entityRole)
+		{
+            // The villager's profession is applied before the first action starts.
+            theRole.Villager.Profession.Set();
+			theRole.HandleAction();
+		}
+
+		public override void OnRoleActionEnded(IEntityRole entityRole, EntityAction endedAction)
+		{
+            if (!theRole.IsEnded)
+            {
+                theRole.HandleAction();
+            }
+		}
+
+		public override void OnRoleEnded(IEntityRole entityRole)
+		{
+		}
+	}
+}
