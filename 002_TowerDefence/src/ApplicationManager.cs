@@ -1,5 +1,4 @@
 using UnityEngine;
-using TowerDefence.Utility;
 using TowerDefence.Save;
 using TowerDefence.Units;
 

@@ -143,7 +143,7 @@ namespace TowerDefence {
       if(slow.enabled) 
         yield return StartCoroutine(Slow());
 
-      base.HandleImpact();
+      yield return StartCoroutine(base.HandleImpact());
     }
 
     protected IEnumerator Slow() {

@@ -124,7 +124,7 @@ namespace TowerDefence
                 yield break;
 
             // initVillager runs only after both spawns and a frame boundary.
-            GameObject woman = PoolManager.GetInstance().Pools["Villagers"].Spawn(ManVilager, new Vector3(houseGO.transform.position.x + houseGO.transform.collider.bounds.size.x, houseGO.transform.position.y, houseGO.transform.position.z), Quaternion.identity);
+            GameObject woman = PoolManager.GetInstance().Pools["Villagers"].Spawn(WomanVilager, new Vector3(houseGO.transform.position.x + houseGO.transform.collider.bounds.size.x, houseGO.transform.position.y, houseGO.transform.position.z), Quaternion.identity);
 
             yield return new WaitForEndOfFrame();
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TowerDefence.Core;
-using TowerDefence.Config;
 
 namespace TowerDefence.Save {
 	/// <summary>

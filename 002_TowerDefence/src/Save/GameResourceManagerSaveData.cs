@@ -4,7 +4,6 @@ using System.Linq;
 using TowerDefence.Units;
 using TowerDefence.Core;
 using UnityEngine;
-using TowerDefence.Config;
 
 namespace TowerDefence.Save {
 	public class GameResourceManagerSaveData : ISaveData {

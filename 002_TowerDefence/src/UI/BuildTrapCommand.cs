@@ -39,9 +39,10 @@ public class BuildTrapCommand : CommandBase
 
         // Traps are built directly through BuildingCreator rather than scheduled via
         // VillagersManager. The panel closes whether or not building happened.
-        var creator = new BuildingCreator( panel.Context );
+        var context = panel.Context;
+        var creator = new BuildingCreator( context );
         if ( creator.CanBuild() )
-                creator.Build();
+                creator.Build( ( successed ) => PoolManager.GetInstance().Pools["Towers"].Spawn( context.BuildingInfo.GamePrefab, context.Cell.transform.position, Quaternion.identity ) );
 
         panel.Hide();
     }

@@ -1,6 +1,5 @@
 using TowerDefence.Core;
 using TowerDefence.Units;
-using TowerDefence.Utils;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using TowerDefence.Core;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 
 
 

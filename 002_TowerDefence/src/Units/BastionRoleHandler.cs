@@ -1,7 +1,6 @@
 using UnityEngine;
 using TowerDefence.Core;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 
 namespace TowerDefence.Units
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TowerDefence.Buildings;
 using UnityEngine;
 
 namespace TowerDefence.Units

@@ -460,8 +460,8 @@ namespace TowerDefence.Units
 
 			TowerDefence.Save.IDatabaseManager dbManager = TowerDefence.Save.DatabaseManagerFactory.GetDefaultDatabaseManager ();
 			// Build, upgrade and destroy jobs are scheduled only once the database reports that
-			// restoring is complete.
-			while(!dbManager.IsRestoringComplite())
+			// restoring is complete and the restored homes have brought a villager to take them.
+			while(!dbManager.IsRestoringComplite() || (actualData.InternalState!=BuildingInternalState.None && VillagersManager.GetInstance().VillagersCount()==0))
 			{
 				yield return new WaitForEndOfFrame();
 			}

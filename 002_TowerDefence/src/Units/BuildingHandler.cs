@@ -43,6 +43,7 @@ namespace TowerDefence.Units
 			building.AddGameUnitDelegate(handler);
 			gameBuildings.Add(building);
 			building.GameUnit.AddGameUnitDelegate(GUILogic.GetInstance().GetBuildingDelegate());
+			TechnicalLevelManger.GetInstance().TryUpdate(building);
 		}
 
 		public void OnGameStateChanged(GameState oldGameState, GameState newGameState)

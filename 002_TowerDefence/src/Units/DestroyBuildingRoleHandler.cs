@@ -1,5 +1,4 @@
 using UnityEngine;
-using HutongGames.PlayMaker;
 using TowerDefence.Core;
 
 namespace TowerDefence.Units

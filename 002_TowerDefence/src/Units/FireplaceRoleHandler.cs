@@ -1,5 +1,4 @@
 using UnityEngine;
-using Panda.Examples.Shooter;
 
 namespace TowerDefence.Units
 {

@@ -37,9 +37,10 @@ namespace TowerDefence.Units {
 				return null;
 			}
 
-			// This is a linear search, and the first unit with the matching id wins.
+			// This is a linear search, and the first live unit with the matching id wins; a unit
+			// of a scene loaded earlier is destroyed and skipped.
 			foreach (GameUnit gameUnit in units) {
-				if (gameUnit.Id_ == id) {
+				if (gameUnit != null && gameUnit.Id_ == id) {
 					return gameUnit;
 				}
 			}

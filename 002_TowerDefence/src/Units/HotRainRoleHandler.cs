@@ -152,7 +152,7 @@ namespace TowerDefence.Units
 				}
 			}
 		}
-		public void OnGameTechnicalLevelChanged(TowerDefence.Core.GameTechnicalLevel techLevel)
+		public void OnGameTechnicalLevelChanged(TowerDefence.GameTechnicalLevel techLevel)
 		{
 		}
 		#endregion

@@ -47,9 +47,10 @@ namespace TowerDefence.Units {
 			transitionalNode1.Connect (node1);
 			transitionalNode2.Connect (node2);
 			base.WasBuilt (resotre);
-			// Runs last, after links and base build; "!resotre" flags only a fresh build as new.
+			// Runs last, after links and base build; a restored home brings its villagers too, as
+			// no villager is saved.
 			VillagersManager.GetInstance()
-				.OnHomeCreated(this, !resotre);
+				.OnHomeCreated(this, true);
 		}
 
 		public override void Upgrade()

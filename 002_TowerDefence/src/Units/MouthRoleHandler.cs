@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 
 
 namespace TowerDefence.Units
@@ -151,7 +150,7 @@ namespace TowerDefence.Units
 				}
 			}
 		}
-		public void OnGameTechnicalLevelChanged(TowerDefence.Core.GameTechnicalLevel techLevel)
+		public void OnGameTechnicalLevelChanged(TowerDefence.GameTechnicalLevel techLevel)
 		{
 		}
 		#endregion

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units

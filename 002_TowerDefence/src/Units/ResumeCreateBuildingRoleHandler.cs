@@ -20,7 +20,7 @@ namespace TowerDefence.Units
             building = aBuilding;
             theRole = role;
             // The building is marked as under construction before the grid cell is looked up.
-            building.InternalState = TowerDefence.Core.BuildingInternalState.Building;
+            building.InternalState = TowerDefence.Units.BuildingInternalState.Building;
 			
             needToAssigneActor = assigneActorToNewBuilding;
             if (needToAssigneActor)
@@ -74,7 +74,7 @@ namespace TowerDefence.Units
             base.OnRoleEnded(entityRole);
             // State is cleared before WasBuilt so the building no longer reports the building
             // state once it counts as built.
-            building.InternalState = TowerDefence.Core.BuildingInternalState.None;
+            building.InternalState = TowerDefence.Units.BuildingInternalState.None;
             building.WasBuilt(false);
             if (needToAssigneActor)
             {

@@ -1,5 +1,3 @@
-using TowerDefence.Buildings;
-
 namespace TowerDefence.Units
 {
     /// <summary>

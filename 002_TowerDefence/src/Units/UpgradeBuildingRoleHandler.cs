@@ -1,5 +1,4 @@
 using UnityEngine;
-using HutongGames.PlayMaker;
 
 namespace TowerDefence.Units
 {
@@ -14,7 +13,7 @@ namespace TowerDefence.Units
         {
             theRole = role;
             // The building shows the upgrading state for as long as this handler is active.
-            theRole.Building.InternalState = TowerDefence.Core.BuildingInternalState.Upgrading;
+            theRole.Building.InternalState = TowerDefence.Units.BuildingInternalState.Upgrading;
             init(theRole.Actor, (theRole.Actor as Villager).SimpleVillagerProfession, TowerDefence.Core.EquipmentType.StoneHammer);
         }
         
@@ -49,7 +48,7 @@ namespace TowerDefence.Units
         public override void OnRoleEnded(IEntityRole entityRole)
         {
             base.OnRoleEnded(entityRole);
-            theRole.Building.InternalState = TowerDefence.Core.BuildingInternalState.None;
+            theRole.Building.InternalState = TowerDefence.Units.BuildingInternalState.None;
             theRole.Building.Upgrade();
             theRole.Actor.StopRole(theRole);
         }

@@ -1,5 +1,4 @@
 using TowerDefence.Core;
-using TowerDefence.Help;
 using TowerDefence.Save;
 using TowerDefence.Units.VillagerProfessions;
 using UnityEngine;
@@ -483,6 +482,7 @@ namespace TowerDefence.Units
         /// </summary>
         public override void Restore(ISaveData saveData)
         {
+            restoreComplite = false;
             StartCoroutine(restore(saveData));
         }
 #endregion
@@ -544,8 +544,8 @@ namespace TowerDefence.Units
 
         /// <summary>
         /// VillagersManager.resumeTask polls this every frame and holds resumed tasks until it
-        /// becomes true.
+        /// becomes true. Only a villager the save restores waits; the others are complete.
         /// </summary>
-        private bool restoreComplite = false;
+        private bool restoreComplite = true;
     }
 }

@@ -1,0 +1,7 @@
+namespace TowerDefence.Conditions
+{
+    public interface IConditionStateListener
+    {
+        void OnConditionStateChanged();
+    }
+}

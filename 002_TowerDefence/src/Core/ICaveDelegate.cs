@@ -1,0 +1,7 @@
+namespace TowerDefence.Core {
+    public interface ICaveDelegate {
+        void OnResourceAdded();
+        void OnResourceRemoved();
+        void OnResourceEnded();
+    }
+}

@@ -1,0 +1,5 @@
+namespace TowerDefence.Core {
+    public interface IEnemiesCountListener {
+        void EnemiesCountInSceneChanged(int enemiesAlive);
+    }
+}

@@ -1,0 +1,5 @@
+namespace TowerDefence.Core {
+    public interface IGameStateDelegate {
+        void OnGameStateChanged(GameState oldGameState, GameState newGameState);
+    }
+}

@@ -1,0 +1,5 @@
+namespace TowerDefence.Core {
+    public interface IPackageHolder {
+        bool IsEmpty();
+    }
+}

@@ -1,0 +1,5 @@
+namespace TowerDefence.Core {
+    public interface IResourceHolderDelegate {
+        void OnResourceChanged(GameResource resource);
+    }
+}

@@ -1,0 +1,8 @@
+namespace TowerDefence
+{
+    public enum LevelState
+    {
+        Unavailable = 0,
+        Available = 1
+    }
+}

@@ -1,0 +1,5 @@
+namespace TowerDefence.Save {
+	public interface IDatabaseItem {
+		ISaveData Store(int index);
+	}
+}

@@ -1,0 +1,9 @@
+using TowerDefence.Units;
+
+namespace TowerDefence.UI
+{
+    public interface IBuildingStageChoiceTrapGUIMenu
+    {
+        void Show(GridCell cell);
+    }
+}

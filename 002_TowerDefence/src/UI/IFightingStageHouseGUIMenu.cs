@@ -1,0 +1,9 @@
+using TowerDefence.Units;
+
+namespace TowerDefence.UI
+{
+    public interface IFightingStageHouseGUIMenu
+    {
+        void Show(IBuilding building);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TowerDefence.Units
+{
+	public enum EntityType
+	{
+		Unknown = 0
+	}
+}

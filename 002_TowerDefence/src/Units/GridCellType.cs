@@ -1,0 +1,10 @@
+namespace TowerDefence.Units
+{
+	public enum GridCellType
+	{
+		Building,
+		Bridge,
+		Tower,
+		Trap
+	}
+}

@@ -1,0 +1,7 @@
+namespace TowerDefence.Units
+{
+	public interface IBuildingDelegate
+	{
+		void OnBuildProgressChenged(IBuilding building, float progress);
+	}
+}

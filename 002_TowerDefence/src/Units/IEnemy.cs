@@ -1,0 +1,6 @@
+namespace TowerDefence.Units
+{
+	public interface IEnemy
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace TowerDefence.Units
+{
+	public interface IVillager
+	{
+		IGameUnit GameUnit { get; }
+	}
+}

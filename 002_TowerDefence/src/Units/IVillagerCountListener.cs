@@ -1,0 +1,7 @@
+namespace TowerDefence.Units
+{
+	public interface IVillagerCountListener
+	{
+		void VillagersCountChanged(IBuilding building);
+	}
+}

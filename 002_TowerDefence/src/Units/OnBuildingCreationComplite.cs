@@ -1,0 +1,4 @@
+namespace TowerDefence.Units
+{
+	public delegate void OnBuildingCreationComplite(bool successed);
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using TowerDefence.Core;
+using UnityEngine;
+
+namespace TowerDefence.Units.VillagerProfessions
+{
+    /// <summary>
+    /// Keeps the fireplace and tells the legends; no tools. Animations holds its fire and legend clips.
+    /// </summary>
+    [Serializable]
+    public class StorytellerVillager : IVillagerProfession
+    {
+        public List<ActionAnimationPair> Animations = new List<ActionAnimationPair>();
+
+        private Villager villager;
+
+        public void Init(Villager aVillager)
+        {
+            villager = aVillager;
+        }
+
+        public void Set()
+        {
+        }
+
+        public void Unset()
+        {
+        }
+
+        /// <summary>
+        /// Null when the profession has no clip of its own for the action.
+        /// </summary>
+        public AnimationClip GetAnimationClip(EntityAction action)
+        {
+            foreach (ActionAnimationPair pair in Animations)
+            {
+                if (pair.ActionType == action.ActionType)
+                    return pair.Clip;
+            }
+
+            return null;
+        }
+    }
+}

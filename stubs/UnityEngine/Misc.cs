@@ -1,0 +1,92 @@
+// Stand-in for Unity's UnityEngine Time, Input, LayerMask, Renderer, MeshRenderer, Material, AudioClip, AudioSource and AudioListener.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Advanced by Engine.Frame: time is the scaled time at the frame's start.</summary>
+    public static class Time
+    {
+        public static float time { get { return (float)Engine.time; } }
+        public static float deltaTime { get { return Engine.deltaTime; } }
+        public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
+    }
+
+    /// <summary>Set by the host (Engine.MousePosition, MouseDown, MouseUp, KeyDown); the Down/Up edges last one frame.</summary>
+    public static class Input
+    {
+        public static Vector3 mousePosition { get { return Engine.MousePosition; } }
+        public static bool GetMouseButtonDown(int button) { return Engine.mouseDown[button]; }
+        public static bool GetMouseButtonUp(int button) { return Engine.mouseUp[button]; }
+        public static bool GetMouseButton(int button) { return Engine.mouseHeld[button]; }
+        public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name); }
+        public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(KeyName(key)); }
+
+        /// <summary>Unity's key names: "space", "1", "a", "up", "mouse 0".</summary>
+        static string KeyName(KeyCode key)
+        {
+            string s = key.ToString();
+            if (s.StartsWith("Alpha")) return s.Substring(5);
+            if (s.EndsWith("Arrow")) return s.Substring(0, s.Length - 5).ToLowerInvariant();
+            if (s.StartsWith("Mouse")) return "mouse " + s.Substring(5);
+            return s.ToLowerInvariant();
+        }
+    }
+
+    public struct LayerMask
+    {
+        /// <summary>The index of the layer in Engine.LayerNames, or -1.</summary>
+        public static int NameToLayer(string layerName)
+        {
+            return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(Engine.LayerNames, layerName);
+        }
+    }
+
+    public class Renderer : Component
+    {
+        Material m_Material;
+
+        public bool enabled { get; set; } = true;
+
+        /// <summary>Stand-in only: the mesh's local size (centred on the object), giving bounds.</summary>
+        public Vector3 localSize { get; set; } = Vector3.one;
+
+        public Material material
+        {
+            get { return m_Material ?? (m_Material = new Material()); }
+            set { m_Material = value; }
+        }
+
+        /// <summary>The world axis-aligned box of the mesh, scaled by the transform.</summary>
+        public Bounds bounds { get { return transform.WorldBox(Vector3.zero, localSize); } }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    /// <summary>Keeps the texture offsets and scales it is given.</summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+
+        public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+        public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    /// <summary>No sound is played.</summary>
+    public class AudioSource : Behaviour
+    {
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
+    }
+
+    /// <summary>No sound is played; the volume is kept.</summary>
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+    }
+}
