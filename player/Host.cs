@@ -53,6 +53,10 @@ namespace TowerDefence.Player
 		public static string Click(string name)
 		{
 			GameObject go = Find(name);
+			int space = name.LastIndexOf(' ');
+			float value;
+			if (go == null && space > 0 && float.TryParse(name.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+				return Slide(name.Substring(0, space), value);
 			if (go == null) return "nothing named " + name + " is shown";
 			if (IsButton(go))
 			{
@@ -76,6 +80,21 @@ namespace TowerDefence.Player
 		}
 
 		/// <summary>
+		/// A click on a slider at a point along it (0 its start, 1 its end) sets it there, as NGUI does.
+		/// </summary>
+		public static string Slide(string name, float value)
+		{
+			GameObject go = Find(name);
+			UISlider slider = go != null ? go.GetComponent<UISlider>() : null;
+			if (slider == null) return "no slider named " + name + " is shown";
+			UICamera.hoveredObject = go;
+			slider.sliderValue = value;
+			UICamera.hoveredObject = null;
+			Engine.Frame();
+			return null;
+		}
+
+		/// <summary>
 		/// What a player would see: the scene, every shown label and button, and the world objects.
 		/// </summary>
 		public static string Screen()
@@ -94,6 +113,8 @@ namespace TowerDefence.Player
 					sb.Append(button == null || button.isEnabled ? "" : " (disabled)").Append('\n');
 					continue;
 				}
+				UISlider slider = go.GetComponent<UISlider>();
+				if (slider != null) sb.Append("slider ").Append(go.name).Append(": ").Append(slider.sliderValue.ToString("0.##", CultureInfo.InvariantCulture)).Append('\n');
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && (go.transform.parent == null || !IsButton(go.transform.parent.gameObject)))
 					sb.Append("label ").Append(go.name).Append(": ").Append(label.text).Append('\n');

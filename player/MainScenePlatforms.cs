@@ -32,8 +32,8 @@ namespace TowerDefence.Player
 			p1.HunterHut = House<HunterHut>("HunterHut", new Vector3(-30f, 0f, -40f), first);
 			p1.BridgeToSecondPlatform = Bridge<MasonBridge>("Bridge1to2", new Vector3(-7f, 0f, -25f), new Vector3(7f, 0f, -25f), first, second);
 			p1.BridgeInTheMiddle = Bridge<SimpleBridge>("MiddleBridge", new Vector3(-44f, 0f, -32f), new Vector3(-56f, 0f, -32f), first, null);
-			p1.towerCells.Add(TowerCell("TowerCell1A", new Vector3(-20f, 0f, -8f), first, GameTechnicalLevel.Zero));
-			p1.towerCells.Add(TowerCell("TowerCell1B", new Vector3(-40f, 0f, -8f), first, GameTechnicalLevel.Zero));
+			p1.towerCells.Add(TowerCell("TowerCell1A", new Vector3(-20f, 0f, -1f), first, GameTechnicalLevel.Zero));
+			p1.towerCells.Add(TowerCell("TowerCell1B", new Vector3(-40f, 0f, -1f), first, GameTechnicalLevel.Zero));
 
 			SecondPlatformContainer p2 = levels.SecondPlatformContainer;
 			p2.HutTypeTwo = House<HutTypeTwo>("HutTypeTwo", new Vector3(18f, 0f, -22f), second);
@@ -41,8 +41,8 @@ namespace TowerDefence.Player
 			p2.Stonework = House<Stonework>("Stonework", new Vector3(30f, 0f, -40f), second);
 			p2.BridgeToThirdPlatform = Bridge<MasonBridge>("Bridge2to3", new Vector3(48f, 0f, -10f), new Vector3(48f, 0f, 20f), second, third);
 			p2.AdditionalBridgeToFirstPlatform = Bridge<SimpleBridge>("Bridge2to1", new Vector3(7f, 0f, -45f), new Vector3(-7f, 0f, -45f), second, first);
-			p2.towerCells.Add(TowerCell("TowerCell2A", new Vector3(20f, 0f, -8f), second, GameTechnicalLevel.Second));
-			p2.towerCells.Add(TowerCell("TowerCell2B", new Vector3(40f, 0f, -8f), second, GameTechnicalLevel.Second));
+			p2.towerCells.Add(TowerCell("TowerCell2A", new Vector3(20f, 0f, -1f), second, GameTechnicalLevel.Second));
+			p2.towerCells.Add(TowerCell("TowerCell2B", new Vector3(40f, 0f, -1f), second, GameTechnicalLevel.Second));
 
 			ThirdPlatformContainer p3 = levels.ThirdPlatformContainer;
 			p3.Hut = House<Hut>("Hut3", new Vector3(-12f, 0f, 45f), third);
@@ -50,8 +50,8 @@ namespace TowerDefence.Player
 			p3.Fireplace = House<Fireplace>("Fireplace", new Vector3(0f, 0f, 55f), third);
 			p3.FirstAdditionalBridgeToFirstPlatform = Bridge<SimpleBridge>("Bridge3to1A", new Vector3(-30f, 0f, 30f), new Vector3(-30f, 0f, 16f), third, first);
 			p3.SecondAdditionalBridgeToFirstPlatform = Bridge<SimpleBridge>("Bridge3to1B", new Vector3(-44f, 0f, 30f), new Vector3(-50f, 0f, -10f), third, first);
-			p3.towerCells.Add(TowerCell("TowerCell3A", new Vector3(-12f, 0f, 22f), third, GameTechnicalLevel.Third));
-			p3.towerCells.Add(TowerCell("TowerCell3B", new Vector3(12f, 0f, 22f), third, GameTechnicalLevel.Third));
+			p3.towerCells.Add(TowerCell("TowerCell3A", new Vector3(-12f, 0f, 12f), third, GameTechnicalLevel.Third));
+			p3.towerCells.Add(TowerCell("TowerCell3B", new Vector3(12f, 0f, 12f), third, GameTechnicalLevel.Third));
 
 			TrapCell("TrapCell1", new Vector3(-30f, 0f, 5f), first);
 			TrapCell("TrapCell2", new Vector3(5f, 0f, 5f), first);
@@ -59,6 +59,7 @@ namespace TowerDefence.Player
 
 			GameObject caveGo = Box("Cave", new Vector3(-55f, 0f, 8f), new Vector3(8f, 6f, 8f), "Building");
 			Cave cave = caveGo.AddComponent<Cave>();
+			cave.Id_ = "Cave";
 			cave.IsStaticObject = true;
 			cave.IsBuilt = true;
 			cave.Entrance = Point<ActionPoint>("Entrance", caveGo, new Vector3(6f, 0f, -6f), first).GetComponent<ActionPoint>();
@@ -147,6 +148,7 @@ namespace TowerDefence.Player
 			GameObject go = Box(name, position, new Vector3(6f, 4f, 6f), "Building");
 			HouseGridCell cell = go.AddComponent<HouseGridCell>();
 			T house = go.AddComponent<T>();
+			house.Id_ = name;
 			Node entrance = Point<ActionPoint>("Entrance", go, new Vector3(0f, 0f, position.z < hub.transform.position.z ? 4.5f : -4.5f), null).GetComponent<Node>();
 			house.Entrance = entrance.GetComponent<ActionPoint>();
 			cell.Entrence_ = house.Entrance.transform;
@@ -175,6 +177,7 @@ namespace TowerDefence.Player
 			GameObject go = Box(name, middle, new Vector3(4f, 1f, 4f), "Building");
 			BridgeGridCell cell = go.AddComponent<BridgeGridCell>();
 			T bridge = go.AddComponent<T>();
+			bridge.Id_ = name;
 			bridge.TheCell = cell;
 			bridge.Entrance = Point<ActionPoint>("Entrance", go, from - middle, null).GetComponent<ActionPoint>();
 			bridge.SecondEntrance_ = Point<ActionPoint>("SecondEntrance", go, to - middle, null).GetComponent<ActionPoint>();

@@ -151,6 +151,8 @@ namespace TowerDefence
 
             GameObject man = PoolManager.GetInstance().Pools["Villagers"].Spawn(ManVilager, new Vector3(houseGO.transform.position.x + houseGO.transform.collider.bounds.size.x, houseGO.transform.position.y, houseGO.transform.position.z), Quaternion.identity);
 
+            // Two frame ends, as in onHomeCreated, so the villager's Start has registered it first.
+            yield return new WaitForEndOfFrame();
             yield return new WaitForEndOfFrame();
 
             initVillager(man, house);

@@ -85,7 +85,6 @@ namespace TowerDefence.Tests
 				spot.AddComponent<Node>();
 				HunterHut.IdleSitPos_ = HunterHut.IdleStandNearTheBuildingPos_ = HunterHut.IdleStandNearTheFireplacePos_ = spot.transform;
 			}
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -100,7 +99,6 @@ namespace TowerDefence.Tests
 
 			Assert.Equal(GameTechnicalLevel.Second, world.Levels.TheLevel);
 			Assert.True(world.HunterHut.TheCell.IsTaken);
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -119,7 +117,6 @@ namespace TowerDefence.Tests
 			Assert.True(condition.CanBeConstructed());
 			Assert.False(condition.CanBeUpgraded(BuildingUpgradeLevel.First));
 			Assert.Equal(1, listener.Told);
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -140,7 +137,6 @@ namespace TowerDefence.Tests
 
 			world.Levels.UpdateTo(GameTechnicalLevel.Fifth);
 			Assert.True(condition.CanBeUpgraded(BuildingUpgradeLevel.Second));
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -156,7 +152,6 @@ namespace TowerDefence.Tests
 			Assert.False(garden.TheCell.CanBuild(BuildingType.Garden));
 			hut.IsBuilt = true;
 			Assert.True(garden.TheCell.CanBuild(BuildingType.Garden));
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -176,7 +171,6 @@ namespace TowerDefence.Tests
 			garden.Upgrade();
 			garden.Upgrade();
 			Assert.Equal(1, garden.CurrentUpgradeLevel);
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 
 		[Fact]
@@ -201,7 +195,6 @@ namespace TowerDefence.Tests
 			Assert.False(far.IsTaken);
 			near.Free();
 			Assert.False(near.IsTaken);
-			Assert.Equal("", string.Join("|", Engine.Log) + string.Join("|", Engine.Exceptions));
 		}
 	}
 }

@@ -29,6 +29,16 @@ namespace TowerDefence.Tests
 			IEnumerator OnDespawn() { Heard.Add("despawn while active " + gameObject.activeSelf); yield break; }
 		}
 
+		/// <summary>
+		/// A role handler that lends its villager the plain trade and a stone hammer, as the tower
+		/// and building handlers do.
+		/// </summary>
+		class Lender : ProfessinVillagerRoleHandler
+		{
+			public Lender(Villager villager) { init(villager, villager.SimpleVillagerProfession, EquipmentType.StoneHammer); }
+			public void LetGo(Villager villager) { remove(villager); }
+		}
+
 		static void Reset()
 		{
 			Engine.Reset();
@@ -171,6 +181,32 @@ namespace TowerDefence.Tests
 
 			far.StartNewRole(new CreateBuildingRole(far, null));
 			Assert.Null(manager.GetClosestFreeEntity(Vector3.zero));
+		}
+
+		[Fact]
+		public void ALentTradeIsGivenBackOnceSoTheVillagersOwnTradeAndToolsReturn()
+		{
+			Reset();
+			Villager villager = Villager("Gardener", Vector3.zero);
+			villager.Profession = villager.GardenerVillagerProfession;
+			Assert.True(villager.Hoe.gameObject.activeSelf && !villager.Spear.gameObject.activeSelf);
+			var role = new EntityRoleBase(villager);
+			var lender = new Lender(villager);
+
+			// Paused before it ever played, the role has nothing to give back.
+			lender.OnRolePaused(role);
+			Assert.Same(villager.GardenerVillagerProfession, villager.Profession);
+
+			// Played again after a pause that gave nothing back, it lends once.
+			lender.OnRolePlayed(role);
+			lender.OnRolePlayed(role);
+			Assert.Same(villager.SimpleVillagerProfession, villager.Profession);
+			Assert.True(villager.StoneHammer.gameObject.activeSelf && !villager.Hoe.gameObject.activeSelf);
+
+			// Let go without the role ending, as a tower releases its shooter.
+			lender.LetGo(villager);
+			Assert.Same(villager.GardenerVillagerProfession, villager.Profession);
+			Assert.True(villager.Hoe.gameObject.activeSelf && !villager.StoneHammer.gameObject.activeSelf);
 		}
 
 		[Fact]

@@ -41,7 +41,7 @@ namespace TowerDefence.Units
         /// The next level must have an entry in Options; with three options, upgrades are possible
         /// only from levels 0 and 1.
         /// </summary>
-        public override bool CanBeUpgraded () { return CurrentUpgradeLevel + 1 < Options.Count && base.CanBeConstructed(); }
+        public override bool CanBeUpgraded () { return CurrentUpgradeLevel + 1 < Options.Count && base.CanBeUpgraded(); }
         public override void WasBuilt (bool resotre)
         {
             Node first = Entrance.gameObject.GetComponent<Node>();

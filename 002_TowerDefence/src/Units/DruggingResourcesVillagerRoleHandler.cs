@@ -120,6 +120,8 @@ namespace TowerDefence.Units
                 if (theRole != null)
                 {
                     Cave.GetInstance().RemoveDelegate(this);
+                    // Stop no longer reaches this handler, so the profession is given back here.
+                    OnActorRemoved(theRole.Actor);
                     theRole.Stop();
                 }
                 theRole = null;

@@ -6,13 +6,16 @@ namespace TowerDefence.Units
 {
 	/// <summary>
 	/// Gives a villager a temporary profession and equipment while a role plays, and takes them
-	/// back when it pauses, breaks, ends or the villager is removed.
+	/// back when it pauses, breaks, ends, the villager is removed or the handler lets it go; each
+	/// is given back once, so the villager's profession stack stays balanced.
 	/// </summary>
 	public class ProfessinVillagerRoleHandler : IRoleHandler
 	{
 		protected Dictionary<IEntity, IVillagerProfession> professions = new Dictionary<IEntity, IVillagerProfession>();
 
 		protected Dictionary<IEntity, List<EquipmentType>> equipments = new Dictionary<IEntity, List<EquipmentType>>();
+
+		protected List<IEntity> givenTo = new List<IEntity>();
 
 		public ProfessinVillagerRoleHandler()
 		{
@@ -80,6 +83,7 @@ namespace TowerDefence.Units
 
 		protected void remove(IEntity entity)
 		{
+			this.breakProfession(entity);
 			if (this.professions.ContainsKey(entity))
 			{
 				this.professions.Remove(entity);
@@ -114,6 +118,9 @@ namespace TowerDefence.Units
 		{
 			// Actors must be Villager; any other entity makes the cast throw.
 			Villager villager = (Villager)entity;
+			if (this.givenTo.Contains(entity))
+				return;
+			this.givenTo.Add(entity);
 			IVillagerProfession profession = this.getProfession(entity);
 			if (profession != null)
 			{
@@ -135,6 +142,8 @@ namespace TowerDefence.Units
 		private void breakProfession(IEntity entity)
 		{
 			Villager villager = (Villager)entity;
+			if (!this.givenTo.Remove(entity))
+				return;
 			List<EquipmentType> equipments = this.getEquipments(entity);
 			if (equipments != null)
 			{
