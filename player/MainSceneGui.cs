@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using TowerDefence.UI;
 using TowerDefence.Units;
 using UnityEngine;

@@ -67,7 +67,7 @@ namespace TowerDefence.Player
 			cave.caveVillagerEntrance = SceneKit.Object("VillagerEntrance", caveGo).AddComponent<CaveVillagerEntrance>();
 			cave.caveVillagerEntrance.Entrance = cave.Entrance;
 
-			GameObject ground = Box("Ground", new Vector3(0f, -1f, 0f), new Vector3(120f, 1f, 120f), "WorldLimit");
+			Box("Ground", new Vector3(0f, -1f, 0f), new Vector3(120f, 1f, 120f), "WorldLimit");
 			Box("EnemyRoad", new Vector3(5f, -0.4f, 5f), new Vector3(110f, 0.2f, 6f), "EnemyGround");
 		}
 

@@ -17,20 +17,20 @@ namespace TowerDefence.Player
 		{
 			GameObject stone = Projectile("Stone");
 			BuildingsGlobal global = game.GetComponent<BuildingsGlobal>();
-			Info(global.BuildingsInfos, BuildingType.Hut, null, 50f);
-			Info(global.BuildingsInfos, BuildingType.HutTypeTwo, null, 50f);
-			Info(global.BuildingsInfos, BuildingType.Garden, null, 20f);
-			Info(global.BuildingsInfos, BuildingType.HunterHut, null, 30f);
-			Info(global.BuildingsInfos, BuildingType.Stonework, null, 60f);
-			Info(global.BuildingsInfos, BuildingType.StorytellerFireplace, null, 60f);
-			Info(global.BuildingsInfos, BuildingType.MasonBridge, null, 40f);
-			Info(global.BuildingsInfos, BuildingType.SimpleBridge, null, 20f);
-			global.TowersInfos.Add(Info(null, BuildingType.Bastion, Tower<Bastion>("Bastion", stone), 25f));
-			global.TowersInfos.Add(Info(null, BuildingType.Mouth, Tower<Mouth>("Mouth", stone), 40f));
-			global.TowersInfos.Add(Info(null, BuildingType.HotRain, Tower<HotRain>("HotRain", stone), 50f));
-			Info(global.TrapInfos, BuildingType.PricklyBush, Trap("PricklyBush"), 10f);
-			Info(global.TrapInfos, BuildingType.StoneCollapse, Trap("StoneCollapse"), 15f);
-			Info(global.TrapInfos, BuildingType.Coals, Trap("Coals"), 20f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Hut, null, 50f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HutTypeTwo, null, 50f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Garden, null, 20f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HunterHut, null, 30f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Stonework, null, 60f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.StorytellerFireplace, null, 60f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.MasonBridge, null, 40f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.SimpleBridge, null, 20f);
+			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.Bastion, Tower<Bastion>("Bastion", stone), 25f));
+			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.Mouth, Tower<Mouth>("Mouth", stone), 40f));
+			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.HotRain, Tower<HotRain>("HotRain", stone), 50f));
+			Info<BuildingInfo>(global.TrapInfos, BuildingType.PricklyBush, Trap("PricklyBush"), 10f);
+			Info<BuildingInfo>(global.TrapInfos, BuildingType.StoneCollapse, Trap("StoneCollapse"), 15f);
+			Info<BuildingInfo>(global.TrapInfos, BuildingType.Coals, Trap("Coals"), 20f);
 
 			VillagersManager villagers = game.GetComponent<VillagersManager>();
 			villagers.ManVilager = Villager("Man", stone);
@@ -72,9 +72,9 @@ namespace TowerDefence.Player
 			waves.Waves.Add(wave);
 		}
 
-		static TowerInfo Info(List<BuildingInfo> list, BuildingType type, GameObject prefab, float food)
+		static T Info<T>(List<BuildingInfo> list, BuildingType type, GameObject prefab, float food) where T : BuildingInfo, new()
 		{
-			TowerInfo info = new TowerInfo { BuildingType = type, GamePrefab = prefab, UIPrefab = MainSceneGui.Icon(type) };
+			T info = new T { BuildingType = type, GamePrefab = prefab, UIPrefab = MainSceneGui.Icon(type) };
 			info.Prices = new List<GameResource> { new GameResource(GameResourceType.Food, food) };
 			if (list != null) list.Add(info);
 			return info;
