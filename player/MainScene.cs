@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 using TowerDefence.Conditions.DynamicBuildings;
 using TowerDefence.Core;
@@ -118,10 +116,7 @@ namespace TowerDefence.Player
 		/// </summary>
 		public static Vector2 TextureOffset(GameObject go)
 		{
-			FieldInfo field = typeof(Material).GetField("offsets", BindingFlags.NonPublic | BindingFlags.Instance);
-			Dictionary<string, Vector2> offsets = (Dictionary<string, Vector2>)field.GetValue(go.renderer.material);
-			Vector2 offset;
-			return offsets.TryGetValue("_MainTex", out offset) ? offset : Vector2.zero;
+			return go.renderer.material.GetTextureOffset("_MainTex");
 		}
 
 		static string Where(GameObject go)

@@ -72,6 +72,7 @@ namespace UnityEngine
 
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
+        public Vector2 GetTextureOffset(string propertyName) { Vector2 offset; return offsets.TryGetValue(propertyName, out offset) ? offset : Vector2.zero; }
     }
 
     public class AudioClip : Object

@@ -30,8 +30,9 @@ namespace TowerDefence.Units {
 
 		public override void HandleAction() {
 			// The attack happens when the action is handled, and the role then reports both the
-			// action and the role as ended.
+			// action and the role as ended; it is marked as ended first, so the handler sees it as finished.
 			realActor.Attack(trap);
+			isEnded = true;
 			Handler.OnRoleActionEnded(this, CurrentAction);
 			Handler.OnRoleEnded(this);
 		}
