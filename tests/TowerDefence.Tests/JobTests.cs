@@ -272,15 +272,17 @@ namespace TowerDefence.Tests
 		public void QuitAndStartAgainRestoresTheSavedGame()
 		{
 			RunThePlayer("click PlayButton\nwait 1\nclick HunterHut\nwait 0.5\nclick BuildButton\nwait 25\n"
-				+ "click Garden1\nwait 0.5\nclick BuildButton\nwait 25\nquit\n");
+				+ "click Garden1\nwait 0.5\nclick BuildButton\nwait 6\nquit\n");
 
-			string screen = RunThePlayer("click PlayButton\nwait 2\nscreen\nquit\n");
+			string screen = RunThePlayer("click PlayButton\nwait 2\nscreen\nwait 30\nscreen\nquit\n");
 
 			Assert.Contains("label Food: 200", screen);
 			Assert.Contains("building Hut1 Hut built", screen);
 			Assert.Contains("building HunterHut HunterHut built", screen);
-			Assert.Contains("building Garden1 Garden built", screen);
 			Assert.Contains("technical level Second", screen);
+			// The garden left in the middle of its build is taken up again and finished.
+			Assert.Contains("ResumeCreateBuildingRole", screen);
+			Assert.Contains("building Garden1 Garden built", screen);
 		}
 
 		[Fact]

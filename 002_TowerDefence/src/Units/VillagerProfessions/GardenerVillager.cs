@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using TowerDefence.Core;
-using UnityEngine;
 
 namespace TowerDefence.Units.VillagerProfessions
 {
@@ -9,39 +7,10 @@ namespace TowerDefence.Units.VillagerProfessions
     /// Works the garden with a hoe; Animations holds its gathering and tillage clips.
     /// </summary>
     [Serializable]
-    public class GardenerVillager : IVillagerProfession
+    public class GardenerVillager : VillagerProfessionBase
     {
-        public List<ActionAnimationPair> Animations = new List<ActionAnimationPair>();
-
-        private Villager villager;
-
-        public void Init(Villager aVillager)
+        public GardenerVillager() : base(EquipmentType.Hoe)
         {
-            villager = aVillager;
-        }
-
-        public void Set()
-        {
-            villager.NeedEquipment(EquipmentType.Hoe);
-        }
-
-        public void Unset()
-        {
-            villager.NotNeedEquipment(EquipmentType.Hoe);
-        }
-
-        /// <summary>
-        /// Null when the profession has no clip of its own for the action.
-        /// </summary>
-        public AnimationClip GetAnimationClip(EntityAction action)
-        {
-            foreach (ActionAnimationPair pair in Animations)
-            {
-                if (pair.ActionType == action.ActionType)
-                    return pair.Clip;
-            }
-
-            return null;
         }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using TowerDefence.Core;
-using UnityEngine;
 
 namespace TowerDefence.Units.VillagerProfessions
 {
@@ -9,37 +6,10 @@ namespace TowerDefence.Units.VillagerProfessions
     /// Keeps the fireplace and tells the legends; no tools. Animations holds its fire and legend clips.
     /// </summary>
     [Serializable]
-    public class StorytellerVillager : IVillagerProfession
+    public class StorytellerVillager : VillagerProfessionBase
     {
-        public List<ActionAnimationPair> Animations = new List<ActionAnimationPair>();
-
-        private Villager villager;
-
-        public void Init(Villager aVillager)
+        public StorytellerVillager() : base()
         {
-            villager = aVillager;
-        }
-
-        public void Set()
-        {
-        }
-
-        public void Unset()
-        {
-        }
-
-        /// <summary>
-        /// Null when the profession has no clip of its own for the action.
-        /// </summary>
-        public AnimationClip GetAnimationClip(EntityAction action)
-        {
-            foreach (ActionAnimationPair pair in Animations)
-            {
-                if (pair.ActionType == action.ActionType)
-                    return pair.Clip;
-            }
-
-            return null;
         }
     }
 }
