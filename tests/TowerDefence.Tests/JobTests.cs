@@ -215,6 +215,31 @@ namespace TowerDefence.Tests
 		}
 
 		[Fact]
+		public void ABrokenTowersVillagerFallsRepairsItAndGoesBackIn()
+		{
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			Build("TowerCell1A", "BastionButton", 25);
+			Play("click HunterButton1", "wait 0.5", "click EasyButton", "wait 1");
+			Build("TowerCell1A", "PlusButton", 5);
+			for (int i = 0; i < 30 && !Lines("villager ").Any(l => l.EndsWith("BastionShooterRole")); i++) Play("wait 1");
+
+			// The blows the enemies' shots deal, all at once.
+			TowerBase tower = Host.Find("Bastion(Clone)").GetComponent<TowerBase>();
+			tower.Hit(10);
+			Play("wait 1");
+			Assert.Contains(Lines("villager "), l => l.EndsWith("VillagerFallRole"));
+			for (int i = 0; i < 15 && !Lines("villager ").Any(l => l.EndsWith("RepairBuildingRole")); i++) Play("wait 1");
+			Assert.Contains(Lines("villager "), l => l.EndsWith("RepairBuildingRole"));
+			Assert.True(tower.Health <= 0);
+			for (int i = 0; i < 15 && tower.Health <= 0; i++) Play("wait 1");
+			Play("wait 1");
+
+			Assert.True(tower.Health > 0);
+			Assert.Contains(Lines("villager "), l => l.EndsWith("BastionShooterRole"));
+		}
+
+		[Fact]
 		public void TheMenuOpensSettingsWhoseSliderSetsTheVolumeAndAClickOffTheGuiClosesIt()
 		{
 			Start();
