@@ -190,6 +190,9 @@ namespace TowerDefence.Player
 			return bridge;
 		}
 
+		/// <summary>
+		/// A tower cell; its lower shoot point, which a Mouth aims from, faces the enemies' road.
+		/// </summary>
 		static TowerGridCell TowerCell(string name, Vector3 position, Node hub, GameTechnicalLevel level)
 		{
 			GameObject go = Box(name, position, new Vector3(6f, 1f, 6f), "Grid");
@@ -197,7 +200,9 @@ namespace TowerDefence.Player
 			cell.Level_ = level;
 			cell.Entrence_ = Point<Node>("Entrance", go, new Vector3(0f, 0f, -4.5f), hub).transform;
 			walkways.Nodes.Add(cell.Entrence_.GetComponent<Node>());
-			cell.LowerShootPoint = Point<ActionPoint>("LowerShootPoint", go, new Vector3(0f, 0.5f, 3f), null).GetComponent<ActionPoint>();
+			float road = position.z < EnemyPath[0].z ? 1f : -1f;
+			cell.LowerShootPoint = Point<ActionPoint>("LowerShootPoint", go, new Vector3(0f, 0.5f, 3f * road), null).GetComponent<ActionPoint>();
+			cell.LowerShootPoint.transform.rotation = Quaternion.LookRotation(new Vector3(0f, 0f, road));
 			return cell;
 		}
 

@@ -44,7 +44,7 @@ namespace TowerDefence.Units
         public override void OnRoleEnded(IEntityRole entityRole)
         {
             base.OnRoleEnded(entityRole);
-            ended = true;
+            ended = entityRole.IsEnded;
         }
 
 		/// <summary>

@@ -49,10 +49,10 @@ namespace TowerDefence.Units
 			{
 				List<Transform> targets = hotRain.GetTargets();
 				
-				// A null target list ends the handler without calling the base, so the role is not
-				// continued from here.
+				// With nothing in range the role waits for targets too, and is not continued from here.
 				if (targets == null)
 				{
+					wait(Shooter.Villager, entityRole);
 					return;
 				}
 				else if (targets.Count == 0)
@@ -122,13 +122,13 @@ namespace TowerDefence.Units
 		{
 		}
 		/// <summary>
-		/// Counts detections and starts a wait, which plays the role again as soon as targets are
-		/// present.
+		/// Counts detections; a paused shooter starts a wait, which plays it again as soon as
+		/// targets are present. A working shooter is left alone.
 		/// </summary>
 		public void OnTargetsDetected()
 		{
 			targetCount ++;
-			if (Shooter != null)
+			if ((Shooter != null) && (Shooter.IsPaused))
 			{
 				wait(Shooter.Villager, Shooter);
 			}
