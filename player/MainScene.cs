@@ -2,6 +2,7 @@ using System.Text;
 using TowerDefence.Conditions.DynamicBuildings;
 using TowerDefence.Core;
 using TowerDefence.Units;
+using TowerDefence.Units.VillagerProfessions;
 using UnityEngine;
 
 namespace TowerDefence.Player
@@ -96,7 +97,10 @@ namespace TowerDefence.Player
 			else if (cell != null)
 				sb.Append("cell ").Append(go.name).Append(' ').Append(cell.Type).Append(cell.IsTaken ? " taken" : " free");
 			else if (entity is Villager)
+			{
 				sb.Append("villager ").Append(go.name).Append(Where(go)).Append(Role(entity));
+				foreach (EquipmentBase tool in go.GetComponentsInChildren<EquipmentBase>()) sb.Append(", ").Append(tool.Type());
+			}
 			else if (entity is Enemy)
 				sb.Append("enemy ").Append(go.name).Append(Where(go)).Append(", health ").Append(entity.Health).Append(((Enemy)entity).IsDragging() ? ", carrying food" : "");
 			else if (go.GetComponent<TechnicalLevelManger>() != null)
@@ -112,7 +116,7 @@ namespace TowerDefence.Player
 		}
 
 		/// <summary>
-		/// The sheet offset the object's material shows (the stand-in Material keeps it unexposed).
+		/// The sheet offset the object's material shows.
 		/// </summary>
 		public static Vector2 TextureOffset(GameObject go)
 		{

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using TowerDefence.Core;
 using TowerDefence.Units;
+using TowerDefence.Units.VillagerProfessions;
 using TowerDefence.WaveSettings;
 using UnityEngine;
 
@@ -281,6 +282,7 @@ namespace TowerDefence.Player
 				Component component = part.AddComponent(field.FieldType);
 				Clips(component);
 				field.SetValue(owner, component);
+				if (component is EquipmentBase) part.SetActive(false);
 			}
 		}
 	}

@@ -117,6 +117,7 @@ namespace TowerDefence.Tests
 
 			Build("HunterHut", "BuildButton", 25);
 			Assert.Contains("building HunterHut HunterHut built, level 0, villagers 1", Host.Screen());
+			Assert.Contains(Lines("villager "), l => l.EndsWith("HunterHutVillagerRole, Spear"));
 			Assert.Single(Lines("button HunterButton1"));
 			Assert.Equal(GameTechnicalLevel.Second, Level);
 			Assert.Contains("cell TowerCell1A Tower free, flashing", Host.Screen());
@@ -139,6 +140,7 @@ namespace TowerDefence.Tests
 			Build("HunterHut", "BuildButton", 25);
 			Build("Garden1", "BuildButton", 25);
 			Assert.Contains("building Garden1 Garden built, level 0, villagers 1", Host.Screen());
+			Assert.Contains(Lines("villager "), l => l.EndsWith("GardenVillagerRole, Hoe"));
 
 			Build("Bridge1to2", "BuildButton", 30);
 			Assert.Contains("building Bridge1to2 MasonBridge built", Host.Screen());
@@ -173,6 +175,7 @@ namespace TowerDefence.Tests
 			Start();
 			BuildToTheStonework();
 			Assert.Equal(4, Lines("villager ").Length);
+			Assert.Contains(Lines("villager "), l => l.EndsWith("StoneworkVillagerRole, StoneBed, StoneHammer"));
 
 			Build("Hut1", "UpgradeButton", 35);
 
@@ -222,21 +225,21 @@ namespace TowerDefence.Tests
 			Build("TowerCell1A", "BastionButton", 25);
 			Play("click HunterButton1", "wait 0.5", "click EasyButton", "wait 1");
 			Build("TowerCell1A", "PlusButton", 5);
-			for (int i = 0; i < 30 && !Lines("villager ").Any(l => l.EndsWith("BastionShooterRole")); i++) Play("wait 1");
+			for (int i = 0; i < 30 && !Lines("villager ").Any(l => l.Contains("BastionShooterRole")); i++) Play("wait 1");
 
 			// The blows the enemies' shots deal, all at once.
 			TowerBase tower = Host.Find("Bastion(Clone)").GetComponent<TowerBase>();
 			tower.Hit(10);
 			Play("wait 1");
-			Assert.Contains(Lines("villager "), l => l.EndsWith("VillagerFallRole"));
-			for (int i = 0; i < 15 && !Lines("villager ").Any(l => l.EndsWith("RepairBuildingRole")); i++) Play("wait 1");
-			Assert.Contains(Lines("villager "), l => l.EndsWith("RepairBuildingRole"));
+			Assert.Contains(Lines("villager "), l => l.Contains("VillagerFallRole"));
+			for (int i = 0; i < 15 && !Lines("villager ").Any(l => l.Contains("RepairBuildingRole")); i++) Play("wait 1");
+			Assert.Contains(Lines("villager "), l => l.Contains("RepairBuildingRole"));
 			Assert.True(tower.Health <= 0);
 			for (int i = 0; i < 15 && tower.Health <= 0; i++) Play("wait 1");
 			Play("wait 1");
 
 			Assert.True(tower.Health > 0);
-			Assert.Contains(Lines("villager "), l => l.EndsWith("BastionShooterRole"));
+			Assert.Contains(Lines("villager "), l => l.Contains("BastionShooterRole"));
 		}
 
 		[Fact]
