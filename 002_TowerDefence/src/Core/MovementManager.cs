@@ -35,8 +35,8 @@ namespace TowerDefence.Core
         public List<Node> GetRoute(Vector3 from, Vector3 to)
         {
             List<Node> graph = getGraph();
-            Node start = getClosest(graph, from);
-            Node finish = getClosest(graph, to);
+            Node start = NodesManager.GetClosest(graph, from);
+            Node finish = NodesManager.GetClosest(graph, to);
             if (start == null)
                 return null;
 
@@ -101,22 +101,6 @@ namespace TowerDefence.Core
                 }
             }
             return graph;
-        }
-
-        private Node getClosest(List<Node> graph, Vector3 position)
-        {
-            Node closest = null;
-            float minDistance = Mathf.Infinity;
-            foreach (Node node in graph)
-            {
-                float distance = Vector3.Distance(node.transform.position, position);
-                if (distance < minDistance)
-                {
-                    minDistance = distance;
-                    closest = node;
-                }
-            }
-            return closest;
         }
     }
 }

@@ -28,10 +28,18 @@ namespace TowerDefence.Units
         /// </summary>
         public Node GetClosestNode(Vector3 position)
         {
+            return GetClosest(Nodes, position);
+        }
+
+        /// <summary>
+        /// The node of the list nearest to the position; null for an empty list.
+        /// </summary>
+        public static Node GetClosest(List<Node> nodes, Vector3 position)
+        {
             Node closest = null;
             float minDistance = Mathf.Infinity;
 
-            foreach (Node node in Nodes)
+            foreach (Node node in nodes)
             {
                 float distance = Vector3.Distance(node.transform.position, position);
                 if (distance < minDistance)
