@@ -8,7 +8,7 @@ using UnityEngine;
 namespace TowerDefence.Player
 {
 	/// <summary>
-	/// Plays the player's part: one command a line (click NAME, key NAME, wait SECONDS, screen, quit).
+	/// Plays the player's part: one command a line (click NAME, key NAME, wait SECONDS, screen, pause, quit).
 	/// </summary>
 	public static class Host
 	{
@@ -32,8 +32,9 @@ namespace TowerDefence.Player
 					Engine.Run(seconds);
 					return null;
 				case "screen": return Screen();
+				case "pause": Engine.Pause(true); Engine.Frame(); Engine.Pause(false); Engine.Frame(); return null;
 				case "quit": Application.Quit(); Engine.Frame(); return null;
-				default: return "unknown command: " + parts[0] + " (click NAME, key NAME, wait SECONDS, screen, quit)";
+				default: return "unknown command: " + parts[0] + " (click NAME, key NAME, wait SECONDS, screen, pause, quit)";
 			}
 		}
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using TowerDefence.Core;
 using TowerDefence.Player;
+using TowerDefence.Save;
 using TowerDefence.Units;
 using UnityEngine;
 using Xunit;
@@ -311,6 +312,22 @@ namespace TowerDefence.Tests
 			// The garden left in the middle of its build is taken up again and finished.
 			Assert.Contains("ResumeCreateBuildingRole", screen);
 			Assert.Contains("building Garden1 Garden built", screen);
+		}
+
+		[Fact]
+		public void APauseSavesTheGameBeforeAnyQuit()
+		{
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			string file = Path.Combine(data, ESDatabaseManager.STORE_FILE_NAME);
+			Assert.False(File.Exists(file));
+
+			Play("pause");
+
+			string[] saved = File.ReadAllLines(file);
+			string index = saved.Single(l => l.StartsWith("id_index_") && l.EndsWith("\tHunterHut")).Split('\t')[0].Substring("id".Length);
+			Assert.Contains("isBuilt" + index + "\tBoolean\tTrue", saved);
+			Assert.Contains("value_0_index_0\tSingle\t" + Food, saved);
 		}
 
 		[Fact]
