@@ -18,14 +18,14 @@ namespace TowerDefence.Player
 		{
 			GameObject stone = Projectile("Stone");
 			BuildingsGlobal global = game.GetComponent<BuildingsGlobal>();
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Hut, null, 50f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HutTypeTwo, null, 50f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Garden, null, 20f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HunterHut, null, 30f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Stonework, null, 60f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.StorytellerFireplace, null, 60f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.MasonBridge, null, 40f);
-			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.SimpleBridge, null, 20f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Hut, Model("Hut"), 50f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HutTypeTwo, Model("HutTypeTwo"), 50f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Garden, Model("Garden"), 20f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.HunterHut, Model("HunterHut"), 30f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.Stonework, Model("Stonework"), 60f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.StorytellerFireplace, Model("StorytellerFireplace"), 60f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.MasonBridge, Model("MasonBridge"), 40f);
+			Info<BuildingInfo>(global.BuildingsInfos, BuildingType.SimpleBridge, Model("SimpleBridge"), 20f);
 			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.Bastion, Tower<Bastion>("Bastion", stone), 25f));
 			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.Mouth, Tower<Mouth>("Mouth", stone), 40f));
 			global.TowersInfos.Add(Info<TowerInfo>(null, BuildingType.HotRain, Tower<HotRain>("HotRain", stone), 50f));
@@ -87,6 +87,14 @@ namespace TowerDefence.Player
 		static GameObject Template(string name, string layer, Vector3 size)
 		{
 			return MainScenePlatforms.Box(name, Vector3.zero, size, layer);
+		}
+
+		/// <summary>
+		/// The prefab of a building that stands in the scene: a blank model its info names.
+		/// </summary>
+		static GameObject Model(string name)
+		{
+			return Done(SceneKit.Object(name, null));
 		}
 
 		static GameObject Done(GameObject go)

@@ -268,11 +268,13 @@ namespace TowerDefence.Tests
 			Start();
 			Build("HunterHut", "BuildButton", 25);
 
-			Play("click MenuButton", "wait 0.5", "click VisitSiteButton");
+			Play("pause", "click MenuButton", "wait 0.5", "click VisitSiteButton");
 			Assert.Contains("Application.OpenURL: http://www.gamesite.example/", Engine.Log);
 			Play("click ResetButton", "wait 2");
 			Assert.Contains("building HunterHut HunterHut not built, flashing", Host.Screen());
 			Assert.Contains("label Food: 250", Host.Screen());
+			Assert.False(ESDatabaseManager.GetInstance().IsSavingExist());
+			Assert.True(ApplicationManager.GetInstance().IsTheFirstRun());
 
 			Play("click MenuButton", "wait 0.5", "click ExitButton");
 			Assert.True(Engine.QuitRequested);
@@ -298,20 +300,28 @@ namespace TowerDefence.Tests
 		}
 
 		[Fact]
-		public void QuitAndStartAgainRestoresTheSavedGame()
+		public void QuitAndStartAgainRestoresTheSavedGameAndItGoesOn()
 		{
-			RunThePlayer("click PlayButton\nwait 1\nclick HunterHut\nwait 0.5\nclick BuildButton\nwait 25\n"
-				+ "click Garden1\nwait 0.5\nclick BuildButton\nwait 6\nquit\n");
+			string before = RunThePlayer("click PlayButton\nwait 1\nclick HunterHut\nwait 0.5\nclick BuildButton\nwait 25\n"
+				+ "click TowerCell1A\nwait 0.5\nclick BastionButton\nwait 25\nclick TrapCell1\nwait 0.5\nclick PricklyBushButton\nwait 5\n"
+				+ "click Garden1\nwait 0.5\nclick BuildButton\nwait 6\nscreen\nquit\n");
 
-			string screen = RunThePlayer("click PlayButton\nwait 2\nscreen\nwait 30\nscreen\nquit\n");
+			string[] after = RunThePlayer("click PlayButton\nwait 2\nscreen\nwait 30\nscreen\nclick HunterButton1\nwait 0.5\nclick EasyButton\nwait 1\nscreen\nquit\n")
+				.Split("scene Main");
 
-			Assert.Contains("label Food: 200", screen);
-			Assert.Contains("building Hut1 Hut built", screen);
-			Assert.Contains("building HunterHut HunterHut built", screen);
-			Assert.Contains("technical level Second", screen);
+			string restored = after[1];
+			foreach (string seen in new[] { "label Food: 165", "technical level Third", "building HunterHut HunterHut built, level 0, villagers 1",
+				"HunterHutVillagerRole, Spear", "button HunterButton1", "tower Bastion(Clone) Bastion built", "cell TowerCell1A Tower taken",
+				"trap PricklyBush(Clone)", "cell TrapCell1 Trap taken" })
+			{
+				Assert.Contains(seen, before);
+				Assert.Contains(seen, restored);
+			}
+			Assert.Equal(2, restored.Split('\n').Count(l => l.StartsWith("villager ")));
 			// The garden left in the middle of its build is taken up again and finished.
-			Assert.Contains("ResumeCreateBuildingRole", screen);
-			Assert.Contains("building Garden1 Garden built", screen);
+			Assert.Contains("ResumeCreateBuildingRole", restored);
+			Assert.Contains("building Garden1 Garden built", after[2]);
+			Assert.Contains("label FoodInCave: 90", after[3]);
 		}
 
 		[Fact]

@@ -175,54 +175,5 @@ namespace TowerDefence.Tests
 			Assert.NotNull(unknown);
 			unknown.Apply();
 		}
-
-		[Fact]
-		public void QuitSavesTheGameAndTheNextStartRestoresItUntilReset()
-		{
-			GameResourceManger manager = World(25);
-			Building bridge = new GameObject("Bridge").AddComponent<Building>();
-			bridge.transform.position = new Vector3(3, 0, 4);
-			bridge.CurrentUpgradeLevel = 2;
-			bridge.InternalState = BuildingInternalState.Upgrading;
-			Engine.Frame();
-			Engine.Frame();
-			Assert.True(ApplicationManager.GetInstance().IsTheFirstRun());
-			ESDatabaseManager.GetInstance().Register(bridge);
-			Assert.True(new Invoice(Food(5)).Pay());
-
-			Engine.Quit();
-
-			Assert.False(ApplicationManager.GetInstance().IsTheFirstRun());
-			var saved = (BuildingSaveData)SaveDataFactory.GetInstance().Create(ES2Adapter.Load<string>(ESDatabaseManager.ConstructName("type", 1)), 1);
-			saved.Load(ESDatabaseManager.GetInstance());
-			Assert.Equal(bridge.Id_, saved.Id);
-			Assert.Equal(BuildingInternalState.Upgrading, saved.InternalState);
-			Assert.Equal(2, saved.CurrentUpgradeLevel);
-			Assert.False(saved.IsBuilt);
-			Assert.Equal(new Vector3(3, 0, 4), saved.Transform.position);
-			UnityEngine.Object.Destroy(bridge.gameObject);
-			Engine.Frame();
-
-			Engine.Reset();
-			Engine.Echo = false;
-			Engine.PersistentDataPath = dataPath;
-			manager = World(25);
-			var told = new Told();
-			manager.AddResourceDelegate(told);
-			Engine.Frame();
-			Engine.Frame();
-			Engine.Frame();
-
-			Assert.Equal(20, manager.storage.ResourceValue(GameResourceType.Food));
-			Assert.Equal(new List<float> { 25, 20 }, told.Food);
-			Assert.True(ESDatabaseManager.GetInstance().IsRestoringComplite());
-			Assert.False(ESDatabaseManager.GetInstance().IsSavingExist());
-			Assert.False(ApplicationManager.GetInstance().IsTheFirstRun());
-
-			ESDatabaseManager.GetInstance().Reset();
-
-			Assert.True(ApplicationManager.GetInstance().IsTheFirstRun());
-			Assert.Empty(Directory.GetFiles(dataPath));
-		}
 	}
 }

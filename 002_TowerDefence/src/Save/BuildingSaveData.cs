@@ -25,6 +25,13 @@ namespace TowerDefence.Save {
 			return Type();
 		}
 
+		/// <summary>
+		/// Towers and traps come from the prefabs of their building infos.
+		/// </summary>
+		protected override GameUnit spawn(string prefab) {
+			return spawn("Towers", BuildingsGlobal.GetInstance().GetPrefab(prefab));
+		}
+
 		public override void Save(IDatabaseManager manager) {
 			base.Save(manager);
 			manager.Save(constractName(IS_BUILT_TAG), IsBuilt);

@@ -55,11 +55,33 @@ namespace TowerDefence.Save {
 				return;
 			}
 			GameUnit unit = GameUnit.FindGameUnit(id);
-			// Saved state is applied only to an existing, active unit with the same id. No unit is
-			// created from the prefab name here.
+			// A unit spawned while playing is not in the scene after a restart: it is spawned again
+			// from its prefab. Saved state is applied only to an active unit with the same id.
+			if (unit == null) {
+				unit = spawn(prefabName.Replace("(Clone)", string.Empty));
+			}
 			if (unit != null && unit.active) {
 				unit.Restore(this);
 			}
+		}
+
+		/// <summary>
+		/// The unit brought back from the named prefab; null where the saved unit has none.
+		/// </summary>
+		protected virtual GameUnit spawn(string prefab) {
+			return null;
+		}
+
+		/// <summary>
+		/// Spawns the prefab through the pool at the saved place and gives it the saved id.
+		/// </summary>
+		protected GameUnit spawn(string poolName, GameObject prefab) {
+			if (prefab == null) {
+				return null;
+			}
+			GameUnit unit = PoolManager.GetInstance().Pools[poolName].Spawn(prefab, transform.position, transform.rotation).GetComponent<GameUnit>();
+			unit.Id_ = id;
+			return unit;
 		}
 
 		public virtual bool CanBeSaved(IDatabaseManager manager) {

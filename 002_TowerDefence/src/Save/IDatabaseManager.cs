@@ -1,6 +1,7 @@
 namespace TowerDefence.Save {
 	public interface IDatabaseManager {
 		bool Register(IDatabaseItem item);
+		void UnRegister(IDatabaseItem item);
 		void Reset();
 		void Save<T>(string name, T value);
 		bool CanLoad(string name);

@@ -20,6 +20,11 @@ namespace TowerDefence.Save {
 			return Type();
 		}
 
+		protected override GameUnit spawn(string prefab) {
+			VillagersManager villagers = VillagersManager.GetInstance();
+			return spawn("Villagers", villagers.WomanVilager.name == prefab ? villagers.WomanVilager : villagers.ManVilager);
+		}
+
 		public override void Save(IDatabaseManager manager) {
 			base.Save(manager);
 			manager.Save(constractName(BELONGS_TO_TAG), BelongsTo != null ? BelongsTo.Id_ : string.Empty);

@@ -71,6 +71,19 @@ namespace TowerDefence.Units
 			initilalized=true;
 		}
 
+		/// <summary>
+		/// A building spawned from a pool (a tower or a trap) is saved while it stands.
+		/// </summary>
+		public void OnSpawn()
+		{
+			TowerDefence.Save.DatabaseManagerFactory.GetDefaultDatabaseManager().Register(this);
+		}
+
+		public void OnDespawn()
+		{
+			TowerDefence.Save.DatabaseManagerFactory.GetDefaultDatabaseManager().UnRegister(this);
+		}
+
 
 
 
@@ -460,7 +473,7 @@ namespace TowerDefence.Units
 
 			TowerDefence.Save.IDatabaseManager dbManager = TowerDefence.Save.DatabaseManagerFactory.GetDefaultDatabaseManager ();
 			// Build, upgrade and destroy jobs are scheduled only once the database reports that
-			// restoring is complete and the restored homes have brought a villager to take them.
+			// restoring is complete and the restored villagers have started, so one can take them.
 			while(!dbManager.IsRestoringComplite() || (actualData.InternalState!=BuildingInternalState.None && VillagersManager.GetInstance().VillagersCount()==0))
 			{
 				yield return new WaitForEndOfFrame();

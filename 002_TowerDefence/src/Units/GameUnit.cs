@@ -62,6 +62,10 @@ namespace TowerDefence.Units {
 			// of 1 with DefaultHealth_ = 1.
 			MaxHealth = getDefaultMaxHealth();
 			Health = MaxHealth;
+			// A clone carries its prefab's id, so every clone after the first takes one of its own.
+			if (FindGameUnit(Id_) != null) {
+				Id_ = System.Guid.NewGuid().ToString();
+			}
 			units.Add(this);
 		}
 

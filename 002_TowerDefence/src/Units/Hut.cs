@@ -23,8 +23,8 @@ namespace TowerDefence.Units {
 		}
 
 		/// <summary>
-		/// The parameter is true when loading a saved state. No villager is saved, so a restored
-		/// home brings its villagers as a fresh build does.
+		/// The parameter is true when loading a saved state, so "!restore" marks only a fresh build
+		/// as new for the villager system.
 		/// </summary>
 		public override void WasBuilt(bool restore)
 		{
@@ -37,7 +37,7 @@ namespace TowerDefence.Units {
 			// Notified after base.WasBuilt, so the home is fully built when the villager system
 			// reacts.
 			VillagersManager.GetInstance()
-				.OnHomeCreated(this, true);
+				.OnHomeCreated(this, !restore);
 		}
 
 		/// <summary>

@@ -47,10 +47,9 @@ namespace TowerDefence.Units {
 			transitionalNode1.Connect (node1);
 			transitionalNode2.Connect (node2);
 			base.WasBuilt (resotre);
-			// Runs last, after links and base build; a restored home brings its villagers too, as
-			// no villager is saved.
+			// Runs last, after links and base build; "!resotre" flags only a fresh build as new.
 			VillagersManager.GetInstance()
-				.OnHomeCreated(this, true);
+				.OnHomeCreated(this, !resotre);
 		}
 
 		public override void Upgrade()

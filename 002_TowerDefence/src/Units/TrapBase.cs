@@ -33,6 +33,15 @@ namespace TowerDefence.Units
 			enemy.Handler.OnLost(this);
 		}
 
+		/// <summary>
+		/// A trap is never built by a villager, so a restored one takes its cell here.
+		/// </summary>
+		protected override void restoreComplite()
+		{
+			takeCell();
+			base.restoreComplite();
+		}
+
 		private Enemy enemyOf(Collider col)
 		{
 			Transform parent = col.gameObject.transform.parent;

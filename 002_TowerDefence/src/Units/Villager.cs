@@ -136,6 +136,9 @@ namespace TowerDefence.Units
             // fail. Register replaces any handler the manager already holds for this villager.
             handler = VillagersManager.GetInstance().Register(this);
             handler.OnActorAdded(this);
+
+            IDatabaseManager db = DatabaseManagerFactory.GetDefaultDatabaseManager();
+            db.Register(this);
         }
 		#endregion
 
@@ -482,7 +485,6 @@ namespace TowerDefence.Units
         /// </summary>
         public override void Restore(ISaveData saveData)
         {
-            restoreComplite = false;
             StartCoroutine(restore(saveData));
         }
 #endregion
@@ -544,8 +546,8 @@ namespace TowerDefence.Units
 
         /// <summary>
         /// VillagersManager.resumeTask polls this every frame and holds resumed tasks until it
-        /// becomes true. Only a villager the save restores waits; the others are complete.
+        /// becomes true.
         /// </summary>
-        private bool restoreComplite = true;
+        private bool restoreComplite = false;
     }
 }
