@@ -13,55 +13,8 @@ namespace TowerDefence.Tests
 	/// <summary>
 	/// The jobs of the game, each driven from the start with the commands a player types.
 	/// </summary>
-	public class JobTests : IDisposable
+	public class JobTests : SceneTest
 	{
-		readonly string data = Path.Combine(Path.GetTempPath(), "td-jobs-" + Guid.NewGuid().ToString("N"));
-
-		public JobTests()
-		{
-			Engine.Reset();
-			Engine.Echo = false;
-			Directory.CreateDirectory(data);
-			Engine.PersistentDataPath = data;
-			Scenes.Register();
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(data, true);
-		}
-
-		/// <summary>
-		/// Runs the commands; each must be taken (no "nothing named ..." or "... is disabled" answer)
-		/// and the game must throw nothing.
-		/// </summary>
-		static void Play(params string[] commands)
-		{
-			foreach (string command in commands) Assert.Null(Host.Execute(command));
-			Assert.Empty(Engine.Exceptions);
-		}
-
-		static void Start()
-		{
-			Engine.LoadScene(Scenes.First);
-			Engine.Frame();
-			Play("click PlayButton", "wait 1");
-		}
-
-		static void Build(string target, string button, float seconds)
-		{
-			Play("click " + target, "wait 0.5", "click " + button, "wait " + seconds);
-		}
-
-		static string[] Lines(string prefix)
-		{
-			return Host.Screen().Split('\n').Where(l => l.StartsWith(prefix)).ToArray();
-		}
-
-		static GameTechnicalLevel Level { get { return TechnicalLevelManger.GetInstance().TheLevel; } }
-
-		static float Food { get { return GameResourceManger.GetInstance().storage.ResourceValue(GameResourceType.Food); } }
-
 		/// <summary>
 		/// Hunter hut, garden, the bridge to the second platform, its hut and the stonework: every food
 		/// the start gives but 50.
