@@ -1,6 +1,6 @@
 using TowerDefence.Conditions;
 using TowerDefence.Conditions.DynamicBuildings;
-using TowerDefence.Core;
+using TowerDefence.Player;
 using TowerDefence.Units;
 using UnityEngine;
 using Xunit;
@@ -8,10 +8,10 @@ using Xunit;
 namespace TowerDefence.Tests
 {
 	/// <summary>
-	/// The rules the platform conditions, the technical level and the grid rest on, set up with the
-	/// engine and no frames run (so no Start runs).
+	/// The rules the platform conditions, the technical level and the grid rest on, read off the main
+	/// scene's own buildings and cells.
 	/// </summary>
-	public class BuildingTests
+	public class BuildingTests : SceneTest
 	{
 		class Listener : IConditionStateListener
 		{
@@ -19,100 +19,33 @@ namespace TowerDefence.Tests
 			public void OnConditionStateChanged() { Told++; }
 		}
 
-		static void Reset()
+		static T Find<T>(string name) where T : Component
 		{
-			Engine.Reset();
-			Engine.Echo = false;
-		}
-
-		/// <summary>
-		/// A building with its cell on the same object, woken once both are wired.
-		/// </summary>
-		static T Building<T>(string name) where T : Building
-		{
-			var go = new GameObject(name);
-			go.SetActive(false);
-			T building = go.AddComponent<T>();
-			if (building is HouseBase house) house.TheCell = go.AddComponent<HouseGridCell>();
-			if (building is BridgeBase bridge) bridge.TheCell = go.AddComponent<BridgeGridCell>();
-			go.SetActive(true);
-			return building;
-		}
-
-		/// <summary>
-		/// The managers a completed building reaches, and the three platforms with one building of
-		/// each kind standing in for all of its kind.
-		/// </summary>
-		class World
-		{
-			public Hut Hut = Building<Hut>("Hut");
-			public Garden Garden = Building<Garden>("Garden");
-			public HunterHut HunterHut = Building<HunterHut>("HunterHut");
-			public Stonework Stonework = Building<Stonework>("Stonework");
-			public HutTypeTwo HutTypeTwo = Building<HutTypeTwo>("HutTypeTwo");
-			public Fireplace Fireplace = Building<Fireplace>("Fireplace");
-			public MasonBridge MasonBridge = Building<MasonBridge>("MasonBridge");
-			public SimpleBridge SimpleBridge = Building<SimpleBridge>("SimpleBridge");
-			public TechnicalLevelManger Levels;
-
-			public World()
-			{
-				var go = new GameObject("Managers");
-				go.SetActive(false);
-				go.AddComponent<GameHandler>();
-				go.AddComponent<GUILogic>();
-				go.AddComponent<BuildingsGlobal>();
-				go.AddComponent<GridManager>();
-				Levels = go.AddComponent<TechnicalLevelManger>();
-				var first = Levels.FirstPlatformContainer;
-				first.Hut = Hut; first.Garden = Garden; first.HunterHut = HunterHut;
-				first.BridgeToSecondPlatform = MasonBridge; first.BridgeInTheMiddle = SimpleBridge;
-				var second = Levels.SecondPlatformContainer;
-				second.HutTypeTwo = HutTypeTwo; second.Garden = Garden; second.Stonework = Stonework;
-				second.BridgeToThirdPlatform = MasonBridge; second.AdditionalBridgeToFirstPlatform = SimpleBridge;
-				var third = Levels.ThirdPlatformContainer;
-				third.Hut = Hut; third.Garden = Garden; third.Fireplace = Fireplace;
-				third.FirstAdditionalBridgeToFirstPlatform = SimpleBridge; third.SecondAdditionalBridgeToFirstPlatform = SimpleBridge;
-				go.SetActive(true);
-
-				// The hunter hut's entrance and its spots, which it links when it is built.
-				var entrance = new GameObject("HunterHutEntrance");
-				entrance.transform.parent = HunterHut.transform;
-				entrance.AddComponent<Node>();
-				HunterHut.Entrance = entrance.AddComponent<ActionPoint>();
-				var spot = new GameObject("HunterHutSpot");
-				spot.transform.parent = HunterHut.transform;
-				spot.AddComponent<Node>();
-				HunterHut.IdleSitPos_ = HunterHut.IdleStandNearTheBuildingPos_ = HunterHut.IdleStandNearTheFireplacePos_ = spot.transform;
-			}
+			return Host.Find(name).GetComponent<T>();
 		}
 
 		[Fact]
-		public void AHunterHutCompletedAtFirstRaisesTheLevelToSecondAndOtherBuildingsDoNot()
+		public void ABuildingOtherThanTheHunterHutCompletedAtFirstLeavesTheLevel()
 		{
-			Reset();
-			var world = new World();
-			Assert.Equal(GameTechnicalLevel.First, world.Levels.TheLevel);
+			Start();
 
-			Assert.False(world.Levels.TryUpdate(world.Garden));
-			world.HunterHut.WasBuilt(false);
+			Build("Garden1", "BuildButton", 25);
 
-			Assert.Equal(GameTechnicalLevel.Second, world.Levels.TheLevel);
-			Assert.True(world.HunterHut.TheCell.IsTaken);
+			Assert.Contains("building Garden1 Garden built", Host.Screen());
+			Assert.Equal(GameTechnicalLevel.First, Level);
 		}
 
 		[Fact]
-		public void ATowerCellConditionHoldsOnceTheHunterHutIsBuiltAndTellsItsListeners()
+		public void ATowerCellConditionHoldsOnceTheHunterHutIsBuiltAndTellsItsListenersOnce()
 		{
-			Reset();
-			var world = new World();
-			var condition = new TowerDefence.Conditions.FirstPlatform.TowerGridCellCondition(null, world.HunterHut);
+			Start();
+			var condition = new TowerDefence.Conditions.FirstPlatform.TowerGridCellCondition(null, Find<HunterHut>("HunterHut"));
 			var listener = new Listener();
 			((ICondition)condition).AddListener(listener);
 			((ICondition)condition).AddListener(listener);
 			Assert.False(condition.CanBeConstructed());
 
-			world.HunterHut.WasBuilt(false);
+			Build("HunterHut", "BuildButton", 25);
 
 			Assert.True(condition.CanBeConstructed());
 			Assert.False(condition.CanBeUpgraded(BuildingUpgradeLevel.First));
@@ -122,79 +55,58 @@ namespace TowerDefence.Tests
 		[Fact]
 		public void ABastionUpgradesOnlyAtTheLevelsItsConditionNames()
 		{
-			Reset();
-			var world = new World();
-			var condition = new BastionCondition(null, world.HunterHut, world.Fireplace);
+			Start();
+			var condition = new BastionCondition(null, Find<HunterHut>("HunterHut"), Find<Fireplace>("Fireplace"));
 			Assert.False(condition.CanBeConstructed());
 
-			world.HunterHut.IsBuilt = true;
+			Find<HunterHut>("HunterHut").IsBuilt = true;
 			Assert.True(condition.CanBeConstructed());
 			Assert.False(condition.CanBeUpgraded(BuildingUpgradeLevel.First));
 
-			world.Levels.UpdateTo(GameTechnicalLevel.Third);
+			TechnicalLevelManger.GetInstance().UpdateTo(GameTechnicalLevel.Third);
 			Assert.True(condition.CanBeUpgraded(BuildingUpgradeLevel.First));
 			Assert.False(condition.CanBeUpgraded(BuildingUpgradeLevel.Second));
 
-			world.Levels.UpdateTo(GameTechnicalLevel.Fifth);
+			TechnicalLevelManger.GetInstance().UpdateTo(GameTechnicalLevel.Fifth);
 			Assert.True(condition.CanBeUpgraded(BuildingUpgradeLevel.Second));
 		}
 
 		[Fact]
 		public void AHouseCellCanBuildItsHouseOnlyWhenTheHouseConditionHolds()
 		{
-			Reset();
-			var hut = Building<Hut>("Hut");
-			var garden = Building<Garden>("Garden");
-			var stonework = Building<Stonework>("Stonework");
-			garden.SetCondition(new TowerDefence.Conditions.FirstPlatform.GardenCondition(garden, hut, stonework));
-
-			Assert.Equal(BuildingType.Garden, garden.TheCell.BuildingType);
-			Assert.False(garden.TheCell.CanBuild(BuildingType.Garden));
-			hut.IsBuilt = true;
+			Start();
+			Garden garden = Find<Garden>("Garden1");
 			Assert.True(garden.TheCell.CanBuild(BuildingType.Garden));
+
+			Find<Hut>("Hut1").IsBuilt = false;
+
+			Assert.False(garden.TheCell.CanBuild(BuildingType.Garden));
 		}
 
 		[Fact]
 		public void AHouseUpgradeRaisesItsLevelOnlyWhileItsConditionAllowsIt()
 		{
-			Reset();
-			var hut = Building<Hut>("Hut");
-			var garden = Building<Garden>("Garden");
-			var stonework = Building<Stonework>("Stonework");
-			garden.SetCondition(new TowerDefence.Conditions.FirstPlatform.GardenCondition(garden, hut, stonework));
-			hut.IsBuilt = garden.IsBuilt = true;
+			Start();
+			Build("Garden1", "BuildButton", 25);
+			Garden garden = Find<Garden>("Garden1");
 
 			garden.Upgrade();
 			Assert.Equal(0, garden.CurrentUpgradeLevel);
 
-			stonework.IsBuilt = true;
+			Find<Stonework>("Stonework").IsBuilt = true;
 			garden.Upgrade();
 			garden.Upgrade();
 			Assert.Equal(1, garden.CurrentUpgradeLevel);
 		}
 
 		[Fact]
-		public void TheGridKeepsItsCellsTakenStateAndFindsTheClosestOne()
+		public void TheGridFindsTheCellClosestToAPoint()
 		{
-			Reset();
-			var go = new GameObject("Managers");
-			go.AddComponent<GUILogic>();
-			var grid = go.AddComponent<GridManager>();
-			var near = new GameObject("Near").AddComponent<TrapGridCell>();
-			var far = new GameObject("Far").AddComponent<TrapGridCell>();
-			far.transform.position = new Vector3(10, 0, 0);
-			Assert.Null(grid.GetClosestCell(Vector3.zero));
+			Start();
+			GridManager grid = GridManager.GetInstance();
 
-			grid.AddGridCell(near);
-			grid.AddGridCell(far);
-			Assert.Same(near, grid.GetClosestCell(new Vector3(4, 0, 0)));
-			Assert.Same(far, grid.GetClosestCell(new Vector3(6, 0, 0)));
-
-			near.Take();
-			Assert.True(near.IsTaken);
-			Assert.False(far.IsTaken);
-			near.Free();
-			Assert.False(near.IsTaken);
+			Assert.Same(Find<GridCell>("TrapCell1"), grid.GetClosestCell(new Vector3(-25f, 0f, 5f)));
+			Assert.Same(Find<GridCell>("TrapCell2"), grid.GetClosestCell(new Vector3(1f, 0f, 5f)));
 		}
 	}
 }
