@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using TowerDefence.Core;
 using TowerDefence.Player;
-using TowerDefence.Save;
-using TowerDefence.Units;
 using UnityEngine;
 using Xunit;
 
