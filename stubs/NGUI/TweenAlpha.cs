@@ -1,4 +1,4 @@
-// Stand-in for NGUI's TweenAlpha: moves a panel's alpha to a target over a duration of game time.
+// Stand-in for NGUI's UITweener (the duration and the elapsed share of it) and TweenAlpha: moves a panel's alpha to a target over a duration of game time.
 using UnityEngine;
 
 public class UITweener : MonoBehaviour

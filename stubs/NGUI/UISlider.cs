@@ -3,25 +3,19 @@ using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	public delegate void OnValueChange(float val);
-
 	public GameObject eventReceiver;
-	public string functionName = "OnSliderChange";
-	public OnValueChange onValueChange;
+	public string functionName;
 
 	float mValue = 1f;
 
+	/// <summary>Kept between 0 and 1; setting it sends the value to functionName on eventReceiver, when there is one.</summary>
 	public float sliderValue
 	{
 		get { return mValue; }
 		set
 		{
-			float val = Mathf.Clamp01(value);
-			if (mValue == val) return;
-			mValue = val;
-			if (onValueChange != null) onValueChange(val);
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-				eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
+			mValue = Mathf.Clamp01(value);
+			if (eventReceiver != null) eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

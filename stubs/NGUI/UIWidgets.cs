@@ -16,13 +16,9 @@ public class UISprite : UIWidget
 	{
 		Simple,
 		Sliced,
-		Tiled,
-		Filled,
 	}
 
-	Type mType = Type.Simple;
-
-	public virtual Type type { get { return mType; } set { mType = value; } }
+	public virtual Type type { get { return Type.Simple; } }
 }
 
 public class UIPanel : MonoBehaviour

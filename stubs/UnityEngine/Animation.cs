@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy UnityEngine.Animation and AnimationClip: clips by name, and a clip that plays for its length in scaled game time (nothing moves).
+// Stand-in for Unity's legacy UnityEngine.Animation and AnimationClip: clips by name, and a clip that plays for its length in game time (nothing moves).
 using System;
 using System.Collections.Generic;
 
@@ -24,17 +24,12 @@ namespace UnityEngine
         [NonSerialized] AnimationClip playing;
         [NonSerialized] double startTime;
 
-        /// <summary>The default clip, played by Play().</summary>
-        public AnimationClip clip { get; set; }
-
-        /// <summary>True until a non-looping clip's length has passed since Play; Loop, PingPong and ClampForever play on.</summary>
+        /// <summary>True until the clip's length has passed since Play.</summary>
         public bool isPlaying
         {
             get
             {
                 if (playing == null) return false;
-                WrapMode w = playing.wrapMode;
-                if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) return true;
                 if (Engine.time - startTime + 1e-6 < playing.length) return true;
                 playing = null;
                 return false;
@@ -54,11 +49,6 @@ namespace UnityEngine
             return s != null ? s.clip : null;
         }
 
-        public bool Play()
-        {
-            return Play(clip);
-        }
-
         public bool Play(string animation)
         {
             AnimationClip c = GetClip(animation);
@@ -67,12 +57,6 @@ namespace UnityEngine
                 Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
                 return false;
             }
-            return Play(c);
-        }
-
-        bool Play(AnimationClip c)
-        {
-            if (c == null) return false;
             playing = c;
             startTime = Engine.time;
             return true;

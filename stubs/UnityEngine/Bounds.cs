@@ -1,79 +1,33 @@
 // Stand-in for Unity's UnityEngine.Bounds (an axis-aligned box).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Bounds
     {
-        Vector3 m_Center;
-        Vector3 m_Extents;
+        Vector3 m_Min;
+        Vector3 m_Max;
 
         public Bounds(Vector3 center, Vector3 size)
         {
-            m_Center = center;
-            m_Extents = size * 0.5f;
+            m_Min = center - size * 0.5f;
+            m_Max = center + size * 0.5f;
         }
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-        public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+        public Vector3 center { get { return (m_Min + m_Max) * 0.5f; } }
+        public Vector3 size { get { return m_Max - m_Min; } }
 
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
-        }
-
+        /// <summary>Grows the box to take the point in.</summary>
         public void Encapsulate(Vector3 point)
         {
-            Vector3 lo = min, hi = max;
-            SetMinMax(new Vector3(Mathf.Min(lo.x, point.x), Mathf.Min(lo.y, point.y), Mathf.Min(lo.z, point.z)),
-                new Vector3(Mathf.Max(hi.x, point.x), Mathf.Max(hi.y, point.y), Mathf.Max(hi.z, point.z)));
+            m_Min = new Vector3(Mathf.Min(m_Min.x, point.x), Mathf.Min(m_Min.y, point.y), Mathf.Min(m_Min.z, point.z));
+            m_Max = new Vector3(Mathf.Max(m_Max.x, point.x), Mathf.Max(m_Max.y, point.y), Mathf.Max(m_Max.z, point.z));
         }
 
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.min);
-            Encapsulate(bounds.max);
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
+        /// <summary>True when the boxes overlap or touch.</summary>
         public bool Intersects(Bounds bounds)
         {
-            Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;
-            return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
-        }
-
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
-
-        public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents; }
-        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Bounds)) return false;
-            Bounds b = (Bounds)other;
-            return m_Center.Equals(b.m_Center) && m_Extents.Equals(b.m_Extents);
-        }
-
-        public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
+            return m_Min.x <= bounds.m_Max.x && bounds.m_Min.x <= m_Max.x
+                && m_Min.y <= bounds.m_Max.y && bounds.m_Min.y <= m_Max.y
+                && m_Min.z <= bounds.m_Max.z && bounds.m_Min.z <= m_Max.z;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
 
     /// <summary>
     /// A running routine. null or any other yielded value waits for the next frame's coroutine step;
-    /// WaitForSeconds waits scaled time; WaitForEndOfFrame waits for this frame's end (the next frame's
+    /// WaitForSeconds waits game time; WaitForEndOfFrame waits for this frame's end (the next frame's
     /// when yielded at the end of a frame); a Coroutine waits until that one has finished.
     /// </summary>
     public sealed class Coroutine : YieldInstruction

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         internal enum Phase { Idle, Start, Physics, Mouse, Update, Coroutines, LateUpdate, EndOfFrame, Deferred }
 
-        public static float FrameTime = 1f / 30f;
+        const float FrameTime = 1f / 30f;
         public static bool Echo = true;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -31,10 +31,9 @@ namespace UnityEngine
         internal static int frameCount;
         internal static double time;
         internal static float deltaTime;
-        internal static float timeScale = 1f;
 
         static readonly bool[] pendingDown = new bool[3], pendingUp = new bool[3];
-        internal static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3], mouseHeld = new bool[3];
+        internal static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
         static readonly HashSet<string> pendingKeys = new HashSet<string>();
         internal static readonly HashSet<string> keysDown = new HashSet<string>();
 
@@ -132,14 +131,12 @@ namespace UnityEngine
         public static void Frame()
         {
             frameCount++;
-            deltaTime = FrameTime * timeScale;
+            deltaTime = FrameTime;
             time += deltaTime;
             for (int b = 0; b < 3; b++)
             {
                 mouseDown[b] = pendingDown[b];
                 mouseUp[b] = pendingUp[b];
-                if (mouseDown[b]) mouseHeld[b] = true;
-                if (mouseUp[b]) mouseHeld[b] = false;
                 pendingDown[b] = pendingUp[b] = false;
             }
             keysDown.UnionWith(pendingKeys);
@@ -194,17 +191,12 @@ namespace UnityEngine
                 if (mb.started && mb.enabledSent && !mb.destroyed) Messages.Send(mb, message);
         }
 
-        /// <summary>Frames until that much scaled game time has passed (at least one); stops once quit is requested.</summary>
+        /// <summary>Frames until that much game time has passed (at least one); stops once quit is requested.</summary>
         public static void Run(float seconds)
         {
             double end = time + seconds;
-            int frames = 0, max = (int)Math.Ceiling(seconds / FrameTime);
-            do
-            {
-                Frame();
-                frames++;
-            }
-            while (!QuitRequested && (timeScale > 0f ? time + 1e-6 < end : frames < max));
+            do Frame();
+            while (!QuitRequested && time + 1e-6 < end);
         }
 
         /// <summary>As Application.Quit, processed now: OnApplicationQuit to every behaviour.</summary>
@@ -256,12 +248,10 @@ namespace UnityEngine
             frameCount = 0;
             time = 0;
             deltaTime = 0f;
-            timeScale = 1f;
             Array.Clear(pendingDown, 0, 3);
             Array.Clear(pendingUp, 0, 3);
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseUp, 0, 3);
-            Array.Clear(mouseHeld, 0, 3);
             pendingKeys.Clear();
             keysDown.Clear();
             MousePosition = Vector3.zero;

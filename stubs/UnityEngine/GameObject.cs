@@ -136,11 +136,6 @@ namespace UnityEngine
             if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
         static void ActiveSubtree(GameObject go, List<GameObject> list)
         {
             if (!go.activeInHierarchy) return;

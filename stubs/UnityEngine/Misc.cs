@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Advanced by Engine.Frame: time is the scaled time at the frame's start.</summary>
+    /// <summary>Advanced by Engine.Frame: time is the game time at the frame's start. Nothing scales time, so timeScale is 1.</summary>
     public static class Time
     {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
+        public static float timeScale { get { return 1f; } }
     }
 
     /// <summary>Set by the host (Engine.MousePosition, MouseDown, MouseUp, KeyDown); the Down/Up edges last one frame.</summary>
@@ -17,19 +17,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Engine.MousePosition; } }
         public static bool GetMouseButtonDown(int button) { return Engine.mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return Engine.mouseUp[button]; }
-        public static bool GetMouseButton(int button) { return Engine.mouseHeld[button]; }
         public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name); }
-        public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(KeyName(key)); }
 
-        /// <summary>Unity's key names: "space", "1", "a", "up", "mouse 0".</summary>
-        static string KeyName(KeyCode key)
-        {
-            string s = key.ToString();
-            if (s.StartsWith("Alpha")) return s.Substring(5);
-            if (s.EndsWith("Arrow")) return s.Substring(0, s.Length - 5).ToLowerInvariant();
-            if (s.StartsWith("Mouse")) return "mouse " + s.Substring(5);
-            return s.ToLowerInvariant();
-        }
+        /// <summary>By the key's name in lower case: KeyCode.Space is "space".</summary>
+        public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key.ToString().ToLowerInvariant()); }
     }
 
     public struct LayerMask
@@ -53,7 +44,6 @@ namespace UnityEngine
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material()); }
-            set { m_Material = value; }
         }
 
         /// <summary>The world axis-aligned box of the mesh, scaled by the transform.</summary>

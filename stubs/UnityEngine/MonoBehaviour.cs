@@ -61,12 +61,7 @@ namespace UnityEngine
             routines.Clear();
         }
 
-        public void Invoke(string methodName, float time)
-        {
-            Engine.invokes.Add(new InvokeEntry(this, methodName, Engine.time + time, -1f));
-        }
-
-        /// <summary>Calls the method after time seconds, then every repeatRate seconds (scaled time).</summary>
+        /// <summary>Calls the method after time seconds, then every repeatRate seconds (game time).</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new InvokeEntry(this, methodName, Engine.time + time, repeatRate));

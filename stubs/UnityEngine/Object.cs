@@ -39,14 +39,9 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         /// <summary>Deep clone of a GameObject's hierarchy (or of a Component's GameObject, returning the cloned component).</summary>
-        public static Object Instantiate(Object original)
-        {
-            return Serialization.Instantiate(original, false, default(Vector3), default(Quaternion));
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Serialization.Instantiate(original, true, position, rotation);
+            return Serialization.Instantiate(original, position, rotation);
         }
 
         /// <summary>Destroyed at the end of the frame (OnDisable, OnDestroy); compares equal to null from then on.</summary>

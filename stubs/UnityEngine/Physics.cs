@@ -14,20 +14,16 @@ namespace UnityEngine
             m_Direction = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-        public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
+        public Vector3 origin { get { return m_Origin; } }
+        public Vector3 direction { get { return m_Direction; } }
     }
 
     public struct RaycastHit
     {
         internal Vector3 m_Point;
-        internal float m_Distance;
         internal Collider m_Collider;
 
         public Vector3 point { get { return m_Point; } }
-        public float distance { get { return m_Distance; } }
         public Collider collider { get { return m_Collider; } }
 
         /// <summary>The attached Rigidbody's transform if there is one, else the collider's.</summary>
@@ -42,12 +38,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No forces or gravity are simulated; the values are only kept.</summary>
+    /// <summary>No forces or gravity are simulated.</summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
     }
 
     public abstract class Collider : Component
@@ -205,7 +198,6 @@ namespace UnityEngine
                 if ((object)hit.m_Collider != null && d == best) continue;
                 best = d;
                 hit.m_Collider = c;
-                hit.m_Distance = d;
                 hit.m_Point = origin + direction * d;
             }
             return (object)hit.m_Collider != null;

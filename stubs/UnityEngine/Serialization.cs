@@ -61,7 +61,7 @@ namespace UnityEngine
                 }
         }
 
-        internal static Object Instantiate(Object original, bool place, Vector3 position, Quaternion rotation)
+        internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The thing you want to instantiate is null.");
             GameObject source = original as GameObject;
@@ -72,8 +72,8 @@ namespace UnityEngine
             foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
                 if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
             root.name = source.name + "(Clone)";
-            root.transform.position = place ? position : source.transform.position;
-            root.transform.rotation = place ? rotation : source.transform.rotation;
+            root.transform.position = position;
+            root.transform.rotation = rotation;
             if (root.m_Active) Engine.Activate(root);
             return (Object)map[original];
         }

@@ -6,8 +6,4 @@ public class iTween
 	public static void DrawLine(Transform[] line, Color color)
 	{
 	}
-
-	public static void DrawLine(Vector3[] line, Color color)
-	{
-	}
 }
