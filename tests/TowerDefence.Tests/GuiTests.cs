@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TowerDefence.Core;
 using TowerDefence.Player;
@@ -9,8 +11,21 @@ using Xunit;
 
 namespace TowerDefence.Tests
 {
-	public class GuiTests
+	public class GuiTests : IDisposable
 	{
+		readonly string data = Path.Combine(Path.GetTempPath(), "td-gui-" + Guid.NewGuid().ToString("N"));
+
+		public GuiTests()
+		{
+			Directory.CreateDirectory(data);
+			Engine.PersistentDataPath = data;
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(data, true);
+		}
+
 		static GUILogic Logic()
 		{
 			Engine.Reset();
@@ -20,57 +35,20 @@ namespace TowerDefence.Tests
 			return new GameObject("GUI").AddComponent<GUILogic>();
 		}
 
-		static T Off<T>(string name) where T : MonoBehaviour
-		{
-			T c = new GameObject(name).AddComponent<T>();
-			c.enabled = false;
-			return c;
-		}
-
 		/// <summary>
-		/// GUILogic after its Start, with the objects that Start reads; those are disabled, so only their Awake runs.
+		/// The GUI of the host's main scene, started as the player starts it.
 		/// </summary>
 		static GUIImpl Gui()
 		{
-			GUILogic logic = Logic();
-			SceneKit.Cameras();
-			new GameObject("Static").AddComponent<StaticVariables>();
-			new GameObject("Tower Manager");
-			GUIImpl gui = Off<GUIImpl>("GUIImpl");
-			gui.buildingUI.HunterFirstButton = new GameObject("HunterFirstButton");
-			gui.buildingUI.HunterSecondButton = new GameObject("HunterSecondButton");
-			gui.fightingUI.RaisedFoodCount = SceneKit.Label("RaisedFoodCount", "", null);
-			Off<GameHandler>("Game Manager");
-			Off<GameResourceManger>("Resources");
-			Off<Cave>("Cave");
-			Off<TowersManager>("Towers");
-			GameObject hunterHut = new GameObject("HunterHut");
-			hunterHut.SetActive(false);
-			HunterHut hut = hunterHut.AddComponent<HunterHut>();
-			hut.TheCell = Off<HouseGridCell>("HunterHutCell");
-			hut.enabled = false;
-			hunterHut.SetActive(true);
-			Off<WaveManager>("Wave Manager");
-			logic.errorText = SceneKit.Label("ErrorText", "", null);
-			logic.errorText.gameObject.SetActive(false);
-
-			gui.menuPanel.Instance = Panel("MenuPanel");
-			gui.menuPanel.CancelButton = SceneKit.Button("MenuCancel", "Cancel", gui.menuPanel.Instance);
-			gui.menuPanel.Init();
-			gui.settingsPanel.Instance = Panel("SettingsPanel");
-			gui.settingsPanel.CancelButton = SceneKit.Button("SettingsCancel", "Cancel", gui.settingsPanel.Instance);
-			gui.settingsPanel.Init();
+			Engine.Reset();
+			Engine.Echo = false;
+			Scenes.Register();
+			Engine.LoadScene(Scenes.First);
 			Engine.Frame();
+			Assert.Null(Host.Execute("click PlayButton"));
+			Engine.Run(1f);
 			Assert.Empty(Engine.Exceptions);
-			return gui;
-		}
-
-		static GameObject Panel(string name)
-		{
-			GameObject go = new GameObject(name);
-			go.AddComponent<UIPanel>();
-			go.SetActive(false);
-			return go;
+			return GUILogic.GetInstance().GetComponent<GUIImpl>();
 		}
 
 		static BuildingRootPanel RootPanel()
@@ -219,7 +197,7 @@ namespace TowerDefence.Tests
 			Assert.True(gui.settingsPanel.Instance.activeSelf);
 			Assert.True(GlobalGameContext.GetInstance().IsMenuDisplayed);
 
-			Assert.Null(Host.Execute("click SettingsCancel"));
+			Assert.Null(Host.Execute("click SettingsCancelButton"));
 			Engine.Run(0.3f);
 
 			Assert.False(gui.settingsPanel.Instance.activeSelf);

@@ -24,9 +24,6 @@ namespace TowerDefence.Core {
         }
 
         public bool IfResourcesEnough(List<GameResource> prices) {
-            if (prices == null) {
-                return true;
-            }
             foreach (GameResource price in prices) {
                 if (ResourceValue(price.Type) < price.Amount) {
                     return false;

@@ -10,12 +10,11 @@ namespace TowerDefence.Core {
         private List<GameResource> prices;
 
         public Invoice(List<GameResource> prices) {
-            this.prices = prices ?? new List<GameResource>();
+            this.prices = prices;
         }
 
         public static bool CanBeInvoiced(List<GameResource> prices) {
-            GameResourceManger manager = GameResourceManger.GetInstance();
-            return manager != null && manager.IfResourcesEnough(prices);
+            return GameResourceManger.GetInstance().IfResourcesEnough(prices);
         }
 
         public List<GameResource> GetPrices() {

@@ -68,11 +68,6 @@ namespace TowerDefence.UI
         /// </summary>
         protected void associateButton(GameObject button, ICommand command)
         {
-            if (button == null)
-            {
-                Debug.LogWarning("GUI button for " + command.GetType().Name + " not set");
-                return;
-            }
             if (buttons == null)
             {
                 buttons = new List<KeyValuePair<GameObject, ICommand>>();
