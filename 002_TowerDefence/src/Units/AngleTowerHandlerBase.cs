@@ -17,7 +17,8 @@ namespace TowerDefence.Units
         protected delegate void ExecFunc();
 
         /// <summary>
-        /// Set on end or break so that a pending waitFor loop exits instead of polling forever.
+        /// Lets a pending waitFor loop exit instead of polling forever. OnRoleBreaked sets it;
+        /// OnRoleEnded sets it to the role's IsEnded, so a loop pass's report clears it.
         /// </summary>
         protected bool ended;
 

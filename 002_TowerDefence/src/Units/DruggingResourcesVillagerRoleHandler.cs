@@ -120,7 +120,8 @@ namespace TowerDefence.Units
                 if (theRole != null)
                 {
                     Cave.GetInstance().RemoveDelegate(this);
-                    // Stop no longer reaches this handler, so the profession is given back here.
+                    // Stopping the role does not call this handler back, so the profession is
+                    // given back here first.
                     OnActorRemoved(theRole.Actor);
                     theRole.Stop();
                 }
