@@ -3,9 +3,9 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	/// <summary>GameObject.SetActive on the object; a missing one is skipped.</summary>
+	/// <summary>The same as the object's own SetActive.</summary>
 	public static void SetActive(GameObject go, bool state)
 	{
-		if (go != null) go.SetActive(state);
+		go.SetActive(state);
 	}
 }
