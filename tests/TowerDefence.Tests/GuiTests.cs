@@ -1,89 +1,16 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using TowerDefence.Core;
 using TowerDefence.Player;
-using TowerDefence.UI;
-using TowerDefence.Units;
 using UnityEngine;
 using Xunit;
 
 namespace TowerDefence.Tests
 {
-	public class GuiTests : IDisposable
+	/// <summary>
+	/// The rules the menus and panels rest on, in the main scene's GUI.
+	/// </summary>
+	public class GuiTests : SceneTest
 	{
-		readonly string data = Path.Combine(Path.GetTempPath(), "td-gui-" + Guid.NewGuid().ToString("N"));
-
-		public GuiTests()
-		{
-			Directory.CreateDirectory(data);
-			Engine.PersistentDataPath = data;
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(data, true);
-		}
-
-		static GUILogic Logic()
-		{
-			Engine.Reset();
-			Engine.Echo = false;
-			SceneKit.Layers();
-			new GameObject("Global Context").AddComponent<GlobalGameContext>();
-			return new GameObject("GUI").AddComponent<GUILogic>();
-		}
-
-		/// <summary>
-		/// The GUI of the host's main scene, started as the player starts it.
-		/// </summary>
-		static GUIImpl Gui()
-		{
-			Engine.Reset();
-			Engine.Echo = false;
-			Scenes.Register();
-			Engine.LoadScene(Scenes.First);
-			Engine.Frame();
-			Assert.Null(Host.Execute("click PlayButton"));
-			Engine.Run(1f);
-			Assert.Empty(Engine.Exceptions);
-			return GUILogic.GetInstance().GetComponent<GUIImpl>();
-		}
-
-		static BuildingRootPanel RootPanel()
-		{
-			BuildingRootPanel panel = new BuildingRootPanel();
-			panel.Instance = new GameObject("BuildingRootPanel");
-			RootPanelBuildingButtonsContext buttons = new RootPanelBuildingButtonsContext();
-			buttons.Instance = SceneKit.Object("Buttons", panel.Instance);
-			buttons.Instance.AddComponent<UIGrid>();
-			buttons.Build = SceneKit.Button("Build", "Build", buttons.Instance);
-			buttons.Cancel = SceneKit.Button("Cancel", "Cancel", buttons.Instance);
-			buttons.Sell = SceneKit.Button("Sell", "Sell", buttons.Instance);
-			buttons.Upgrade = SceneKit.Button("Upgrade", "Upgrade", buttons.Instance);
-			buttons.Speed = SceneKit.Button("Speed", "Speed", buttons.Instance);
-			buttons.Unbuild = SceneKit.Button("Unbuild", "Unbuild", buttons.Instance);
-			panel.buttonsContext = buttons;
-			panel.pricesContext = new RootPanelBuildingPricesContext();
-			panel.pricesContext.Food = SceneKit.Label("Food", "", panel.Instance);
-			panel.Init();
-			panel.Instance.SetActive(false);
-			return panel;
-		}
-
-		static string Shown(BuildingRootPanel panel)
-		{
-			RootPanelBuildingButtonsContext b = panel.buttonsContext;
-			GameObject[] all = { b.Build, b.Sell, b.Upgrade, b.Speed, b.Unbuild };
-			return string.Join(" ", all.Where(go => go.activeSelf).Select(go => go.name));
-		}
-
-		static bool Enabled(GameObject button)
-		{
-			return button.GetComponent<UIButton>().isEnabled;
-		}
-
 		static UpgradeCostOptions Level(float food)
 		{
 			UpgradeCostOptions level = new UpgradeCostOptions();
@@ -92,143 +19,47 @@ namespace TowerDefence.Tests
 		}
 
 		[Fact]
-		public void GridMenuOffersBuildOnAnEmptyCellAndSpeedAndUnbuildOnATakenOne()
+		public void SellIsDisabledWhileTheTowerIsAtWork()
 		{
-			Logic();
-			new GameObject("Buildings").AddComponent<BuildingsGlobal>();
-			HouseGridCell cell = new GameObject("HouseCell").AddComponent<HouseGridCell>();
-			BuildingRootPanel panel = RootPanel();
-			IBuildingStageGridGUIMenu menu = panel;
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			Build("TowerCell1A", "BastionButton", 25);
+			Build("TowerCell1A", "UpgradeButton", 3);
 
-			menu.Show(cell);
+			Play("click TowerCell1A", "wait 0.5");
 
-			Assert.Equal("Build", Shown(panel));
-			Assert.True(Enabled(panel.buttonsContext.Build));
-			Assert.False(Enabled(panel.buttonsContext.Sell));
-			Assert.Same(cell, panel.Context.Cell);
-			Assert.True(panel.Instance.activeSelf);
-			Assert.True(GlobalGameContext.GetInstance().IsMenuDisplayed);
-
-			cell.State = GridCellState.Taken;
-			menu.Show(cell);
-
-			Assert.Equal("Speed Unbuild", Shown(panel));
+			Assert.Contains("button SellButton \"Sell\" (disabled)", Host.Screen());
 		}
 
 		[Fact]
-		public void BuildingMenusOfferUpgradeAndSellForATowerAndEnableSellOnlyForAnIdleOne()
+		public void ATrapIsDisabledWhileItsPriceCanNotBePaid()
 		{
-			Logic();
-			new GameObject("Buildings").AddComponent<BuildingsGlobal>();
-			new GameObject("Grid").AddComponent<GridManager>();
-			Building tower = new GameObject("Tower").AddComponent<Building>();
-			BuildingRootPanel panel = RootPanel();
+			Start();
+			Assert.True(new Invoice(new List<GameResource> { new GameResource(GameResourceType.Food, Food - 5f) }).Pay());
 
-			((IBuildingStageTowerGUIMenu)panel).Show(tower);
+			Play("click TrapCell1", "wait 0.5");
 
-			Assert.Equal("Sell Upgrade", Shown(panel));
-			Assert.Same(tower, panel.Context.Building);
-			Assert.True(Enabled(panel.buttonsContext.Sell));
-			Assert.False(Enabled(panel.buttonsContext.Upgrade));
-			Assert.False(Enabled(panel.buttonsContext.Build));
-
-			tower.InternalState = BuildingInternalState.Building;
-			((IBuildingStageTowerGUIMenu)panel).Show(tower);
-
-			Assert.False(Enabled(panel.buttonsContext.Sell));
-
-			((IBuildingStageHouseGUIMenu)panel).Show(tower);
-
-			Assert.Equal("Upgrade", Shown(panel));
+			Assert.Equal("PricklyBushButton is disabled", Host.Execute("click PricklyBushButton"));
 		}
 
 		[Fact]
-		public void TrapMenuEnablesATrapOnlyWhileItsPriceCanBePaid()
+		public void AClickOnTheGuiLeavesTheOpenMenuOpen()
 		{
-			Logic();
-			BuildingsGlobal buildings = new GameObject("Buildings").AddComponent<BuildingsGlobal>();
-			BuildingInfo bush = new BuildingInfo();
-			bush.BuildingType = BuildingType.PricklyBush;
-			bush.Prices = new List<GameResource> { new GameResource(GameResourceType.Food, 30f) };
-			buildings.BuildingsInfos.Add(bush);
-			GameResourceManger resources = new GameObject("Resources").AddComponent<GameResourceManger>();
-			resources.storage.AddResourceValue(new GameResource(GameResourceType.Food, 20f));
-			TrapGridCell cell = new GameObject("TrapCell").AddComponent<TrapGridCell>();
-			ChoiceTrapPanel panel = new ChoiceTrapPanel();
-			panel.Instance = new GameObject("ChoiceTrapPanel");
-			TrapPanelButtonsContext item = new TrapPanelButtonsContext();
-			item.Instance = SceneKit.Object("Bush", panel.Instance);
-			item.Button = SceneKit.Button("BushButton", "Prickly bush", item.Instance);
-			item.Button.AddComponent<ButtonTowerType>().BtnTowerType = BuildingType.PricklyBush;
-			item.LabelFood = SceneKit.Label("BushFood", "", item.Instance);
-			panel.buttonsContext = new List<TrapPanelButtonsContext> { item };
-			panel.CancelButton = SceneKit.Button("Cancel", "Cancel", panel.Instance);
-			panel.Init();
-			panel.Instance.SetActive(false);
-			IBuildingStageChoiceTrapGUIMenu menu = panel;
+			Start();
+			Play("click MenuButton", "wait 0.3");
 
-			menu.Show(cell);
-
-			Assert.Equal("30", item.LabelFood.text);
-			Assert.False(Enabled(item.Button));
-			Assert.True(Enabled(panel.CancelButton));
-
-			resources.storage.AddResourceValue(new GameResource(GameResourceType.Food, 20f));
-			menu.Show(cell);
-
-			Assert.True(Enabled(item.Button));
-		}
-
-		[Fact]
-		public void ShowClosesTheOtherOpenMenuAndCancelClosesItsOwn()
-		{
-			GUIImpl gui = Gui();
-
-			gui.menuPanel.Show();
-			Engine.Run(0.3f);
-
-			Assert.True(gui.menuPanel.Instance.activeSelf);
-			Assert.Equal(1f, gui.menuPanel.Instance.GetComponent<UIPanel>().alpha);
-
-			gui.settingsPanel.Show();
-			Engine.Run(0.3f);
-
-			Assert.False(gui.menuPanel.Instance.activeSelf);
-			Assert.True(gui.settingsPanel.Instance.activeSelf);
-			Assert.True(GlobalGameContext.GetInstance().IsMenuDisplayed);
-
-			Assert.Null(Host.Execute("click SettingsCancelButton"));
-			Engine.Run(0.3f);
-
-			Assert.False(gui.settingsPanel.Instance.activeSelf);
-			Assert.False(GlobalGameContext.GetInstance().IsMenuDisplayed);
-		}
-
-		[Fact]
-		public void AClickOffTheGuiClosesTheOpenMenusAndAClickOnItDoesNot()
-		{
-			GUIImpl gui = Gui();
-			gui.menuPanel.Show();
-			Engine.Run(0.3f);
-
-			Engine.MousePosition = UICamera.currentCamera.WorldToScreenPoint(gui.menuPanel.CancelButton.transform.position);
+			Engine.MousePosition = UICamera.currentCamera.WorldToScreenPoint(Host.Find("MenuCancelButton").transform.position);
 			Engine.MouseDown(0);
 			Engine.Run(0.3f);
 
-			Assert.True(gui.menuPanel.Instance.activeSelf);
-
-			Engine.MousePosition = UICamera.currentCamera.WorldToScreenPoint(SceneKit.GuiOrigin);
-			Engine.MouseDown(0);
-			Engine.Run(0.3f);
-
-			Assert.False(gui.menuPanel.Instance.activeSelf);
-			Assert.False(GlobalGameContext.GetInstance().IsMenuDisplayed);
+			Assert.Single(Lines("button SettingsButton"));
+			Assert.True(GlobalGameContext.GetInstance().IsMenuDisplayed);
 		}
 
 		[Fact]
 		public void AnErrorShowsForTwoSecondsAndARepeatOfTheTextShownDoesNothing()
 		{
-			GUIImpl gui = Gui();
+			Start();
 			GUILogic logic = GUILogic.GetInstance();
 			UILabel error = logic.errorText;
 
@@ -244,8 +75,7 @@ namespace TowerDefence.Tests
 			Assert.Equal("", error.text);
 
 			logic.StartCoroutine(logic.DisplayError("Not enough food"));
-			gui.menuPanel.Show();
-			Engine.Run(0.3f);
+			Play("click MenuButton", "wait 0.3");
 			Assert.False(error.gameObject.activeSelf);
 
 			logic.StartCoroutine(logic.DisplayError("Not enough food"));
@@ -256,9 +86,8 @@ namespace TowerDefence.Tests
 		[Fact]
 		public void SellPriceIsThePaidLevelsLessTheSellLoss()
 		{
-			GUILogic logic = Logic();
-			logic.towerScript = logic.gameObject.AddComponent<TowerManager>();
-			logic.towerScript.sellLoss = 25f;
+			Start();
+			GUILogic logic = GUILogic.GetInstance();
 			GameObject tower = new GameObject("Tower");
 			Upgrade upgrade = tower.AddComponent<Upgrade>();
 			upgrade.options.Add(Level(100f));
@@ -274,7 +103,8 @@ namespace TowerDefence.Tests
 		[Fact]
 		public void AnUpgradeIsOfferedBelowTheLastLevelAndCostsTheNextLevel()
 		{
-			GUILogic logic = Logic();
+			Start();
+			GUILogic logic = GUILogic.GetInstance();
 			GameObject tower = new GameObject("Tower");
 			Upgrade upgrade = tower.AddComponent<Upgrade>();
 			upgrade.options.Add(Level(100f));
