@@ -2,8 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using TowerDefence.Core;
+using TowerDefence.Player;
 using TowerDefence.Units;
-using TowerDefence.Units.VillagerProfessions;
 using TowerDefence.WaveSettings;
 using UnityEngine;
 using Xunit;
@@ -12,9 +12,9 @@ namespace TowerDefence.Tests
 {
 	/// <summary>
 	/// The rules the waves and villagers rest on: the live count and the end of a wave, the choice of
-	/// a villager, the moves and the pools.
+	/// a villager, the trade lent to it, the moves and the pools.
 	/// </summary>
-	public class EntityTests
+	public class EntityTests : SceneTest
 	{
 		class Counter : IEnemiesCountListener
 		{
@@ -29,190 +29,82 @@ namespace TowerDefence.Tests
 			IEnumerator OnDespawn() { Heard.Add("despawn while active " + gameObject.activeSelf); yield break; }
 		}
 
-		/// <summary>
-		/// A role handler that lends its villager the plain trade and a stone hammer, as the tower
-		/// and building handlers do.
-		/// </summary>
-		class Lender : ProfessinVillagerRoleHandler
-		{
-			public Lender(Villager villager) { init(villager, villager.SimpleVillagerProfession, EquipmentType.StoneHammer); }
-			public void LetGo(Villager villager) { remove(villager); }
-		}
-
-		static void Reset()
-		{
-			Engine.Reset();
-			Engine.Echo = false;
-		}
-
-		/// <summary>
-		/// The game handler with what its LateUpdate reads, and the pools.
-		/// </summary>
-		static GameHandler Game()
-		{
-			Camera cam = new GameObject("Camera").AddComponent<Camera>();
-			var go = new GameObject("Game Manager");
-			go.SetActive(false);
-			GameHandler handler = go.AddComponent<GameHandler>();
-			go.AddComponent<GlobalGameContext>();
-			go.AddComponent<UpdateContextManager>().RaycastCam = cam;
-			go.AddComponent<PoolManager>();
-			go.SetActive(true);
-			return handler;
-		}
-
-		/// <summary>
-		/// One easy hunt from the first technical level: 60 food and count enemies a second apart.
-		/// </summary>
-		static WaveManager Waves(PathManager path, int count)
-		{
-			var prefab = new GameObject("Raider");
-			Engine.MarkPrefab(prefab);
-			prefab.AddComponent<Enemy>();
-			WaveManager waves = new GameObject("Wave Manager").AddComponent<WaveManager>();
-			var wave = new WaveManager.Wave { TechnicalLevel = GameTechnicalLevel.First, Level = WaveLevel.Easy, SpawnInterval = 1f };
-			wave.Food.Amount = 60f;
-			wave.Enemies.Add(new WaveManager.EnemyGroup { Prefab = prefab, Count = count, Path = path });
-			waves.Waves.Add(wave);
-			return waves;
-		}
-
-		static PathManager Path()
-		{
-			PathManager path = new GameObject("Path").AddComponent<PathManager>();
-			path.waypoints = new Transform[2];
-			for (int i = 0; i < 2; i++)
-			{
-				path.waypoints[i] = new GameObject("Waypoint" + i).transform;
-				path.waypoints[i].position = new Vector3(30f - 20f * i, 0f, 5f);
-			}
-			return path;
-		}
-
-		static Villager Villager(string name, Vector3 position)
-		{
-			var go = new GameObject(name);
-			go.SetActive(false);
-			go.transform.position = position;
-			Villager villager = go.AddComponent<Villager>();
-			villager.Hoe = Tool<Hoe>(go);
-			villager.Spear = Tool<Spear>(go);
-			villager.StoneBed = Tool<StoneBed>(go);
-			villager.StoneHammer = Tool<StoneHammer>(go);
-			go.SetActive(true);
-			return villager;
-		}
-
-		static T Tool<T>(GameObject owner) where T : EquipmentBase
-		{
-			var go = new GameObject(typeof(T).Name);
-			go.transform.parent = owner.transform;
-			return go.AddComponent<T>();
-		}
-
 		[Fact]
-		public void AWaveSpawnsItsEnemiesOneByOneOnItsPathAndTellsTheCount()
+		public void AWaveSpawnsItsEnemiesOneByOneTellsTheCountAndEndsOnlyOnceAllCameAndTheLastIsGone()
 		{
-			Reset();
-			GameHandler game = Game();
-			PathManager path = Path();
-			WaveManager waves = Waves(path, 2);
+			Start();
+			WaveManager waves = WaveManager.GetInstance();
+			GameHandler game = GameHandler.GetInstance();
 			var counter = new Counter();
 			waves.AddEnemiesCountListener(counter);
 			waves.AddEnemiesCountListener(counter);
-			Assert.Equal(60f, waves.GetWaveResources(GameTechnicalLevel.Third, WaveLevel.Easy).Amount);
+			// The easy hunt of the highest level not above the fifth: the third's.
+			Assert.Equal(90f, waves.GetWaveResources(GameTechnicalLevel.Fifth, WaveLevel.Easy).Amount);
 
+			// Three pygmies two seconds apart, the first at once at the path's start.
 			game.SetGameState(GameState.Fighting);
-			waves.StartWave(GameTechnicalLevel.First, WaveLevel.Easy);
+			waves.StartWave(GameTechnicalLevel.Zero, WaveLevel.Easy);
 			Assert.Equal(1, waves.EnemiesAlive);
-			Engine.Run(1.2f);
-
-			Assert.Equal(2, waves.EnemiesAlive);
-			Assert.Equal(new[] { 1, 2 }, counter.Told);
-			List<Enemy> enemies = Engine.SceneObjects.Select(go => go.GetComponent<Enemy>()).Where(e => e != null).ToList();
-			Assert.Equal(2, enemies.Count);
-			Assert.NotEqual(enemies[0].name, enemies[1].name);
-			Assert.All(enemies, e => Assert.Same(path, e.SpawnSettings.PathManager));
-			Assert.All(enemies, e => Assert.True(e.transform.position == new Vector3(30f, 0f, 5f)));
-
-			waves.EnemyWasKilled();
-			Assert.Equal(1, waves.EnemiesAlive);
-			Assert.Equal(1, counter.Told.Last());
-			Assert.Empty(Engine.Exceptions);
-		}
-
-		[Fact]
-		public void AWaveEndsInBuildingOnlyOnceAllItsEnemiesCameAndTheLastIsGone()
-		{
-			Reset();
-			GameHandler game = Game();
-			WaveManager waves = Waves(Path(), 2);
-			game.SetGameState(GameState.Fighting);
-			waves.StartWave(GameTechnicalLevel.First, WaveLevel.Easy);
-
+			Assert.True(Host.Find("Pygmy 1-0-0").transform.position == Host.Find("Waypoint0").transform.position);
 			waves.EnemyStoleFood();
-			Engine.Frame();
+			Play("wait 0.1");
 			Assert.Equal(GameState.Fighting, game.GetGameState());
 
-			Engine.Run(1.2f);
+			Play("wait 4");
+			Assert.Equal(new[] { "Pygmy 1-0-0", "Pygmy 1-0-1", "Pygmy 1-0-2" }, Lines("enemy ").Select(l => l.Split(" at ")[0].Substring("enemy ".Length)));
+			Assert.Equal(2, waves.EnemiesAlive);
 			waves.EnemyWasKilled();
-			Assert.Equal(0, waves.EnemiesAlive);
+			waves.EnemyWasKilled();
+			Assert.Equal(new[] { 1, 0, 1, 2, 1, 0 }, counter.Told);
 			Assert.Equal(GameState.Fighting, game.GetGameState());
-			Engine.Frame();
+			Play("wait 0.1");
 			Assert.Equal(GameState.Building, game.GetGameState());
-			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
 		public void TheClosestFreeVillagerIsChosenAndABusyOneOnlyWhenAnyWillDo()
 		{
-			Reset();
-			VillagersManager manager = new GameObject("Villagers").AddComponent<VillagersManager>();
-			Villager near = Villager("Near", new Vector3(1f, 0f, 0f));
-			Villager far = Villager("Far", new Vector3(9f, 0f, 0f));
-			manager.Register(near);
-			manager.Register(far);
-			Assert.Same(near, manager.GetClosestFreeEntity(Vector3.zero));
+			Start();
+			VillagersManager manager = VillagersManager.GetInstance();
+			Villager man = Host.Find("Man(Clone)").GetComponent<Villager>();
+			Villager woman = Host.Find("Woman(Clone)").GetComponent<Villager>();
+			Vector3 near = man.transform.position;
+			Assert.Same(man, manager.GetClosestFreeEntity(near));
+			Assert.Same(woman, manager.GetClosestFreeEntity(woman.transform.position));
 
 			// A role that cannot be stopped keeps its villager busy.
-			near.StartNewRole(new CreateBuildingRole(near, null));
-			Assert.Same(far, manager.GetClosestFreeEntity(Vector3.zero));
-			Assert.Same(near, manager.GetClosestEntity(Vector3.zero, false));
+			man.StartNewRole(new CreateBuildingRole(man, null));
+			Assert.Same(woman, manager.GetClosestFreeEntity(near));
+			Assert.Same(man, manager.GetClosestEntity(near, false));
 
-			far.StartNewRole(new CreateBuildingRole(far, null));
-			Assert.Null(manager.GetClosestFreeEntity(Vector3.zero));
+			woman.StartNewRole(new CreateBuildingRole(woman, null));
+			Assert.Null(manager.GetClosestFreeEntity(near));
 		}
 
 		[Fact]
 		public void ALentTradeIsGivenBackOnceSoTheVillagersOwnTradeAndToolsReturn()
 		{
-			Reset();
-			Villager villager = Villager("Gardener", Vector3.zero);
-			villager.Profession = villager.GardenerVillagerProfession;
-			Assert.True(villager.Hoe.gameObject.activeSelf && !villager.Spear.gameObject.activeSelf);
-			var role = new EntityRoleBase(villager);
-			var lender = new Lender(villager);
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			Build("TowerCell1A", "BastionButton", 25);
+			// The man builds the garden, so the tower takes the hunter, whose spear shows her own trade.
+			Build("Garden1", "BuildButton", 1);
+			Play("click HunterButton1", "wait 0.5", "click EasyButton", "wait 1");
+			// The fight's haulers lent the builder nothing, so they take nothing back.
+			Assert.Contains(Lines("villager Man"), l => l.EndsWith("CreateBuildingRole, StoneHammer"));
 
-			// Paused before it ever played, the role has nothing to give back.
-			lender.OnRolePaused(role);
-			Assert.Same(villager.GardenerVillagerProfession, villager.Profession);
+			Build("TowerCell1A", "PlusButton", 35);
+			Assert.Contains(Lines("villager Woman"), l => l.Contains("BastionShooterRole"));
+			// Let go by the tower, then by the haulers when the fight ends, however often each played.
+			Build("TowerCell1A", "MinusButton", 3);
+			for (int i = 0; i < 20 && GameHandler.GetInstance().GetGameState() == GameState.Fighting; i++) Play("wait 10");
 
-			// Played again after a pause that gave nothing back, it lends once.
-			lender.OnRolePlayed(role);
-			lender.OnRolePlayed(role);
-			Assert.Same(villager.SimpleVillagerProfession, villager.Profession);
-			Assert.True(villager.StoneHammer.gameObject.activeSelf && !villager.Hoe.gameObject.activeSelf);
-
-			// Let go without the role ending, as a tower releases its shooter.
-			lender.LetGo(villager);
-			Assert.Same(villager.GardenerVillagerProfession, villager.Profession);
-			Assert.True(villager.Hoe.gameObject.activeSelf && !villager.StoneHammer.gameObject.activeSelf);
+			Assert.Contains(Lines("villager Woman"), l => l.EndsWith("HunterHutVillagerRole, Spear"));
 		}
 
 		[Fact]
 		public void AMoveArrivesOnceFacingItsWayAndCancelStopsIt()
 		{
-			Reset();
 			Entity walker = new GameObject("Walker").AddComponent<Entity>();
 			var heard = new List<bool>();
 			walker.DoCommand(new MoveHOTweenGameUnitCommand(walker, new Vector3(0f, 0f, 2f), 3f, ok => heard.Add(ok)));
@@ -237,7 +129,6 @@ namespace TowerDefence.Tests
 		[Fact]
 		public void AWalkOverNodesFollowsTheLinksAndNoWayLeadsWhereNoneIsLinked()
 		{
-			Reset();
 			NodesManager nodes = new GameObject("Nodes").AddComponent<NodesManager>();
 			Node west = new GameObject("West").AddComponent<Node>();
 			Node east = new GameObject("East").AddComponent<Node>();
@@ -272,7 +163,6 @@ namespace TowerDefence.Tests
 		[Fact]
 		public void APoolReusesADespawnedCloneAndTellsItOfEachSpawnAndDespawn()
 		{
-			Reset();
 			new GameObject("Pools").AddComponent<PoolManager>();
 			var prefab = new GameObject("Pack");
 			Engine.MarkPrefab(prefab);
