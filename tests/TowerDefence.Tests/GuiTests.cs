@@ -11,7 +11,7 @@ namespace TowerDefence.Tests
 	/// </summary>
 	public class GuiTests : SceneTest
 	{
-		static UpgradeCostOptions Level(float food)
+		static UpgradeCostOptions UpgradeLevel(float food)
 		{
 			UpgradeCostOptions level = new UpgradeCostOptions();
 			level.cost = new[] { food };
@@ -90,8 +90,8 @@ namespace TowerDefence.Tests
 			GUILogic logic = GUILogic.GetInstance();
 			GameObject tower = new GameObject("Tower");
 			Upgrade upgrade = tower.AddComponent<Upgrade>();
-			upgrade.options.Add(Level(100f));
-			upgrade.options.Add(Level(50f));
+			upgrade.options.Add(UpgradeLevel(100f));
+			upgrade.options.Add(UpgradeLevel(50f));
 			upgrade.curLvl = 1;
 			GameHandler.resources = new float[1];
 
@@ -107,9 +107,9 @@ namespace TowerDefence.Tests
 			GUILogic logic = GUILogic.GetInstance();
 			GameObject tower = new GameObject("Tower");
 			Upgrade upgrade = tower.AddComponent<Upgrade>();
-			upgrade.options.Add(Level(100f));
-			upgrade.options.Add(Level(50f));
-			upgrade.options.Add(Level(80f));
+			upgrade.options.Add(UpgradeLevel(100f));
+			upgrade.options.Add(UpgradeLevel(50f));
+			upgrade.options.Add(UpgradeLevel(80f));
 			GameHandler.resources = new[] { 60f };
 			logic.SetTowerComponents(tower);
 
