@@ -222,7 +222,7 @@ namespace TowerDefence.Player
 		}
 
 		/// <summary>
-		/// A villager: its clips, an Animation, its tools (hidden) and professions, the points it
+		/// A villager: its clips, an Animation, its tools and professions, the points it
 		/// carries food and throws stones from.
 		/// </summary>
 		static GameObject Villager(string name, GameObject stone)
@@ -290,7 +290,6 @@ namespace TowerDefence.Player
 				Component component = part.AddComponent(field.FieldType);
 				Clips(component);
 				field.SetValue(owner, component);
-				if (component is EquipmentBase) part.SetActive(false);
 			}
 		}
 	}

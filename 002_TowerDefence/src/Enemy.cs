@@ -77,8 +77,7 @@ namespace TowerDefence
 		{ 
             // Aims the projectile at twice the height of the tower collider above the tower base.
             float bulletHeight = tower.transform.position.y + tower.transform.collider.bounds.size.y*2;
-            // Always deals ENEMY_DEFAULT_DEMAGE, not damageToDeal.
-            ProjectileBase.InstantiateProjectile(projectile, transform, tower.transform, bulletHeight, ENEMY_DEFAULT_DEMAGE, true);
+            ProjectileBase.InstantiateProjectile(projectile, transform, tower.transform, bulletHeight, damageToDeal, true);
 		}
 		
 		public void Attack (TrapBase trap)
@@ -337,21 +336,23 @@ namespace TowerDefence
 		}
 		
 		/// <summary>
-		/// The pack is assigned one frame after spawning, so pack stays null and a second call in
-		/// that frame can spawn another pack.
+		/// The pack is assigned and counted at once, so a second call in that frame spawns no
+		/// other pack and a despawn in that frame steals it; one frame later it is attached, unless
+		/// it was lost meanwhile.
 		/// </summary>
 		IEnumerator setResourcePack (ResourcePack aPack)
 		{
 			GameObject packGo = PoolManager.GetInstance ().Pools ["Resources"].Spawn (GameResourceManger.GetInstance ().ResourcePrefab, CarryResourcePoint.position, Quaternion.identity);
 			
-			yield return new WaitForEndOfFrame ();
-			
 			pack = packGo.GetComponent<StolenPackage> ();
 			pack.Pack = aPack;
 			
-			pack.transform.parent = gameObject.transform;
-			
 			WaveManager.GetInstance ().ResourcesInScene ();
+			
+			yield return new WaitForEndOfFrame ();
+			
+			if (pack != null)
+				pack.transform.parent = gameObject.transform;
 		}
 		
 		public void StealResourcePack ()

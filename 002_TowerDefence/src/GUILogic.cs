@@ -698,8 +698,8 @@ namespace TowerDefence
             }
 
             /// <summary>
-            /// Only counts 0 to 2 change the buttons. A count of 1 leaves the second button in
-            /// whatever state it had, and counts above 2 change nothing.
+            /// Only counts 0 to 2 change the buttons, one button a hunter; counts above 2 change
+            /// nothing.
             /// </summary>
             protected void updateHuntersButtons()
             {
@@ -712,6 +712,7 @@ namespace TowerDefence
                         break;
                     case 1:
                         NGUITools.SetActive(guiImpl.buildingUI.HunterFirstButton.gameObject, true);
+                        NGUITools.SetActive(guiImpl.buildingUI.HunterSecondButton.gameObject, false);
                         break;
                     case 2:
                         NGUITools.SetActive(guiImpl.buildingUI.HunterFirstButton.gameObject, true);

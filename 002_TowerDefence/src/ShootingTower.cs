@@ -118,7 +118,7 @@ namespace TowerDefence
                 return;
             }
 
-            if(inRange.Count > 0)
+            if(shotPos && inRange.Count > 0)
             {
                 foreach(Enemy enemy in inRange)
                 {

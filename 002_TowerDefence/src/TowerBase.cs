@@ -250,7 +250,7 @@ namespace TowerDefence
                             // 30.
                             for (int i = 0; i < inRange.Count; i++)
                             {
-                                float maxHealth = 0f;
+                                float maxHealth = float.MinValue;
                                 Transform target = null;
                                 int index = 0;
 

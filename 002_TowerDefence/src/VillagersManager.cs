@@ -212,7 +212,10 @@ namespace TowerDefence
             if (worker == null)
                 worker = GetClosestEntity(context.Building.GameObject.transform.position, false);
             
-            worker.DestroyBuilding(context.Building);
+			if (worker != null)
+				worker.DestroyBuilding(context.Building);
+			else
+				Debug.LogError ("[VillagersManager::ScheduleBuildingSelling] worker is null");
         }
 
 		/// <summary>
@@ -240,7 +243,10 @@ namespace TowerDefence
             if (worker == null)
                 worker = GetClosestEntity(context.Cell.transform.position, false);
 
-            worker.CreateBuilding(context);
+			if (worker != null)
+				worker.CreateBuilding(context);
+			else
+				Debug.LogError ("[VillagersManager::ScheduleBuildingCreation] worker is null");
 		}
 
         /// <summary>
@@ -310,7 +316,10 @@ namespace TowerDefence
             if (worker == null)
                 worker = GetClosestEntity(context.Building.GameObject.transform.position, false);
 
-            worker.UpgradeBuilding(context.Building);
+			if (worker != null)
+				worker.UpgradeBuilding(context.Building);
+			else
+				Debug.LogError ("[VillagersManager::ScheduleUpgradeBuilding] worker is null");
         }
 
         public Villager GetClosestEntity(Vector3 position, bool freeOnly)

@@ -62,6 +62,74 @@ namespace TowerDefence.Tests
 		}
 
 		[Fact]
+		public void EachEnemyWalksWithItsOwnStepsAndOneHitNearThePathsEndGoesOnToIt()
+		{
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			Build("TowerCell1A", "BastionButton", 25);
+			Play("click HunterButton1", "wait 0.5", "click MiddleButton", "wait 12");
+			foreach (string[] kind in new[] { new[] { "ThickPygmy", "SlowSteps" }, new[] { "Panther", "CrouchingSteps" }, new[] { "CaveBear", "NormalSteps" } })
+			{
+				Animation walk = Engine.SceneObjects.First(go => go.name.StartsWith(kind[0] + " ")).GetComponent<Enemy>().anim;
+				Assert.NotNull(walk.GetClip(kind[1] + "Animation"));
+				Assert.Null(walk.GetClip("WalkingAnimation"));
+			}
+
+			Enemy first = Engine.SceneObjects.First(go => go.name.StartsWith("ThickPygmy ")).GetComponent<Enemy>();
+			for (int i = 0; i < 100 && first.transform.position.x > -34f; i++) Play("wait 0.5");
+			float x = first.transform.position.x;
+			first.GetDamageAnimationBarrier = 1f;
+			first.Hit(1);
+			Play("wait 2");
+			Assert.True(first.transform.position.x < x);
+		}
+
+		[Fact]
+		public void ATowersShooterPausesWhenItsRangeEmptiesAndAStrongestFirstTowerAimsAtDyingEnemies()
+		{
+			Start();
+			Build("HunterHut", "BuildButton", 25);
+			Build("TowerCell1A", "BastionButton", 25);
+			Play("click HunterButton1", "wait 0.5", "click EasyButton", "wait 1");
+			Build("TowerCell1A", "PlusButton", 5);
+			Bastion bastion = Host.Find("Bastion(Clone)").GetComponent<Bastion>();
+			// The tower's range check stops when its range empties, and the shooter pauses with it.
+			bool checking = false;
+			for (int i = 0; i < 3000 && !(checking && !bastion.IsInvoking(TowerBase.CHECK_RANGE_TAG)); i++)
+			{
+				checking |= bastion.IsInvoking(TowerBase.CHECK_RANGE_TAG);
+				Engine.Frame();
+			}
+			Assert.True(checking && bastion.Handler.Shooter.IsPaused);
+
+			// Enemies killed while already leaving stay in range with no health left.
+			for (int i = 0; i < 60 && bastion.inRange.Count == 0; i++) Play("wait 1");
+			foreach (Enemy enemy in bastion.inRange) enemy.Health = 0;
+			bastion.shootOrder = TowerBase.ShootOrder.Strongest;
+			bastion.GetTargets();
+			Assert.Same(bastion.inRange[0].transform, bastion.currentTarget);
+		}
+
+		[Fact]
+		public void ANewAnimationEndsTheOneItCutsShortAtOnce()
+		{
+			GameObject go = new GameObject("Dancer");
+			go.AddComponent<Animation>();
+			Entity dancer = go.AddComponent<Entity>();
+			var heard = new List<string>();
+			dancer.PlayAnimation(SceneKit.Clip("Short", 0.5f), ok => heard.Add("short"));
+			Engine.Frame();
+
+			dancer.PlayAnimation(SceneKit.Clip("Long", 3f), ok => heard.Add("long"));
+			Engine.Run(0.5f);
+			Assert.Equal(new[] { "short" }, heard);
+			Assert.True(dancer.anim.isPlaying);
+
+			Engine.Run(3f);
+			Assert.Equal(new[] { "short", "long" }, heard);
+		}
+
+		[Fact]
 		public void TheClosestFreeVillagerIsChosenAndABusyOneOnlyWhenAnyWillDo()
 		{
 			Start();

@@ -37,6 +37,7 @@ namespace TowerDefence.Tests
 			Assert.StartsWith("scene Main", screen);
 			Assert.Contains("building Hut1 Hut built, level 0, villagers 2", screen);
 			Assert.Equal(2, Lines("villager ").Length);
+			Assert.All(Lines("villager "), l => Assert.EndsWith("SimpleVillagerRole", l));
 			Assert.Contains("label Food: 250", screen);
 		}
 
@@ -291,6 +292,12 @@ namespace TowerDefence.Tests
 			string index = saved.Single(l => l.StartsWith("id_index_") && l.EndsWith("\tHunterHut")).Split('\t')[0].Substring("id".Length);
 			Assert.Contains("isBuilt" + index + "\tBoolean\tTrue", saved);
 			Assert.Contains("value_0_index_0\tSingle\t" + Food, saved);
+
+			// A pause on the next start, before the save is restored, leaves the saved game as it is.
+			Engine.LoadScene(Scenes.First);
+			Engine.Frame();
+			Play("click PlayButton", "pause", "wait 2");
+			Assert.Contains("building HunterHut HunterHut built", Host.Screen());
 		}
 
 		[Fact]

@@ -69,9 +69,14 @@ namespace TowerDefence.Core {
             return false;
         }
         
+        // A type listed twice can fail here; what was already taken is given back.
+        List<GameResource> taken = new List<GameResource>();
         foreach(GameResource resource in invoice.GetPrices()) {
-          if(!storage.RemoveResourceValue(resource, true))
+          if(!storage.RemoveResourceValue(resource, true)) {
+            storage.AddResources(taken);
             return false;
+          }
+          taken.Add(resource);
         }
         
         reserved.Add(invoice);

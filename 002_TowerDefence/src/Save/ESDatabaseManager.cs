@@ -81,8 +81,12 @@ namespace TowerDefence.Save {
 			SaveAll();
 		}
 
+		/// <summary>
+		/// Nothing is saved before the save is restored, so the saved game is not overwritten by a
+		/// fresh one.
+		/// </summary>
 		public void SaveAll() {
-			if (!DatabaseManagerSettings_.SaveOnApplicationQuit) {
+			if (!DatabaseManagerSettings_.SaveOnApplicationQuit || !restoringComplite) {
 				return;
 			}
 			SaveData();
@@ -153,6 +157,7 @@ namespace TowerDefence.Save {
 				// only once. The next quit or pause writes a new one.
 				ES2Adapter.Delete(STORE_FILE_NAME);
 			}
+			restoringComplite = true;
 		}
 
 		/// <summary>

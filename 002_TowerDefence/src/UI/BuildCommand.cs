@@ -48,11 +48,11 @@ public class BuildCommand : CommandBase
     
     public override void Execute( GameObject button )
     {
-        var invoice = new TowerDefence.Core.Invoice( panel.Context.BuildingInfo.Prices );
+        var invoice = panel.Context.BuildingInfo == null ? null : new TowerDefence.Core.Invoice( panel.Context.BuildingInfo.Prices );
         
-        // Because || short-circuits, Pay runs only after CanExecute passes. Either failure still
-        // closes the panel.
-        if ( !CanExecute(button) || !invoice.Pay() )
+        // Because || short-circuits, Pay runs only after CanExecute passes and a building is
+        // chosen. Any failure still closes the panel.
+        if ( !CanExecute(button) || invoice == null || !invoice.Pay() )
         {
             panel.Hide();
             return;

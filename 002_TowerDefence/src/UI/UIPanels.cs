@@ -162,8 +162,8 @@ namespace TowerDefence.UI
         #region Implementation of the interfaces
 
         /// <summary>
-        /// Tower entries whose type the cell cannot build are hidden. This overrides the visibility
-        /// that Init set, on every Show.
+        /// Tower entries whose type the cell cannot build, or that have no BuildingInfo, are hidden
+        /// on every Show.
         /// </summary>
         void IBuildingStageChoiceTowerGUIMenu.Show(GridCell cell)
         {
@@ -173,7 +173,7 @@ namespace TowerDefence.UI
             foreach (TowerPanelButtonsContext item in buttonsContext)
             {
                 BuildingType buildingType = item.BuildingType;
-                NGUITools.SetActive(item.Instance, cell.CanBuild(buildingType));
+                NGUITools.SetActive(item.Instance, cell.CanBuild(buildingType) && BuildingsGlobal.GetInstance().GetBuildingsInfo(buildingType) != null);
             }
 
 

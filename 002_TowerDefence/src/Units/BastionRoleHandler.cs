@@ -96,17 +96,17 @@ namespace TowerDefence.Units
         public BastionShooterRole Shooter
         {
             get { return shooter; }
-            // The new actor is initialised before the old one is removed, so replacing a shooter
-            // with the same actor still ends with it removed.
+            // The old actor is removed before the new one is initialised, so replacing a shooter
+            // with the same actor leaves it set up.
             set 
 			{
- 				if (value != null)
-				{
-					init(value.Actor, value.Villager.SimpleVillagerProfession);
-				}
 				if (shooter != null)
 				{
 					remove(shooter.Actor);
+				}
+ 				if (value != null)
+				{
+					init(value.Actor, value.Villager.SimpleVillagerProfession);
 				}
 				shooter = value;
 			}
@@ -117,24 +117,25 @@ namespace TowerDefence.Units
 			get { return shooterTwo; }
 			set 
 			{
- 				if (value != null)
-				{
-					init(value.Actor, value.Villager.SimpleVillagerProfession);
-				}
 				if (shooterTwo != null)
 				{
 					remove(shooterTwo.Actor);
+				}
+ 				if (value != null)
+				{
+					init(value.Actor, value.Villager.SimpleVillagerProfession);
 				}
 				shooterTwo = value;
 			}
 		}
 
 		/// <summary>
-		/// Pauses both shooters while targetCount is zero or less; targetCount is never lowered
-		/// here, so after any detection this does nothing.
+		/// The tower has no target left, so the count starts again from zero and both shooters
+		/// pause until the next detection.
 		/// </summary>
 		public virtual void OnTargetsLost()
 		{
+			targetCount = 0;
 			if (targetCount <= 0)
 			{
 				if (Shooter != null)

@@ -27,6 +27,8 @@ namespace TowerDefence.Units
 			
 			
 			base.Awake();
+			// The base maps Walking to the shared clip; this enemy walks with its own steps.
+			clips[EntityActionType.Walking] = NormalStepsAnimation;
 		}
 		
 		/// <summary>

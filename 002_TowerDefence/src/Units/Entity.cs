@@ -25,6 +25,8 @@ namespace TowerDefence.Units {
 		protected EntityType entityType = EntityType.Unknown;
 		/// Демонстрировать анимацию? 
 		protected bool play = false;
+		/// The number of the latest animation coroutine; an older one ends at its next frame.
+		private int playIndex = 0;
 
 		/// <summary>
 		/// Awake runs before any Start, so the animation component and the walking clip are in
@@ -267,8 +269,8 @@ namespace TowerDefence.Units {
             if (!gameObject.activeInHierarchy) {
                 return;
             }
-            // Clearing play here ends the do-while in any coroutine still running, so that
-            // coroutine stops its clip and reports completion before this one starts.
+            // Clearing play here, and the new coroutine's number, end the do-while in any
+            // coroutine still running, so that coroutine reports completion at its next frame.
             StopPlayingAnimation();
 			StartCoroutine(PlayAnimationCoroutine(clip, onComplite));
 		}
@@ -294,6 +296,7 @@ namespace TowerDefence.Units {
 			// Setting play marks this coroutine as the owner of anim until StopPlayingAnimation
 			// clears it.
 			play = true;
+			int index = ++playIndex;
 
 			// A null clip completes at once with success, but play is left true.
 			if (clip == null) {
@@ -313,11 +316,11 @@ namespace TowerDefence.Units {
 
 			do {
 				yield return false;
-			} while (anim.isPlaying && play);
+			} while (anim.isPlaying && play && index == playIndex);
 
 			// The loop can exit because play was cleared while the clip still runs, so the clip is
-			// stopped here.
-			if (anim.isPlaying) {
+			// stopped here; a newer coroutine's clip is left playing.
+			if (anim.isPlaying && index == playIndex) {
 				anim.Stop();
 			}
 			

@@ -23,8 +23,8 @@ namespace TowerDefence.Units {
 		protected List<IGameUnitCommand> commands = new List<IGameUnitCommand>();
 		
 		/// <summary>
-		/// This is a static registry of every unit that has run Awake. Units are only added, never
-		/// removed, in this class.
+		/// This is a static registry of every live unit that has run Awake. Destroyed units are
+		/// dropped when the next unit wakes.
 		/// </summary>
 		private static List<GameUnit> units = new List<GameUnit>();
 
@@ -66,6 +66,7 @@ namespace TowerDefence.Units {
 			if (FindGameUnit(Id_) != null) {
 				Id_ = System.Guid.NewGuid().ToString();
 			}
+			units.RemoveAll(unit => unit == null);
 			units.Add(this);
 		}
 

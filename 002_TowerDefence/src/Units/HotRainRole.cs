@@ -16,6 +16,8 @@ namespace TowerDefence.Units
 			canBeStopped = false;
 		}
 		
+		public HotRain HotRain{ get{ return hotRain; } }
+		
 		public Villager Villager{ get{ return villager; } }
 		
 		public override void Take (IRoleHandler aHandler)

@@ -92,13 +92,13 @@ namespace TowerDefence.Units
 			get { return shooter; }
 			set 
 			{
-				if (value != null)
-				{
-					init(value.Actor, value.Villager.SimpleVillagerProfession);
-				}
 				if (shooter != null)
 				{
 					remove(shooter.Actor);
+				}
+				if (value != null)
+				{
+					init(value.Actor, value.Villager.SimpleVillagerProfession);
 				}
 				shooter = value;
 			}
@@ -106,6 +106,7 @@ namespace TowerDefence.Units
 		
 		public virtual void OnTargetsLost()
 		{
+			targetCount = 0;
 			if (targetCount <= 0)
 			{
 				if (Shooter != null)

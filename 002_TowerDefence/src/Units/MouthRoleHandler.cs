@@ -81,17 +81,17 @@ namespace TowerDefence.Units
 		public MouthVillagerRole Shooter
 		{
 			get { return shooter; }
-			// The new actor is initialised before the old one is removed, so a shooter that is
-			// reassigned to itself still ends with it removed.
+			// The old actor is removed before the new one is initialised, so a shooter that is
+			// reassigned to itself stays set up.
 			set 
 			{
-				if (value != null)
-				{
-					init(value.Actor, value.Villager.SimpleVillagerProfession);
-				}
 				if (shooter != null)
 				{
 					remove(shooter.Actor);
+				}
+				if (value != null)
+				{
+					init(value.Actor, value.Villager.SimpleVillagerProfession);
 				}
 				shooter = value;
 			}
@@ -104,6 +104,7 @@ namespace TowerDefence.Units
 		
 		public virtual void OnTargetsLost()
 		{
+			targetCount = 0;
 			if (targetCount <= 0)
 			{
 				if (Shooter != null)

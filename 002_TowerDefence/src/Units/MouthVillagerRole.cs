@@ -16,6 +16,8 @@ namespace TowerDefence.Units
 			canBeStopped = false;
 		}
 		
+		public Mouth Mouth{ get{ return mouth; } }
+		
 		public Villager Villager{ get{ return villager; } }
 		
 		public override void Take (IRoleHandler aHandler)

@@ -60,6 +60,8 @@ namespace TowerDefence.Units {
 
 			// следующий взгляд на ключевую точку
             index += (direction() == EnemyMoveDirection.Forward) ? 1 : -1;
+            // Nearest the final point in its direction, the enemy goes on to that point alone.
+            index = System.Math.Max(0, System.Math.Min(index, actions.Count - 1));
 
             // если мы не дошли до последней ключевой точки
             if (index < actions.Count && index >= 0) {

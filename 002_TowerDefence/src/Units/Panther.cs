@@ -27,6 +27,8 @@ namespace TowerDefence.Units
 			clips.Add(EntityActionType.GettingDamage, GettingHeavyDamageAnimation);
 			clips.Add(EntityActionType.GotDamageAndMoveOut, GotDamageAndMoveOutAnimation);
 			base.Awake();
+			// The base maps Walking to the shared clip; this enemy walks with its own steps.
+			clips[EntityActionType.Walking] = CrouchingStepsAnimation;
 		}
 		
 		/// <summary>

@@ -36,6 +36,8 @@ namespace TowerDefence.Units
 			clips.Add(EntityActionType.GotDamageAndMoveOut, GotDamageAndMoveOutAnimation);
 				
 			base.Awake();
+			// The base maps Walking to the shared clip; this enemy walks with its own steps.
+			clips[EntityActionType.Walking] = QuickStepsAnimation;
 		}
 		
 		/// <summary>

@@ -80,6 +80,7 @@ namespace TowerDefence.Units
             equipments.Add(Spear);
 			equipments.Add(StoneBed);
 			equipments.Add(StoneHammer);
+			equipments.Add(Bandage);
             
             professions.Add(SimpleVillagerProfession);
             professions.Add(GardenerVillagerProfession);
@@ -506,7 +507,10 @@ namespace TowerDefence.Units
             
             // if this villager was free before saving there is nothing more to restore
             if (actualData.BelongsTo == null)
+            {
+                restoreComplite = true;
                 yield break;
+            }
 
             // we should work in the reverse order like masons should be free before the buildings will restart their construction
             if (BelongsTo != null)

@@ -200,6 +200,7 @@ namespace TowerDefence.Units {
 			if (bastion.Handler.Shooter == null) {
 				if ((bastionShooterRole != null) && bastionShooterRole.IsTaken) {
 					bastionShooterRole.Stop();
+					bastionShooterRole.Bastion.Handler.Shooter = null;
 				}
 				bastionShooterRole = new BastionShooterRole(villager, bastion);
 				// The slot is claimed at once, before the villager arrives, so a second villager
@@ -211,6 +212,7 @@ namespace TowerDefence.Units {
 			else if (bastion.Handler.ShooterTwo == null) {
 				if ((bastionShooterRoleTwo != null) && bastionShooterRoleTwo.IsTaken) {
 					bastionShooterRoleTwo.Stop();
+					bastionShooterRoleTwo.Bastion.Handler.ShooterTwo = null;
 				}
 				bastionShooterRoleTwo = new BastionShooterRoleTwo(villager, bastion);
 				handlers.Add(bastionShooterRoleTwo, (IRoleHandler)bastion.Handler);
@@ -273,6 +275,7 @@ namespace TowerDefence.Units {
 			}
 			if ((hotRainRole != null) && hotRainRole.IsTaken) {
 				hotRainRole.Stop();
+				hotRainRole.HotRain.Handler.Shooter = null;
 			}
 			hotRainRole = new HotRainRole(villager, hotRain);
 			// The shooter slot is set before walking, so the early return above rejects other
@@ -295,6 +298,7 @@ namespace TowerDefence.Units {
 			}
 			if ((mouthVillagerRole != null) && mouthVillagerRole.IsTaken) {
 				mouthVillagerRole.Stop();
+				mouthVillagerRole.Mouth.Handler.Shooter = null;
 			}
 			mouthVillagerRole = new MouthVillagerRole(villager, mouth);
 			mouth.Handler.Shooter = mouthVillagerRole;

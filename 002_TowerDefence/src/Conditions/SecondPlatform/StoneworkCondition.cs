@@ -37,7 +37,7 @@ namespace TowerDefence.Conditions.SecondPlatform
 
         public bool CanBeUpgraded(BuildingUpgradeLevel currentUpgradeLevel)
         {
-            if (!CanBeConstructed()) if (theStonework.IsBuilt) return false;
+            if (!CanBeConstructed()) return false;
             // These thresholds compare the integer value of GameTechnicalLevel. Reordering that
             // enum shifts which level unlocks each upgrade.
             switch (currentUpgradeLevel)
