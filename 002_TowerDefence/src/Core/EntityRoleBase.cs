@@ -142,7 +142,7 @@ namespace TowerDefence.Core
 			{
 				// This reads the indexed action's target before the new walk replaces it as
 				// CurrentAction.
-				CurrentAction = new EntityMoveAction(Actor, EntityActionType.Walking, CurrentAction.TargetPoint, returnMovingType, 2);
+				CurrentAction = new EntityMoveAction(Actor, EntityActionType.Walking, CurrentAction.TargetPoint, returnMovingType, StaticVariables.DefaultEntitySpeed);
 				CurrentAction.Play(
 					successed => {
 						// Cleared so CurrentAction falls back to the list again.

@@ -263,7 +263,7 @@ namespace TowerDefence.Core {
             building = aBuilding;
 
             if (cell == null) {
-                cell = building.GameObject.gameObject.GetComponent<GridCell>();
+                cell = building.GameObject.GetComponent<GridCell>();
             }
         }
 

@@ -34,8 +34,7 @@ namespace TowerDefence.Core {
     }
 
     public void Start() {
-      IDatabaseManager database = DatabaseManagerFactory.GetDefaultDatabaseManager();
-      database.Register(this);
+      DatabaseManagerFactory.GetDefaultDatabaseManager().Register(this);
     }
 
     public static GameResourceManger GetInstance() {

@@ -26,12 +26,11 @@ namespace TowerDefence.Core {
                 RaycastCam = Camera.main;
             }
 
-            UpdateContext context = UpdateContext.CreateUpdateContext();
-            context.RaycastCam = RaycastCam;
+            UpdateContext.CreateUpdateContext().RaycastCam = RaycastCam;
         }
 
-        public static void SetUpdateContextValidFlag(bool flag) {
-            isContextValid = flag;
+        public static void SetUpdateContextValidFlag(bool isValid) {
+            isContextValid = isValid;
         }
 
         public static void VlidateUpdateContext() {

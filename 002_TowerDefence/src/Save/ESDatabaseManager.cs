@@ -62,7 +62,7 @@ namespace TowerDefence.Save {
 		public void Start() {
 			// Restoring is deferred to a late-update action because items have to register first,
 			// and loading during Awake or Start could miss them.
-			GameHandler.GetInstance().gameObject.BroadcastMessage("AddLateUpdateActionHandler", new ESRestoreActionHandler());
+			GameHandler.GetInstance().gameObject.BroadcastMessage(GameHandler.ADD_LATE_UPDATE_ACTION_HANDLER, new ESRestoreActionHandler());
 		}
 
 		public static ESDatabaseManager GetInstance() {
@@ -166,8 +166,8 @@ namespace TowerDefence.Save {
 		/// </summary>
 		public void SaveData() {
 			ES2Adapter.Save(items.Count, ConstructName(ITEMS_COUNT_TAG));
-			for (int a = 0; a < items.Count; a++) {
-				items[a].Store(a).Save(this);
+			for (int i = 0; i < items.Count; i++) {
+				items[i].Store(i).Save(this);
 			}
 			if (!IsFirstRunFlagExist()) {
 				SetFirstRunFlag();

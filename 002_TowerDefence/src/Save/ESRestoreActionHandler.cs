@@ -14,8 +14,7 @@ namespace TowerDefence.Save {
 		}
 
 		public void HandleAction(GlobalGameContext context) {
-			ESDatabaseManager databaseManager = ESDatabaseManager.GetInstance();
-			databaseManager.LoadData();
+			ESDatabaseManager.GetInstance().LoadData();
 			isHandled = true;
 		}
 

@@ -86,7 +86,7 @@ namespace TowerDefence.UI
             buttonsContext.DeactivateAll();
             foreach (GameObject btn in activeButtons)
             {
-                NGUITools.SetActive(btn.gameObject, true);
+                NGUITools.SetActive(btn, true);
             }
             AdjustPanelButtons();
             
@@ -105,12 +105,12 @@ namespace TowerDefence.UI
         /// </summary>
         protected override void AdjustPanelButtons()
         {
-            UIGrid tableLayout = buttonsContext.Instance.GetComponent<UIGrid>();
-            float paddingLeft = tableLayout.cellWidth * (activeButtons.Count - 1) / 2;
+            UIGrid grid = buttonsContext.Instance.GetComponent<UIGrid>();
+            float paddingLeft = grid.cellWidth * (activeButtons.Count - 1) / 2;
             Vector3 parentPosition = buttonsContext.Instance.transform.localPosition;
             parentPosition.x = -paddingLeft;
             buttonsContext.Instance.transform.localPosition = parentPosition;
-            tableLayout.repositionNow = true;
+            grid.repositionNow = true;
         }
 
         #endregion

@@ -41,9 +41,9 @@ namespace TowerDefence.Conditions.DynamicBuildings
             switch (currentUpgradeLevel)
             {
                 case BuildingUpgradeLevel.First:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 3;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Third;
                 case BuildingUpgradeLevel.Second:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 5;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Fifth;
             }
             return false;
         }

@@ -27,8 +27,7 @@ namespace TowerDefence.Conditions.DynamicBuildings
         /// </summary>
         public void Start() 
         {
-            var manager = TechnicalLevelManger.GetInstance();
-            theHunterHut = manager.FirstPlatformContainer.HunterHut;
+            theHunterHut = TechnicalLevelManger.GetInstance().FirstPlatformContainer.HunterHut;
         }
 
         public static BastionStaticCondition GetInstance()
@@ -60,9 +59,9 @@ namespace TowerDefence.Conditions.DynamicBuildings
             switch (currentUpgradeLevel)
             {
                 case BuildingUpgradeLevel.First:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 3;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Third;
                 case BuildingUpgradeLevel.Second:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 5;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Fifth;
             }
             return false;
         }

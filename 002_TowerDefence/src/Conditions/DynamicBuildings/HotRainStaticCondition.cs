@@ -26,8 +26,7 @@ namespace TowerDefence.Conditions.DynamicBuildings
         /// </summary>
         public void Start()
         {
-            var manager = TechnicalLevelManger.GetInstance();
-            theFireplace = manager.ThirdPlatformContainer.Fireplace;
+            theFireplace = TechnicalLevelManger.GetInstance().ThirdPlatformContainer.Fireplace;
         }
 
         public static HotRainStaticCondition GetInstance()
@@ -59,9 +58,9 @@ namespace TowerDefence.Conditions.DynamicBuildings
             switch (currentUpgradeLevel)
             {
                 case BuildingUpgradeLevel.First:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 5;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Fifth;
                 case BuildingUpgradeLevel.Second:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 7;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Seventh;
             }
             return false;
         }

@@ -10,14 +10,14 @@ namespace TowerDefence.Conditions.SecondPlatform
         private MasonBridge theBridge;
         private HutTypeTwo theHut;
         private Garden theGarden;
-        private Stonework theHStonework;
+        private Stonework theStonework;
 
         public BridgeToNextPlatformCondition(MasonBridge bridge, HutTypeTwo hut, Garden garden, Stonework stonework) : base()
         {
             theBridge = bridge;
             theHut = hut;
             theGarden = garden;
-            theHStonework = stonework;
+            theStonework = stonework;
 
             // A single proxy is registered on the hut, the garden and the stonework. A change in
             // any of the three re-notifies listeners.
@@ -28,7 +28,7 @@ namespace TowerDefence.Conditions.SecondPlatform
             }));
             theHut.AddStateListener(proxy);
             theGarden.AddStateListener(proxy);
-            theHStonework.AddStateListener(proxy);
+            theStonework.AddStateListener(proxy);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace TowerDefence.Conditions.SecondPlatform
 
         public bool CanBeConstructed()
         {
-            return theHut.IsBuilt && theGarden.IsBuilt && theHStonework.IsBuilt;
+            return theHut.IsBuilt && theGarden.IsBuilt && theStonework.IsBuilt;
         }
 
         /// <summary>

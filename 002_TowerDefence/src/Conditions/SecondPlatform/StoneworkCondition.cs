@@ -38,14 +38,14 @@ namespace TowerDefence.Conditions.SecondPlatform
         public bool CanBeUpgraded(BuildingUpgradeLevel currentUpgradeLevel)
         {
             if (!CanBeConstructed()) return false;
-            // These thresholds compare the integer value of GameTechnicalLevel. Reordering that
+            // These thresholds compare GameTechnicalLevel values. Reordering that
             // enum shifts which level unlocks each upgrade.
             switch (currentUpgradeLevel)
             {
                 case BuildingUpgradeLevel.First:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 4;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Fourth;
                 case BuildingUpgradeLevel.Second:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 6;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Sixth;
             }
             return false;
         }

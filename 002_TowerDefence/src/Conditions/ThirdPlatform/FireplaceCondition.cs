@@ -3,7 +3,7 @@ namespace TowerDefence.Conditions.ThirdPlatform
 {
     /// <summary>
     /// The fireplace needs the third-platform hut. Its upgrades additionally require the tech level
-    /// to reach set integer thresholds.
+    /// to reach set thresholds.
     /// </summary>
     public class FireplaceCondition : ConditionStateBase, ICondition
     {
@@ -34,8 +34,8 @@ namespace TowerDefence.Conditions.ThirdPlatform
         }
 
         /// <summary>
-        /// For example, with the hut built and TheLevel cast to 5, upgrading from First passes but
-        /// upgrading from Second does not until the value reaches 6.
+        /// For example, with the hut built and TheLevel at Fifth, upgrading from First passes but
+        /// upgrading from Second does not until the level reaches Sixth.
         /// </summary>
         public bool CanBeUpgraded(BuildingUpgradeLevel currentUpgradeLevel)
         {
@@ -43,9 +43,9 @@ namespace TowerDefence.Conditions.ThirdPlatform
             switch (currentUpgradeLevel)
             {
                 case BuildingUpgradeLevel.First:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 5;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Fifth;
                 case BuildingUpgradeLevel.Second:
-                    return (int)TechnicalLevelManger.GetInstance().TheLevel >= 6;
+                    return TechnicalLevelManger.GetInstance().TheLevel >= GameTechnicalLevel.Sixth;
             }
             return false;
         }
