@@ -64,8 +64,7 @@ namespace TowerDefence
 		public bool IsTheFirstRun()
 		{
             // The same default database manager also holds the first home flag.
-            IDatabaseManager databaseManager = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            return !databaseManager.IsFirstRunFlagExist();
+            return !DatabaseManagerFactory.GetDefaultDatabaseManager().IsFirstRunFlagExist();
 		}
 		
 		/// <summary>
@@ -74,8 +73,7 @@ namespace TowerDefence
 		/// </summary>
 		public bool IsTheFirstHomeCreated()
 		{
-            IDatabaseManager databaseManager = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            return databaseManager.IsFirstHomeCreated();
+            return DatabaseManagerFactory.GetDefaultDatabaseManager().IsFirstHomeCreated();
 		}
 		
 		/// <summary>
@@ -83,13 +81,11 @@ namespace TowerDefence
 		/// </summary>
 		public void SetFirstHouseCreated()
 		{
-            IDatabaseManager databaseManager = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            databaseManager.SetFirstHomeCreated();
+            DatabaseManagerFactory.GetDefaultDatabaseManager().SetFirstHomeCreated();
 		}
 		
 		public void SetFirstRun(){
-            IDatabaseManager databaseManager = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            databaseManager.SetFirstRunFlag();
+            DatabaseManagerFactory.GetDefaultDatabaseManager().SetFirstRunFlag();
         }
 		
 		public void SaveGame(){

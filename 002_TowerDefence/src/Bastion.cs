@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using TowerDefence.Units;
 
 namespace TowerDefence {
@@ -33,8 +34,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetThrowStoneAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.ThrowStone, ThrowStonePosition);
-			return action;
+			return new EntityAction (villager, EntityActionType.ThrowStone, ThrowStonePosition);
 		}
 
 		/// <summary>
@@ -44,8 +44,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetTakeStoneAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.TakeStone, TakeStonePosition);
-			return action;
+			return new EntityAction (villager, EntityActionType.TakeStone, TakeStonePosition);
 		}
 
 		/// <summary>
@@ -57,8 +56,7 @@ namespace TowerDefence {
 		{
 			// Unlike the homes, stone moves use HOTween tweening, not the node graph, so the
 			// bastion positions need no nodes.
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.CarryStone, ThrowStonePosition, EntityMovingType.HOTween, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.CarryStone, ThrowStonePosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
 		}
 
 		/// <summary>
@@ -68,8 +66,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetGoForStoneAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TakeStonePosition, EntityMovingType.HOTween, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TakeStonePosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
 		}
 
 		/// <summary>
@@ -81,8 +78,7 @@ namespace TowerDefence {
 		{
 			// The stone is put down at the take position, so one point serves both picking up and
 			// putting down.
-			EntityAction action = new EntityAction (villager, EntityActionType.PutStone, TakeStonePosition);
-			return action;
+			return new EntityAction (villager, EntityActionType.PutStone, TakeStonePosition);
 		}
 
 		/// <summary>
@@ -115,14 +111,12 @@ namespace TowerDefence {
 		/// </summary>
 		public EntityAction GetThrowStoneTwoAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.ThrowStone, ThrowStonePositionTwo);
-			return action;
+			return new EntityAction (villager, EntityActionType.ThrowStone, ThrowStonePositionTwo);
 		}
 
 		public EntityAction GetTakeStoneTwoAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.TakeStone, TakeStonePositionTwo);
-			return action;
+			return new EntityAction (villager, EntityActionType.TakeStone, TakeStonePositionTwo);
 		}
 
 		/// <summary>
@@ -132,8 +126,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetCarryStoneTwoAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.CarryStone, ThrowStonePositionTwo, EntityMovingType.HOTween, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.CarryStone, ThrowStonePositionTwo, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
 		}
 
 		/// <summary>
@@ -143,8 +136,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetGoForStoneTwoAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TakeStonePositionTwo, EntityMovingType.HOTween, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TakeStonePositionTwo, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
 		}
 
 		/// <summary>
@@ -154,8 +146,7 @@ namespace TowerDefence {
 		/// <param name="villager">Villager.</param>
 		public EntityAction GetPutStoneTwoAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.PutStone, TakeStonePositionTwo);
-			return action;
+			return new EntityAction (villager, EntityActionType.PutStone, TakeStonePositionTwo);
 		}
 
 		public UnityEngine.Transform ThrowStonePositionTwo 

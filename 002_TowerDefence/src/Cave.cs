@@ -98,7 +98,7 @@ namespace TowerDefence
 			return storage.IsEmpty (GameResourceType.Food);
 		}
 
-		public void SetRresource (GameResource aResource)
+		public void AddResource (GameResource aResource)
 		{
 			storage.AddResourceValue (aResource);
 			foreach (ICaveDelegate aDelegate in delegates)
@@ -107,7 +107,7 @@ namespace TowerDefence
 			}
 		}
 
-		public void SetRresources (List<GameResource> aResources)
+		public void AddResources (List<GameResource> aResources)
 		{
 			storage.AddResources(aResources);
 			foreach (ICaveDelegate aDelegate in delegates)
@@ -201,9 +201,7 @@ namespace TowerDefence
 			
 			resPack.Add(currFoodPack);
 			
-			bool wasRemoved = removeResources(currFoodPack);
-	
-			if (wasRemoved)
+			if (removeResources(currFoodPack))
 			{
 				return resPack;
 			}
@@ -225,8 +223,7 @@ namespace TowerDefence
 					return false;
 				}
 
-				success = storage.RemoveResourceValue(res, true);
-				return success;			
+				return storage.RemoveResourceValue(res, true);
 			}
 		}
 
@@ -355,17 +352,17 @@ namespace TowerDefence
 		/// </summary>
 		private float amount (List<ResourcePack> resurces, GameResourceType aType)
 		{
-			float val = 0;
+			float total = 0;
 			
 			foreach (ResourcePack resPack in resurces) {
 				foreach (GameResource aGameResource in resPack.Resources()) {
 					if (aGameResource.Type == aType) {
-						val = val + aGameResource.Amount;
+						total = total + aGameResource.Amount;
 					}
 				}
 			}
 			
-			return val;
+			return total;
 		}
 
 		private void dispatchResourceHolderDelegates ()

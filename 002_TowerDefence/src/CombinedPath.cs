@@ -46,8 +46,7 @@ public class CombinedPath : PathManager
 		List<Vector3> newPath = new List<Vector3> ();
 		
 		for (int i = 0; i < rightRoad.Count; i++) {
-			Vector3 targetVector = leftRoad [i] + (rightRoad [i] - leftRoad [i]).normalized * displacement;
-			newPath.Add (targetVector);
+			newPath.Add (leftRoad [i] + (rightRoad [i] - leftRoad [i]).normalized * displacement);
 		}
 		
 		return newPath.ToArray ();
@@ -69,16 +68,16 @@ public class CombinedPath : PathManager
 				continue;
 			}
 			
-			Vector3 a = originalPath [i];
-			Vector3 b = originalPath [i - 1];
+			Vector3 point = originalPath [i];
+			Vector3 previousPoint = originalPath [i - 1];
 			
-			Vector3 delta = GetPerpendicular (a - b);
+			Vector3 perpendicular = GetPerpendicular (point - previousPoint);
 			
 			Vector3 targetVector;
 			if (LeftSide) {
-				targetVector = a + delta.normalized * PathWidth;
+				targetVector = point + perpendicular.normalized * PathWidth;
 			} else {
-				targetVector = a - delta.normalized * PathWidth;
+				targetVector = point - perpendicular.normalized * PathWidth;
 			}
 			
 			finalList.Add (targetVector);

@@ -139,7 +139,7 @@ namespace TowerDefence
 			set {enemySpawnSettings = value;}
 		}
 		
-		public virtual IEnumerator OnSpawn (GameObject obj)
+		public virtual IEnumerator OnSpawn (GameObject instance)
 		{
 			Spawn ();
 			
@@ -179,12 +179,12 @@ namespace TowerDefence
 		/// True when the two vectors differ by at most 3 on every axis; for example, (0,0,0) and
 		/// (3,2,-3) gives true.
 		/// </summary>
-		bool VectorDiffer(Vector3 v1, Vector3 v2)
+		bool VectorsClose(Vector3 v1, Vector3 v2)
 		{
-			Vector3 v3 = v1 - v2;
-			if( Mathf.Abs(v3.x) > 3 ||
-				Mathf.Abs(v3.y) > 3 ||
-				Mathf.Abs(v3.z) > 3) {
+			Vector3 difference = v1 - v2;
+			if( Mathf.Abs(difference.x) > 3 ||
+				Mathf.Abs(difference.y) > 3 ||
+				Mathf.Abs(difference.z) > 3) {
 				return false;
 			}
 			return true;

@@ -55,7 +55,7 @@ namespace TowerDefence {
 
             // The resource is handed to Cave before the switch to Fighting. SetGameState notifies
             // listeners at once, so they already see the chosen resource.
-            Cave.GetInstance().SetRresource(Resource);
+            Cave.GetInstance().AddResource(Resource);
 
             GameHandler.GetInstance().SetGameState(GameState.Fighting);
         }

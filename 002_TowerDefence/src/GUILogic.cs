@@ -125,10 +125,10 @@ namespace TowerDefence
             // every registered menu.
             if (GlobalGameContext.GetInstance().IsMenuDisplayed && Input.GetMouseButtonDown(0))
             {
-                Ray posOnScreen = UICamera.currentCamera.ScreenPointToRay(Input.mousePosition);
+                Ray clickRay = UICamera.currentCamera.ScreenPointToRay(Input.mousePosition);
 
                 RaycastHit hit;
-                if (!Physics.Raycast(posOnScreen.origin, posOnScreen.direction, out hit, float.PositiveInfinity, StaticVariables.guiMask))
+                if (!Physics.Raycast(clickRay.origin, clickRay.direction, out hit, float.PositiveInfinity, StaticVariables.guiMask))
                 {
                     FadeOutAllMenus();
                 }
@@ -221,9 +221,9 @@ namespace TowerDefence
 
             for (int i = 0; i < cost.Length; i++)
             {
-                for (int c = 0; c < lvl + 1; c++)
+                for (int level = 0; level < lvl + 1; level++)
                 {
-                    cost[i] += upgrade.options[c].cost[i] * (1f - (towerScript.sellLoss / 100f));
+                    cost[i] += upgrade.options[level].cost[i] * (1f - (towerScript.sellLoss / 100f));
                 }
             }
             return cost;
@@ -703,8 +703,7 @@ namespace TowerDefence
             /// </summary>
             protected void updateHuntersButtons()
             {
-                int hunterVillagersCount = HunterHut.GetInstance().VillagersCount;
-                switch (hunterVillagersCount)
+                switch (HunterHut.GetInstance().VillagersCount)
                 {
                     case 0:
                         NGUITools.SetActive(guiImpl.buildingUI.HunterFirstButton.gameObject, false);

@@ -159,8 +159,8 @@ namespace TowerDefence {
         cols.Add(target.collider);
       
       foreach(Collider col in cols) {
-        Enemy targetProp = EnemiesManager.GetInstance().Existed(col.gameObject);
-        targetProp.Slow(slow.time, slow.factor);
+        Enemy enemy = EnemiesManager.GetInstance().Existed(col.gameObject);
+        enemy.Slow(slow.time, slow.factor);
       }
       yield break;
     }

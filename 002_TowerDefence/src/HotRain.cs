@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using TowerDefence.Units;
 using UnityEngine;
 
@@ -40,38 +41,32 @@ namespace TowerDefence
 
         public EntityAction GetGetLiquidAction(Villager villager)
         {
-            EntityAction action = new EntityAction(villager, EntityActionType.GetLiquid, GetLiquidPosition);
-            return action;
+            return new EntityAction(villager, EntityActionType.GetLiquid, GetLiquidPosition);
         }
 
         public EntityAction GetPrepareLiquidAction(Villager villager)
         {
-            EntityAction action = new EntityAction(villager, EntityActionType.PrepareLiquid, PrepareLiquidPosition);
-            return action;
+            return new EntityAction(villager, EntityActionType.PrepareLiquid, PrepareLiquidPosition);
         }
 
         public EntityAction GetPourLiquidAction(Villager villager)
         {
-            EntityAction action = new EntityAction(villager, EntityActionType.PourLiquid, PourLiquidPosition);
-            return action;
+            return new EntityAction(villager, EntityActionType.PourLiquid, PourLiquidPosition);
         }
 
         public EntityAction GetGoToGetLiquidAction(Villager villager)
         {
-            EntityMoveAction action = new EntityMoveAction(villager, EntityActionType.Walking, GetLiquidPosition, EntityMovingType.HOTween, 2f);
-            return action;
+            return new EntityMoveAction(villager, EntityActionType.Walking, GetLiquidPosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
         }
 
         public EntityAction GetGoToPrepareLiquidAction(Villager villager)
         {
-            EntityMoveAction action = new EntityMoveAction(villager, EntityActionType.Walking, PrepareLiquidPosition, EntityMovingType.HOTween, 2f);
-            return action;
+            return new EntityMoveAction(villager, EntityActionType.Walking, PrepareLiquidPosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
         }
 
         public EntityAction GetGoToPourLiquidAction(Villager villager)
         {
-            EntityMoveAction action = new EntityMoveAction(villager, EntityActionType.Walking, PourLiquidPosition, EntityMovingType.HOTween, 2f);
-            return action;
+            return new EntityMoveAction(villager, EntityActionType.Walking, PourLiquidPosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
         }
 
         public Transform GetLiquidPosition

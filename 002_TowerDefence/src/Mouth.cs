@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using TowerDefence.Units;
 using UnityEngine;
 
@@ -65,26 +66,22 @@ namespace TowerDefence
 
         public EntityAction GetThrowStoneAction(Villager villager)
         {
-            EntityAction action = new EntityAction(villager, EntityActionType.ThrowStone, ThrowStonePosition);
-            return action;
+            return new EntityAction(villager, EntityActionType.ThrowStone, ThrowStonePosition);
         }
 
         public EntityAction GetTakeStoneAction(Villager villager)
         {
-            EntityAction action = new EntityAction(villager, EntityActionType.TakeStone, TakeStonePosition);
-            return action;
+            return new EntityAction(villager, EntityActionType.TakeStone, TakeStonePosition);
         }
 
         public EntityAction GetGoToThrowStoneAction(Villager villager)
         {
-            EntityMoveAction action = new EntityMoveAction(villager, EntityActionType.Walking, ThrowStonePosition, EntityMovingType.HOTween, 2f);
-            return action;
+            return new EntityMoveAction(villager, EntityActionType.Walking, ThrowStonePosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
         }
 
         public EntityAction GetGoToTakeStoneAction(Villager villager)
         {
-            EntityMoveAction action = new EntityMoveAction(villager, EntityActionType.Walking, TakeStonePosition, EntityMovingType.HOTween, 2f);
-            return action;
+            return new EntityMoveAction(villager, EntityActionType.Walking, TakeStonePosition, EntityMovingType.HOTween, StaticVariables.DefaultEntitySpeed);
         }
 
         public Transform ThrowStonePosition

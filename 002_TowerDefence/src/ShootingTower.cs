@@ -66,16 +66,14 @@ namespace TowerDefence
 
         private IEnumerator AutoAttack(KeyValuePair<Transform, float> args)
         {
-            KeyValuePair<Transform, float> param = args;
-
-            if (param.Value > 0)
+            if (args.Value > 0)
             {
-                yield return new WaitForSeconds(param.Value);
+                yield return new WaitForSeconds(args.Value);
             }
 
             // Damage is read when the shot fires, not when Shoot was called, so an upgrade during
             // the delay applies.
-            ProjectileBase.InstantiateProjectile(projectile, shotPos, param.Key, Options[CurrentUpgradeLevel].damage);
+            ProjectileBase.InstantiateProjectile(projectile, shotPos, args.Key, Options[CurrentUpgradeLevel].damage);
             ShotEffect(); //Call the shot effects function
         }
 

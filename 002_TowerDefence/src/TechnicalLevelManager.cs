@@ -102,7 +102,7 @@ namespace TowerDefence
         /// Receives the building whose completion triggered the check, so a step can require a
         /// particular building type.
         /// </summary>
-        private delegate bool action(IBuilding building);
+        private delegate bool LevelUpCheck(IBuilding building);
 
         private static TechnicalLevelManger instance;
 
@@ -127,8 +127,8 @@ namespace TowerDefence
         /// Keyed by the current level. The entry decides whether TryUpdate may advance to the next
         /// one.
         /// </summary>
-        private Dictionary<GameTechnicalLevel, action> actions 
-            = new Dictionary<GameTechnicalLevel, action>();
+        private Dictionary<GameTechnicalLevel, LevelUpCheck> levelUpChecks 
+            = new Dictionary<GameTechnicalLevel, LevelUpCheck>();
 
         public TechnicalLevelManger()
         {
@@ -142,17 +142,17 @@ namespace TowerDefence
         private void Awake()
         {
             instance = this;
-            actions.Add(GameTechnicalLevel.Zero, canUpdateToFirst);
-            actions.Add(GameTechnicalLevel.First, canUpdateToSecond);
-            actions.Add(GameTechnicalLevel.Second, canUpdateToThird);
-            actions.Add(GameTechnicalLevel.Third, canUpdateToFourth);
-            actions.Add(GameTechnicalLevel.Fourth, canUpdateToFifth);
-            actions.Add(GameTechnicalLevel.Fifth, canUpdateToSixth);
-            actions.Add(GameTechnicalLevel.Sixth, canUpdateToSeventh);
-            actions.Add(GameTechnicalLevel.Seventh, canUpdateToEighth);
+            levelUpChecks.Add(GameTechnicalLevel.Zero, canUpdateToFirst);
+            levelUpChecks.Add(GameTechnicalLevel.First, canUpdateToSecond);
+            levelUpChecks.Add(GameTechnicalLevel.Second, canUpdateToThird);
+            levelUpChecks.Add(GameTechnicalLevel.Third, canUpdateToFourth);
+            levelUpChecks.Add(GameTechnicalLevel.Fourth, canUpdateToFifth);
+            levelUpChecks.Add(GameTechnicalLevel.Fifth, canUpdateToSixth);
+            levelUpChecks.Add(GameTechnicalLevel.Sixth, canUpdateToSeventh);
+            levelUpChecks.Add(GameTechnicalLevel.Seventh, canUpdateToEighth);
             // Eighth is the top level. Its entry always refuses, so TryUpdate stops there instead
             // of failing on a missing key.
-            actions.Add(GameTechnicalLevel.Eighth, (building) => { return false; });
+            levelUpChecks.Add(GameTechnicalLevel.Eighth, (building) => { return false; });
             FirstPlatformContainer.Init(this);
             SecondPlatformContainer.Init(this);
             ThirdPlatformContainer.Init(this);
@@ -279,14 +279,12 @@ namespace TowerDefence
         public bool TryUpdate(IBuilding building)
         {
 
-            bool result = actions[currentTechnicalLevel](building);
-            if (!result) return false;
+            if (!levelUpChecks[currentTechnicalLevel](building)) return false;
 
             // OldLevel is recorded before the increment so listeners can see which level was just
             // left.
             oldTechnicalLevel = currentTechnicalLevel;
-            GameTechnicalLevel newValue = (++currentTechnicalLevel);
-            currentTechnicalLevel = newValue;
+            currentTechnicalLevel++;
             // Visibility is refreshed after the level changes, so items of the new level appear.
             UpdateLevelItmes();
             return true;

@@ -41,11 +41,11 @@ namespace TowerDefence
                 return;
             }
             
-            Vector3 targetPos = (target.position) - transform.position;
+            Vector3 direction = (target.position) - transform.position;
 
             // t is deltaTime divided by damping/10. With damping 5 at 60 fps, each frame closes
             // about 3% of the gap. Larger damping turns more slowly.
-            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(targetPos), Time.deltaTime / (this.damping / 10f));
+            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(direction), Time.deltaTime / (this.damping / 10f));
             // Only yaw is kept, so the turret never tilts toward the target's height.
             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
         }

@@ -57,11 +57,9 @@ namespace TowerDefence
             // Villagers already in the scene and tagged as entities are picked up here. Villagers
             // created later arrive through Register.
             GameHandler.GetInstance().AddGameStateDelegates(this);
-            GameObject[] tmpArr = GameObject.FindGameObjectsWithTag(StaticVariables.EntityTagName);
-            foreach (GameObject villagerGO in tmpArr)
+            foreach (GameObject villagerGO in GameObject.FindGameObjectsWithTag(StaticVariables.EntityTagName))
             {
-                Villager villager = villagerGO.GetComponent<Villager>();
-                addVlliager(villager);
+                addVlliager(villagerGO.GetComponent<Villager>());
             }
         }
 
@@ -82,13 +80,13 @@ namespace TowerDefence
                 register.Remove(villager);
             }
 
-            VillagerRoleHandlerBase task = new VillagerRoleHandlerBase(villager);
+            VillagerRoleHandlerBase handler = new VillagerRoleHandlerBase(villager);
 
-            register.Add(villager, task);
+            register.Add(villager, handler);
 
             addVlliager(villager);
 
-            return task;
+            return handler;
         }
 
         public void OnHomeCreated(Building house, bool forceVillagerCreation)
@@ -128,12 +126,12 @@ namespace TowerDefence
 
             yield return new WaitForEndOfFrame();
 
-            GameObject men = PoolManager.GetInstance().Pools["Villagers"].Spawn(ManVilager, new Vector3(houseGO.transform.position.x, houseGO.transform.position.y, houseGO.transform.position.z + houseGO.transform.collider.bounds.size.z), Quaternion.identity);
+            GameObject man = PoolManager.GetInstance().Pools["Villagers"].Spawn(ManVilager, new Vector3(houseGO.transform.position.x, houseGO.transform.position.y, houseGO.transform.position.z + houseGO.transform.collider.bounds.size.z), Quaternion.identity);
 
             yield return new WaitForEndOfFrame();
 
             initVillager(woman, house);
-            initVillager(men, house);
+            initVillager(man, house);
         }
 
         public void OnHomeUpdated(Building house)
@@ -345,10 +343,7 @@ namespace TowerDefence
 
             foreach (Villager entity in filteredVillagers)
             {
-                Vector3 diff = entity.transform.position;
-
-
-                float distance = MovementManagerFactory.GetInstance().GetDefaultManager().Distance(diff, position);
+                float distance = MovementManagerFactory.GetInstance().GetDefaultManager().Distance(entity.transform.position, position);
 
                 if (distance < minDistance)
                 {
@@ -417,10 +412,9 @@ namespace TowerDefence
         /// <summary>
         /// The building's AddVillager decides how the villager is attached.
         /// </summary>
-        private void initVillager(GameObject villager, Building belongs)
+        private void initVillager(GameObject villagerGO, Building belongs)
         {
-            Villager villagerObject = villager.GetComponent<Villager>();
-            belongs.AddVillager(villagerObject);
+            belongs.AddVillager(villagerGO.GetComponent<Villager>());
         }
 
         /// <summary>

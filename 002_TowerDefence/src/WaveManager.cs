@@ -86,7 +86,7 @@ namespace TowerDefence
 		public void SetupWaveResources(GameTechnicalLevel level, WaveLevel waveLevel)
 		{
 			GameResource food = GetWaveResources(level, waveLevel);
-			Cave.GetInstance().SetRresource(new GameResource(food.Type, food.Amount));
+			Cave.GetInstance().AddResource(new GameResource(food.Type, food.Amount));
 		}
 
 		/// <summary>
