@@ -26,7 +26,7 @@ namespace TowerDefence.Units
         /// Guards against overlapping waits; while one coroutine is polling, further wait calls do
         /// not start another.
         /// </summary>
-        protected bool waited;
+        protected bool isWaiting;
 
 
         protected abstract TowerBase tower();
@@ -72,18 +72,18 @@ namespace TowerDefence.Units
         /// </summary>
         protected IEnumerator waitFor(ConditionFunc condition, ExecFunc exec)
         {
-            if (waited)
+            if (isWaiting)
             {
                 yield break;
             }
-            waited = true;
+            isWaiting = true;
 
 			while ( (!condition()) && (!ended) )
             {
                 yield return new WaitForEndOfFrame();
             }
 				
-            waited = false;
+            isWaiting = false;
 
             exec();
         }

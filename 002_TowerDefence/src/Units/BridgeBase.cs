@@ -31,8 +31,7 @@ namespace TowerDefence.Units
             closeToFirst.Connect(first);
             closeToSecond.Connect(second);
             
-            IDatabaseManager db = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            db.Register(this);
+            DatabaseManagerFactory.GetDefaultDatabaseManager().Register(this);
         }
         
         public virtual Transform GetSecondEntrance () { return SecondEntrance_.transform; }

@@ -189,8 +189,7 @@ namespace TowerDefence.Units
 			updateCreateionStageModel(false);
 			updateVisualModel(true);
 			internalState=BuildingInternalState.None;
-			BuildingsGlobal bg=BuildingsGlobal.GetInstance();
-			SetHandler(bg.GetHandler());
+			SetHandler(BuildingsGlobal.GetInstance().GetHandler());
 			buildingHandler.OnBuildingCreated(this);
 
 		}
@@ -409,9 +408,9 @@ namespace TowerDefence.Units
 		#region ISaveable overrides
 		public override TowerDefence.Save.ISaveData Store (int index)
 		{
-			TowerDefence.Save.BuildingSaveData tsd=new TowerDefence.Save.BuildingSaveData(index);
-			storeInHierarchy(tsd);
-			return tsd;
+			TowerDefence.Save.BuildingSaveData saveData=new TowerDefence.Save.BuildingSaveData(index);
+			storeInHierarchy(saveData);
+			return saveData;
 		}
 
 		public override void Restore (TowerDefence.Save.ISaveData saveData)

@@ -27,14 +27,13 @@ namespace TowerDefence.Units
 		public bool Build (OnBuildingCreationComplite onBuildingCreationComplite)
 		{
 			
-			GridManager gm=GridManager.GetInstance ();
 			// If payment fails, the cell stays free and no build job is queued.
 			if (!invoce.Pay ())
 			{
 				return false;
 			}
 			context.Cell.Take();
-			GameHandler.GetInstance().gameObject.BroadcastMessage("AddLateUpdateActionHandler", new CreateBuildingAction(onBuildingCreationComplite));
+			GameHandler.GetInstance().gameObject.BroadcastMessage(GameHandler.ADD_LATE_UPDATE_ACTION_HANDLER, new CreateBuildingAction(onBuildingCreationComplite));
 			return true;
 		}
 

@@ -17,12 +17,12 @@ namespace TowerDefence.Units
 		{
 			GameHandler.GetInstance().AddGameStateDelegates(this);
 			GameHandler handler=GameHandler.GetInstance();
-			GameObject[] go=GameObject.FindGameObjectsWithTag(StaticVariables.BuildingTagName);
-			foreach(GameObject g in go)
+			GameObject[] buildingObjects=GameObject.FindGameObjectsWithTag(StaticVariables.BuildingTagName);
+			foreach(GameObject buildingObject in buildingObjects)
 			{
-				Building	b=	g.GetComponent<Building>();
-				b.AddGameUnitDelegate(handler);
-				gameBuildings.Add(b as IBuilding);
+				Building	building=	buildingObject.GetComponent<Building>();
+				building.AddGameUnitDelegate(handler);
+				gameBuildings.Add(building);
 			}
 		}
 
@@ -39,8 +39,7 @@ namespace TowerDefence.Units
 
 		public void OnBuildingCreated(IBuilding building)
 		{
-			GameHandler handler=GameHandler.GetInstance();
-			building.AddGameUnitDelegate(handler);
+			building.AddGameUnitDelegate(GameHandler.GetInstance());
 			gameBuildings.Add(building);
 			building.GameUnit.AddGameUnitDelegate(GUILogic.GetInstance().GetBuildingDelegate());
 			TechnicalLevelManger.GetInstance().TryUpdate(building);

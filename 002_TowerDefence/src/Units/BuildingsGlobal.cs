@@ -95,7 +95,7 @@ namespace TowerDefence.Units
 		/// </summary>
 		public  static bool IsHouse(BuildingType aType)
 		{
-			return ((int)aType>=(int)BuildingType.House1 && (int) aType <= (int)BuildingType.House3);
+			return (aType >= BuildingType.House1 && aType <= BuildingType.House3);
 		}
 	}
 

@@ -35,10 +35,10 @@ namespace TowerDefence.Units
 		/// Registers first so handler is set before Spawn; OnActorAdded waits one frame so the
 		/// actor is fully set up before its role handler sees it.
 		/// </summary>
-		public override IEnumerator OnSpawn (GameObject obj)
+		public override IEnumerator OnSpawn (GameObject instance)
 		{
 			handler = EnemiesManager.GetInstance().Register (this);
-			obj.GetComponent<CaveBear> ().Spawn ();
+			instance.GetComponent<CaveBear> ().Spawn ();
 			
 			yield return new WaitForEndOfFrame ();
 			

@@ -39,9 +39,7 @@ namespace TowerDefence.Units
 
 		public override bool CanBeConstructed ()
 		{
-			bool canBeConstruct = condition.CanBeConstructed ();
-
-			return canBeConstruct;
+			return condition.CanBeConstructed ();
 		}
 
 		public override bool CanBeUpgraded ()

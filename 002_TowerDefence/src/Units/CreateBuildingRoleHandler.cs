@@ -27,8 +27,7 @@ namespace TowerDefence.Units
 				// A villager who joins the building does not go back to its previous role.
 				this.theRole.IsNeedToReturnToTheRole = false;
 			}
-			GridManager gridManager = GridManager.GetInstance();
-			GridCell closestCell = gridManager.GetClosestCell(this.context.Building.GameObject.transform.position);
+			GridCell closestCell = GridManager.GetInstance().GetClosestCell(this.context.Building.GameObject.transform.position);
 			if (closestCell == null)
 			{
 				Debug.LogError("[CreateBuildingRoleHandler::CreateBuildingRoleHandler] cannot found a cell to create build");

@@ -23,14 +23,14 @@ namespace TowerDefence.Units
 		{
 			// The keys are copied first because Stop() can call back into StopHandling, which
 			// removes entries while the loop runs.
-			List<IEntityRole> list = new List<IEntityRole>(this.handlers.Keys);
-			foreach (IEntityRole current in list)
+			List<IEntityRole> roles = new List<IEntityRole>(this.handlers.Keys);
+			foreach (IEntityRole role in roles)
 			{
 				// Only roles still held and not yet ended are stopped; ended ones have already run
 				// their cleanup.
-				if (current.IsTaken && !current.IsEnded)
+				if (role.IsTaken && !role.IsEnded)
 				{
-					current.Stop();
+					role.Stop();
 				}
 			}
 			this.handlers.Clear();

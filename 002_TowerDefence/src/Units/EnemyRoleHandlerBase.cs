@@ -10,7 +10,7 @@ namespace TowerDefence.Units
 	/// </summary>
 	public class EnemyRoleHandlerBase : DynamicRoleHandlerBase, ICaveDelegate
 	{
-		protected WalkingRole fu;
+		protected WalkingRole walkingRole;
 
 		protected DraggingResourceRole draggingResourceRole;
 
@@ -36,15 +36,15 @@ namespace TowerDefence.Units
 			// The shared movement context is created before any movement role so that walking,
 			// dragging and moving out all use the same one.
 			this.movementSharedContext = new MovementSharedContext(this.enemy());
-			if (this.fu != null)
+			if (this.walkingRole != null)
 			{
 				Debug.LogError("[EnemyRoleHandlerBase::OnActorAdded] it's not possible to use a handler twice or for more then one enemy");
 			}
-			this.fu = new WalkingRole(this.enemy());
+			this.walkingRole = new WalkingRole(this.enemy());
 			// Dictionary.Add throws on a duplicate key, so each role instance must be registered
 			// only once.
-			this.handlers.Add(this.fu, new WalkingRoleHandler(this.fu));
-			this.fu.Take(this, this.movementSharedContext);
+			this.handlers.Add(this.walkingRole, new WalkingRoleHandler(this.walkingRole));
+			this.walkingRole.Take(this, this.movementSharedContext);
 			Cave.GetInstance().AddDelegate(this);
 			// An enemy added outside the fighting state starts leaving at once instead of walking
 			// to the cave.
@@ -74,11 +74,11 @@ namespace TowerDefence.Units
 				// One damage animation plays each time lost health crosses another multiple of the
 				// barrier. Example: max 100, health 35, barrier 30 gives 65/30 = 2, so only the
 				// second crossing plays once. Both values are cast to int before dividing.
-				float num = this.enemy().MaxHealth - this.enemy().Health;
-				int num2 = (int)num / (int)this.enemy().GetDamageAnimationBarrier;
-				if (num2 > this.demageAnimationCounter)
+				float lostHealth = this.enemy().MaxHealth - this.enemy().Health;
+				int barriersCrossed = (int)lostHealth / (int)this.enemy().GetDamageAnimationBarrier;
+				if (barriersCrossed > this.demageAnimationCounter)
 				{
-					this.demageAnimationCounter = num2;
+					this.demageAnimationCounter = barriersCrossed;
 					this.gettingDamageRole = new GettingDamageRole(this.enemy());
 					this.handlers.Add(this.gettingDamageRole, new GettingDamageRoleHandler(this.gettingDamageRole));
 					this.gettingDamageRole.Take(this);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using TowerDefence.Core;
 
 namespace TowerDefence.Units {
 	/************************************************************************/	
@@ -8,8 +9,8 @@ namespace TowerDefence.Units {
 	 * игру. Может выполнять различные действия, также определенные игрой - роли.
 	/************************************************************************/	
 	public class Entity : GameUnit, IEntity {
-		public float WalkingSpeed = 2f;
-        public float RunningSpeed = 3f;
+		public float WalkingSpeed = StaticVariables.DefaultEntitySpeed;
+        public float RunningSpeed = StaticVariables.DefaultEntityRunningSpeed;
         public Transform CarryResourcePoint;            // точка для перетаскивания еды
 
 		/// Роли, которые играет юнит. 
@@ -83,8 +84,7 @@ namespace TowerDefence.Units {
             // An action type with no registered clip gives null, which PlayAnimationCoroutine
             // treats as an instant, successful completion.
             if (clips.ContainsKey(action.ActionType)) {
-				AnimationClip dummyClip = clips[action.ActionType];
-				return dummyClip;
+				return clips[action.ActionType];
 			}
 
 			return null;
@@ -225,8 +225,7 @@ namespace TowerDefence.Units {
                return; 
             }
 			
-			IEntityRole role = roles.Peek();
-			role.Pause();
+			roles.Peek().Pause();
 		}
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace TowerDefence.Units
 		{
 			// The clip loops until the build handler reports, not until the clip ends.
 			actor.PlayAnimation(clip, OnClipComplite);
-			GameHandler.GetInstance().gameObject.BroadcastMessage("AddLateUpdateActionHandler", new CreateBuildingAction(
+			GameHandler.GetInstance().gameObject.BroadcastMessage(GameHandler.ADD_LATE_UPDATE_ACTION_HANDLER, new CreateBuildingAction(
 				createBuildingComplite => 
 				{
 					// Set before stopping the animation so OnClipComplite does not restart the

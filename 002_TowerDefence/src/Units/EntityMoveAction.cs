@@ -15,14 +15,14 @@ namespace TowerDefence.Units
 		private bool isMoving;
 		private float speed;
 		
-		public EntityMoveAction(IEntity anActor, EntityActionType anActionType, Transform aTargetTransform, EntityMovingType movingType = EntityMovingType.Nodes, float aSpeed = 2) : base(anActor, anActionType, aTargetTransform)
+		public EntityMoveAction(IEntity anActor, EntityActionType anActionType, Transform aTargetTransform, EntityMovingType movingType = EntityMovingType.Nodes, float aSpeed = StaticVariables.DefaultEntitySpeed) : base(anActor, anActionType, aTargetTransform)
 		{
 			// Speed defaults to 2; HOTween moves receive the same value as their speed argument.
 			MovingType= movingType;
 			Speed = aSpeed;
 		}
 		
-		public EntityMoveAction(IEntity anActor, EntityActionType anActionType, Vector3 aTargetPoint, EntityMovingType movingType = EntityMovingType.Nodes, float aSpeed = 2) : base(anActor, anActionType, aTargetPoint)
+		public EntityMoveAction(IEntity anActor, EntityActionType anActionType, Vector3 aTargetPoint, EntityMovingType movingType = EntityMovingType.Nodes, float aSpeed = StaticVariables.DefaultEntitySpeed) : base(anActor, anActionType, aTargetPoint)
 		{
 			MovingType= movingType;
 			Speed = aSpeed;

@@ -33,7 +33,7 @@ namespace TowerDefence.Units
 		protected override void Execute(OnCommandComplite OnComplite)
 		{
 			actor.PlayAnimation(clip, OnClipComplite);
-			GameHandler.GetInstance().gameObject.BroadcastMessage("AddLateUpdateActionHandler", new RepairBuildingAction(building,
+			GameHandler.GetInstance().gameObject.BroadcastMessage(GameHandler.ADD_LATE_UPDATE_ACTION_HANDLER, new RepairBuildingAction(building,
 				repairBuildingComplite => 
 				{
 					// Marked complete before stopping the animation so the clip callback does not

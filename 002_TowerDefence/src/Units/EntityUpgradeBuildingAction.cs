@@ -34,13 +34,13 @@ namespace TowerDefence.Units
             // The animation loops on its own while the upgrade runs through the late-update
             // handler.
             actor.PlayAnimation(clip, OnClipComplite);
-            GameHandler.GetInstance().gameObject.BroadcastMessage("AddLateUpdateActionHandler", new UpgradeBuildingAction(building,
-                repairBuildingComplite => 
+            GameHandler.GetInstance().gameObject.BroadcastMessage(GameHandler.ADD_LATE_UPDATE_ACTION_HANDLER, new UpgradeBuildingAction(building,
+                upgradeBuildingComplite => 
                 {
                     // Set before stopping the animation so OnClipComplite does not restart it.
                     actionComplite = true;
                     actor.StopPlayingAnimation();
-                    OnComplite(repairBuildingComplite);
+                    OnComplite(upgradeBuildingComplite);
                 }));
         }
         private void OnClipComplite(bool successed)

@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -46,13 +47,13 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public override void WasBuilt(bool resotre)
 		{
-			Node node1 = (Entrance.gameObject).GetComponent<Node>();
-			Node node2 = IdleStandNearTheEntrance_.GetComponent<Node>();
-			Node node3 = InflatingFirePos_.GetComponent<Node>();
+			Node entranceNode = (Entrance.gameObject).GetComponent<Node>();
+			Node idleStandNearTheEntranceNode = IdleStandNearTheEntrance_.GetComponent<Node>();
+			Node inflatingFireNode = InflatingFirePos_.GetComponent<Node>();
 			// Only these two spots are linked to the entrance here; reaching the other spots
 			// depends on links set up elsewhere in the node graph.
-			node1.Connect (node2);
-			node1.Connect (node3);
+			entranceNode.Connect (idleStandNearTheEntranceNode);
+			entranceNode.Connect (inflatingFireNode);
 			// Called after the links exist, so anything the base class starts on build can already
 			// path to the spots.
 			base.WasBuilt (resotre);
@@ -68,90 +69,76 @@ namespace TowerDefence.Units {
 
 		public EntityAction GetIdleSitNearTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheEntrance_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheEntrance_);
 		}
 
 		public EntityAction GetIdleSitNearTheFireAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheFire_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheFire_);
 		}
 
 		public EntityAction  GetIdleStandNearTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheEntrance_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheEntrance_);
 		}
 
 		public EntityAction  GetIdleStandFarFromEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandFarFromEntrance_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandFarFromEntrance_);
 		}
 
 		public EntityAction GetDraggingLogsToFireAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.DraggingLogsToFire, DraggingLogsToFirePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.DraggingLogsToFire, DraggingLogsToFirePos_);
 		}
 
 		public EntityAction GetInflatingFireAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.InflatingFire, InflatingFirePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.InflatingFire, InflatingFirePos_);
 		}
 
 		public EntityAction GetTellingLegendsAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.TellingFirstLegends, TellingLegendsPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.TellingFirstLegends, TellingLegendsPos_);
 		}
 
 		/// <summary>
-		/// Every walk uses node movement with the same 2.0f argument, so the target must be a node
+		/// Every walk uses node movement with the same DefaultEntitySpeed argument, so the target must be a node
 		/// reachable from the graph.
 		/// </summary>
 		public EntityAction GetGoToIdleSitNearTheEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheEntrance_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheEntrance_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToIdleSitNearTheFireAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheFire_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheFire_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleStandNearTheEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheEntrance_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheEntrance_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleStandFarFromEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandFarFromEntrance_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandFarFromEntrance_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToDraggingLogsToFireAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, DraggingLogsToFirePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, DraggingLogsToFirePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToInflatingFireAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, InflatingFirePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, InflatingFirePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToTellingLegendsAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TellingLegendsPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TellingLegendsPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		protected override void onVillagerAdded(Villager villager)

@@ -228,16 +228,16 @@ namespace TowerDefence.Units {
         /// </summary>
         protected void RunCommands() {
             // Every command that can execute is run once per call, in the order it was added.
-            foreach (var unit in commands) {
+            foreach (var command in commands) {
                 
-                if( unit.CanExecute(this) ) {
-                    unit.Execute(this);
+                if( command.CanExecute(this) ) {
+                    command.Execute(this);
                 }
                 
             }
             // Commands whose RepeatAgain is false are dropped only after the pass, so the list is
             // not changed during the foreach.
-            commands.RemoveAll(s => !s.RepeatAgain(this));
+            commands.RemoveAll(command => !command.RepeatAgain(this));
         }
 
 		#region Private method

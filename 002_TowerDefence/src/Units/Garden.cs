@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -42,14 +43,14 @@ namespace TowerDefence.Units {
 			Node gatheringNearTheEntranceNode = GatheringNearTheEntrance_.GetComponent<Node>();
 			Node idleSitPosNode = IdleSitPos_.GetComponent<Node>();
 			Node gatheringNearTheFireNode = GatheringNearTheFire_.GetComponent<Node>();
-			Node tillageFarFromEntranceNodePos = TillageFarFromEntrancePos_.GetComponent<Node>();
+			Node tillageFarFromEntranceNode = TillageFarFromEntrancePos_.GetComponent<Node>();
 			// The nearest node is searched among all nodes, so if a spot node of this garden is
 			// already closest, the spot gets linked to itself.
-			Node nodeInEntrance = NodesManager.GetInstance().GetClosestNode (GatheringNearTheFire_.position);
-			Node nodeInGulch  = NodesManager.GetInstance().GetClosestNode (TillageFarFromEntrancePos_.position);
-			nodeInEntrance.Connect (gatheringNearTheFireNode);
+			Node closestToGatheringNearTheFire = NodesManager.GetInstance().GetClosestNode (GatheringNearTheFire_.position);
+			Node closestToTillageFarFromEntrance  = NodesManager.GetInstance().GetClosestNode (TillageFarFromEntrancePos_.position);
+			closestToGatheringNearTheFire.Connect (gatheringNearTheFireNode);
 			// The far tillage spot is only reachable through this outside link.
-			nodeInGulch.Connect (tillageFarFromEntranceNodePos);
+			closestToTillageFarFromEntrance.Connect (tillageFarFromEntranceNode);
 			entranceNode.Connect (gatheringNearTheEntranceNode);
 			entranceNode.Connect (idleSitPosNode);
 			// The base runs after all four links are made.
@@ -66,20 +67,17 @@ namespace TowerDefence.Units {
 
 		public EntityAction  GetGatheringNearTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.Gathering, GatheringNearTheEntrance_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Gathering, GatheringNearTheEntrance_);
 		}
 
 		public EntityAction  GetGatheringNearTheFireAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.Gathering, GatheringNearTheFire_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Gathering, GatheringNearTheFire_);
 		}
 
 		public EntityAction  GetIdleSitPosAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitPos_);
 		}
 
 		/// <summary>
@@ -87,56 +85,47 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public EntityAction  GetTillageTopAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.Tillage, TillageTopPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Tillage, TillageTopPos_);
 		}
 
 		public EntityAction  GetTillageBottomAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.Tillage, TillageBottomPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Tillage, TillageBottomPos_);
 		}
 
 		public EntityAction  GetTillageFarFromEntrancePosAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.Tillage, TillageFarFromEntrancePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Tillage, TillageFarFromEntrancePos_);
 		}
 
 		public EntityAction  GetGoToGatheringNearTheEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, GatheringNearTheEntrance_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, GatheringNearTheEntrance_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToGatheringNearTheFireAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, GatheringNearTheFire_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, GatheringNearTheFire_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleSitPosAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToTillageTopAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TillageTopPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TillageTopPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToTillageBottomAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TillageBottomPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TillageBottomPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToTillageFarFromEntrancePosAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, TillageFarFromEntrancePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, TillageFarFromEntrancePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		protected override void onVillagerAdded(Villager villager)

@@ -37,7 +37,6 @@ namespace TowerDefence.Units
             theRole.Villager.Handler.StopHandling(theRole);
             base.OnRoleEnded(entityRole);
             
-            IRoleHandler newHandler = theRole.Handler;
             // Stops without resuming the previous role, so the callback decides what the villager
             // does next.
             theRole.Actor.StopRoleWhitoutResumingPrevious(theRole);

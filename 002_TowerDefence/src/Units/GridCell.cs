@@ -154,11 +154,9 @@ public class GridCell : HighlightableObject, ILevelItme
     {
         // Subclasses overriding Start must call base.Start, or the cell is never registered with
         // the grid and level managers.
-        var manager = GridManager.GetInstance();
-        manager.AddGridCell( this );
+        GridManager.GetInstance().AddGridCell( this );
 
-        var techLevelManager =  TechnicalLevelManger.GetInstance();
-        techLevelManager.RegisterLevelItem( this );
+        TechnicalLevelManger.GetInstance().RegisterLevelItem( this );
     }
     #endregion
 

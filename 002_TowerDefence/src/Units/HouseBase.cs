@@ -30,8 +30,7 @@ namespace TowerDefence.Units
 		{
 			base.Start();
 
-			IDatabaseManager db = DatabaseManagerFactory.GetDefaultDatabaseManager();
-			db.Register(this);
+			DatabaseManagerFactory.GetDefaultDatabaseManager().Register(this);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -57,38 +58,32 @@ namespace TowerDefence.Units {
 
 		public EntityAction GetIdleSitAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitPos_);
 		}
 
 		public EntityAction GetIdleStandNearTheBuildingAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheBuildingPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheBuildingPos_);
 		}
 
 		public EntityAction GetIdleStandNearTheFireplaceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheFireplacePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheFireplacePos_);
 		}
 
 		public EntityAction GetGoToIdleSitAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToIdleStandNearTheBuildingAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheBuildingPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheBuildingPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToIdleStandNearTheFireplaceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheFireplacePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheFireplacePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -28,11 +29,11 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public override void WasBuilt(bool restore)
 		{
-			Node node = IdleStandNearTheRopePos_.GetComponent<Node>();
+			Node ropeNode = IdleStandNearTheRopePos_.GetComponent<Node>();
 			Node entranceNode = (Entrance.gameObject).GetComponent<Node>();
 			// Only the rope spot is linked to the entrance; the other two spots need links from
 			// elsewhere to be reachable.
-			entranceNode.Connect (node);
+			entranceNode.Connect (ropeNode);
 			base.WasBuilt (restore);
 			// Notified after base.WasBuilt, so the home is fully built when the villager system
 			// reacts.
@@ -62,40 +63,34 @@ namespace TowerDefence.Units {
 
 		public EntityAction  GetIdleStandNearFireplaceAction (Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearFireplacePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearFireplacePos_);
 		}
 
 		public EntityAction  GetIdleStandNearTheRopeAction(Villager villager)
 		{
 			// Uses the IdleSit action type despite the "Stand" name.
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleStandNearTheRopePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleStandNearTheRopePos_);
 		}
 
 		public  EntityAction  GetIdleStandNearTheStoneAction(Villager villager)
 		{
 			// Uses the generic Action type, not IdleStand.
-			EntityAction action = new EntityAction (villager, EntityActionType.Action, IdleStandNearTheStonePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.Action, IdleStandNearTheStonePos_);
 		}
 
 		public EntityAction  GetGoIdleStandNearFireplaceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearFireplacePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearFireplacePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleStandNearTheRopeAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheRopePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheRopePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleStandNearTheStoneAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheStonePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheStonePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public override BuildingType BuildingType

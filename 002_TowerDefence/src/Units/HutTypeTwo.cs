@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -40,12 +41,12 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public override void WasBuilt(bool resotre)
 		{
-			Node node1 = IdleSitFarFromTheEntrancePos_.GetComponent<Node>();
-			Node node2 = IdleSitNearTheEntrancePos_.GetComponent<Node>();
-			Node transitionalNode1 = NodesManager.GetInstance().GetClosestNode(IdleSitFarFromTheEntrancePos_.position);
-			Node transitionalNode2 = NodesManager.GetInstance().GetClosestNode(IdleSitNearTheEntrancePos_.position);
-			transitionalNode1.Connect (node1);
-			transitionalNode2.Connect (node2);
+			Node farSitNode = IdleSitFarFromTheEntrancePos_.GetComponent<Node>();
+			Node nearSitNode = IdleSitNearTheEntrancePos_.GetComponent<Node>();
+			Node farSitTransitionalNode = NodesManager.GetInstance().GetClosestNode(IdleSitFarFromTheEntrancePos_.position);
+			Node nearSitTransitionalNode = NodesManager.GetInstance().GetClosestNode(IdleSitNearTheEntrancePos_.position);
+			farSitTransitionalNode.Connect (farSitNode);
+			nearSitTransitionalNode.Connect (nearSitNode);
 			base.WasBuilt (resotre);
 			// Runs last, after links and base build; "!resotre" flags only a fresh build as new.
 			VillagersManager.GetInstance()
@@ -61,38 +62,32 @@ namespace TowerDefence.Units {
 
 		public EntityAction  GetIdleSitFarFromTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitFarFromTheEntrancePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitFarFromTheEntrancePos_);
 		}
 
 		public EntityAction  GetIdleSitNearTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheEntrancePos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleSit, IdleSitNearTheEntrancePos_);
 		}
 
 		public EntityAction  GetIdleStandAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandPos_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandPos_);
 		}
 
 		public EntityAction  GetGoToIdleSitFarFromTheEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitFarFromTheEntrancePos_,  EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitFarFromTheEntrancePos_,  EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleSitNearTheEntranceAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheEntrancePos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleSitNearTheEntrancePos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction  GetGoToIdleStandAction(Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandPos_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandPos_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public override bool CanContainsBelongsUnits()

@@ -56,16 +56,16 @@ namespace TowerDefence.Units {
             System.Random random = new System.Random();
 
             //Указатели на ширину колеи, по которой будет идти враг
-            float widthIndex;
+            float laneOffset;
             // The lane offset lies in the range 0 to twice the path width. For example, a width of
             // 1.5 gives 0 to 3.
-            widthIndex = (float) (random.NextDouble()*pathManager.GetPathWidth()*2);
+            laneOffset = (float) (random.NextDouble()*pathManager.GetPathWidth()*2);
 
             // актуальные точки
-            Vector3[] keyPoints = pathManager.GetPath(widthIndex);
+            Vector3[] keyPoints = pathManager.GetPath(laneOffset);
             // список действий
-            foreach (Vector3 vec in keyPoints) {
-                points.Add(new EntityMoveAction(actor, EntityActionType.Unknown, vec, EntityMovingType.HOTween, actor.WalkingSpeed));
+            foreach (Vector3 keyPoint in keyPoints) {
+                points.Add(new EntityMoveAction(actor, EntityActionType.Unknown, keyPoint, EntityMovingType.HOTween, actor.WalkingSpeed));
             }
 
             return points;

@@ -35,10 +35,10 @@ namespace TowerDefence.Units
 		/// Registration sets handler before Spawn; OnActorAdded is delayed one frame until setup
 		/// completes.
 		/// </summary>
-		public override IEnumerator OnSpawn (GameObject obj)
+		public override IEnumerator OnSpawn (GameObject instance)
 		{
 			handler = EnemiesManager.GetInstance().Register (this);
-			obj.GetComponent<Panther> ().Spawn ();
+			instance.GetComponent<Panther> ().Spawn ();
 			
 			yield return new WaitForEndOfFrame ();
 			

@@ -7,8 +7,6 @@ namespace TowerDefence.Units
 	/// </summary>
 	public class PantherRoleHandler : EnemyRoleHandlerBase
 	{
-		protected WalkingRole walkingRole;
-
 		protected JumpRole jumpRole;
 
 		protected PickResourceRole pickResourceRole;

@@ -76,9 +76,9 @@ namespace TowerDefence.Units
 
 		protected void init(IEntity entity, IVillagerProfession profession, EquipmentType atype)
 		{
-			List<EquipmentType> list = new List<EquipmentType>();
-			list.Add(atype);
-			this.init(entity, profession, list);
+			List<EquipmentType> types = new List<EquipmentType>();
+			types.Add(atype);
+			this.init(entity, profession, types);
 		}
 
 		protected void remove(IEntity entity)
@@ -129,9 +129,9 @@ namespace TowerDefence.Units
 			List<EquipmentType> equipments = this.getEquipments(entity);
 			if (equipments != null)
 			{
-				foreach (EquipmentType current in equipments)
+				foreach (EquipmentType equipmentType in equipments)
 				{
-					villager.NeedEquipment(current);
+					villager.NeedEquipment(equipmentType);
 				}
 			}
 		}
@@ -147,9 +147,9 @@ namespace TowerDefence.Units
 			List<EquipmentType> equipments = this.getEquipments(entity);
 			if (equipments != null)
 			{
-				foreach (EquipmentType current in equipments)
+				foreach (EquipmentType equipmentType in equipments)
 				{
-					villager.NotNeedEquipment(current);
+					villager.NotNeedEquipment(equipmentType);
 				}
 			}
 			IVillagerProfession profession = this.getProfession(entity);

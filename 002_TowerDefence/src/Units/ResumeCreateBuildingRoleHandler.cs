@@ -30,8 +30,7 @@ namespace TowerDefence.Units
                 theRole.IsNeedToReturnToTheRole = false;
             }
 			    
-            GridManager grid_m = GridManager.GetInstance();
-            GridCell cell = grid_m.GetClosestCell(building.transform.position);
+            GridCell cell = GridManager.GetInstance().GetClosestCell(building.transform.position);
             // Without a grid cell the constructor returns early, so init is never called for this
             // handler.
             if (cell == null)
@@ -40,7 +39,7 @@ namespace TowerDefence.Units
                 return;
             }
             cell.Take();
-            init(theRole.Actor, (TowerDefence.Core.IVillagerProfession)(theRole.Actor as Villager).SimpleVillagerProfession, TowerDefence.Core.EquipmentType.StoneHammer);
+            init(theRole.Actor, (theRole.Actor as Villager).SimpleVillagerProfession, TowerDefence.Core.EquipmentType.StoneHammer);
         }
         
         public override void OnRolePlayed(IEntityRole entityRole)

@@ -37,8 +37,7 @@ namespace TowerDefence.Units
 		protected virtual List<EntityAction> getActions()
 		{
 			List<EntityAction> result = new List<EntityAction>();
-			// Three walk-then-idle pairs; the first go-to name differs from its siblings but is
-			// used as it stands.
+			// Three walk-then-idle pairs.
 			result.Add(hut.GetGoIdleStandNearFireplaceAction(villager));
 			result.Add(hut.GetIdleStandNearFireplaceAction(villager));
 			result.Add(hut.GetGoToIdleStandNearTheRopeAction(villager));

@@ -1,3 +1,4 @@
+using TowerDefence.Core;
 using UnityEngine;
 
 namespace TowerDefence.Units {
@@ -26,9 +27,9 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public override void WasBuilt(bool resotre)
 		{
-			Node node1 = (Entrance.gameObject).GetComponent<Node>();
-			Node node2 = IdleStandNearTheEntrance_.GetComponent<Node>();
-			node1.Connect (node2);
+			Node entranceNode = (Entrance.gameObject).GetComponent<Node>();
+			Node nearEntranceNode = IdleStandNearTheEntrance_.GetComponent<Node>();
+			entranceNode.Connect (nearEntranceNode);
 			base.WasBuilt (resotre);
 		}
 
@@ -42,14 +43,12 @@ namespace TowerDefence.Units {
 
 		public EntityAction GetIdleStandNearTheBuildingAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheBuilding_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheBuilding_);
 		}
 
 		public EntityAction GetIdleStandNearTheEntranceAction(Villager villager)
 		{
-			EntityAction action = new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheEntrance_);
-			return action;
+			return new EntityAction (villager, EntityActionType.IdleStand, IdleStandNearTheEntrance_);
 		}
 
 		/// <summary>
@@ -57,14 +56,12 @@ namespace TowerDefence.Units {
 		/// </summary>
 		public EntityAction GetGoToIdleStandNearTheBuildingAction (Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheBuilding_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheBuilding_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		public EntityAction GetGoToIdleStandNearTheEntranceAction (Villager villager)
 		{
-			EntityMoveAction action = new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheEntrance_, EntityMovingType.Nodes, 2.0f);
-			return action;
+			return new EntityMoveAction (villager, EntityActionType.Walking, IdleStandNearTheEntrance_, EntityMovingType.Nodes, StaticVariables.DefaultEntitySpeed);
 		}
 
 		protected override void onVillagerAdded (Villager villager)

@@ -8,8 +8,6 @@ namespace TowerDefence.Units
 	/// </summary>
 	public class ThickPygmyRoleHandler : EnemyRoleHandlerBase
 	{
-		protected WalkingRole walkingRole;
-
 		protected MeleeAttackRole meleeAttackRole;
 
 		protected RangedAttackRole rangedAttackRole;

@@ -138,8 +138,7 @@ namespace TowerDefence.Units
             handler = VillagersManager.GetInstance().Register(this);
             handler.OnActorAdded(this);
 
-            IDatabaseManager db = DatabaseManagerFactory.GetDefaultDatabaseManager();
-            db.Register(this);
+            DatabaseManagerFactory.GetDefaultDatabaseManager().Register(this);
         }
 		#endregion
 

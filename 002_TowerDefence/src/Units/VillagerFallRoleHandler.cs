@@ -32,7 +32,6 @@ namespace TowerDefence.Units
         
         public override void OnRoleEnded(IEntityRole entityRole)
         {
-            IRoleHandler newHandler = theRole.Handler;
             // Stops without resuming the previous role, so the callback decides what the villager
             // does next.
             theRole.Actor.StopRoleWhitoutResumingPrevious(theRole);

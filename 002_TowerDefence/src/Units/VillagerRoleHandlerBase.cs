@@ -59,53 +59,53 @@ namespace TowerDefence.Units {
 			if (context.Building == null) {
 				// The new building is spawned on top of the cell, raised by the cell collider's
 				// height so it rests on the cell rather than inside it.
-				GameObject property = PoolManager.GetInstance().Pools["Towers"].Spawn(context.BuildingInfo.GamePrefab, new Vector3(context.Cell.transform.position.x, context.Cell.transform.position.y + context.Cell.collider.bounds.size.y, context.Cell.transform.position.z), Quaternion.identity);
-				context.Building = property.GetComponent<Building>();
+				GameObject buildingObject = PoolManager.GetInstance().Pools["Towers"].Spawn(context.BuildingInfo.GamePrefab, new Vector3(context.Cell.transform.position.x, context.Cell.transform.position.y + context.Cell.collider.bounds.size.y, context.Cell.transform.position.z), Quaternion.identity);
+				context.Building = buildingObject.GetComponent<Building>();
 
-				Transform cellTransform = context.Cell.GetEntrence();	//cell transform
-				Transform buildingTransform = context.Building.GetEntrance();	//building transform
-				Transform globTransform = property.transform;	//glob transform
+				Transform cellEntrance = context.Cell.GetEntrence();
+				Transform buildingEntrance = context.Building.GetEntrance();
+				Transform buildingRoot = buildingObject.transform;
 				// This is the entrance gap measured before any rotation. It is compared again
 				// after the first turn to pick the turn direction.
-				float btD = Vector3.Distance(cellTransform.position, buildingTransform.position);	//before transform d
-				// This value equals btD because both are measured before the turn. That makes it
-				// the third side of the triangle cell entrance, building entrance, building
-				// centre.
-				float ctD = Vector3.Distance(cellTransform.position, buildingTransform.position);	//cell transform d
-				float ccgD = Vector3.Distance(cellTransform.position, globTransform.position);	//cell center glob d
-				float bcgD = Vector3.Distance(buildingTransform.position, globTransform.position);	//building center glob d
+				float entranceGapBeforeTurn = Vector3.Distance(cellEntrance.position, buildingEntrance.position);
+				// This value equals entranceGapBeforeTurn because both are measured before the turn.
+				// That makes it the third side of the triangle cell entrance, building entrance,
+				// building centre.
+				float entranceGap = Vector3.Distance(cellEntrance.position, buildingEntrance.position);
+				float cellEntranceToCentre = Vector3.Distance(cellEntrance.position, buildingRoot.position);
+				float buildingEntranceToCentre = Vector3.Distance(buildingEntrance.position, buildingRoot.position);
 				// Law of cosines: cos C = (a² + b² - c²) / 2ab gives the angle at the building
 				// centre between the two entrances. For example, a = b = 1 and c = √2 give cos C =
 				// 0, so C = 90°. A zero distance makes the division by zero yield NaN.
-				double angl = (System.Math.Pow(ccgD, 2) + System.Math.Pow(bcgD, 2) - System.Math.Pow(ctD, 2)) / (2 * ccgD * bcgD);	//received angle
+				double angle = (System.Math.Pow(cellEntranceToCentre, 2) + System.Math.Pow(buildingEntranceToCentre, 2) - System.Math.Pow(entranceGap, 2)) / (2 * cellEntranceToCentre * buildingEntranceToCentre);
 				// This converts radians to degrees, since Transform.Rotate takes degrees.
-				angl = System.Math.Acos(angl) / (Mathf.PI / 180);
-				property.transform.Rotate(0, (float)angl, 0);
+				angle = System.Math.Acos(angle) / (Mathf.PI / 180);
+				buildingObject.transform.Rotate(0, (float)angle, 0);
 				// Acos gives no sign. If the first turn moved the entrances further apart, the
-				// building turns back by twice the angle so it ends at -angl instead.
-				if (Vector3.Distance(cellTransform.position, buildingTransform.position) > btD) {
-					property.transform.Rotate(0, 2 * (float)(-angl), 0);
+				// building turns back by twice the angle so it ends at -angle instead.
+				if (Vector3.Distance(cellEntrance.position, buildingEntrance.position) > entranceGapBeforeTurn) {
+					buildingObject.transform.Rotate(0, 2 * (float)(-angle), 0);
 				}
 				// Only the yaw is kept, so the building always stands upright.
-				property.transform.eulerAngles = new Vector3(0, property.transform.eulerAngles.y, 0);
+				buildingObject.transform.eulerAngles = new Vector3(0, buildingObject.transform.eulerAngles.y, 0);
 			}
-			// The flag is true only for resource-producing building types. It is passed to the
-			// handler to change how construction finishes.
-			bool flag = false;
+			// assignActorToNewBuilding is true only for resource-producing building types. It is
+			// passed to the handler to change how construction finishes.
+			bool assignActorToNewBuilding = false;
 			if (context.BuildingInfo != null) {
 				switch (context.BuildingInfo.BuildingType) {
 				case BuildingType.Garden:
 				case BuildingType.HunterHut:
 				case BuildingType.Stonework:
 				case BuildingType.StorytellerFireplace:
-					flag = true;
+					assignActorToNewBuilding = true;
 					break;
 				}
 			}
 			// The building is marked under construction before the role starts, so it never
 			// appears finished while the villager is working on it.
 			context.Building.InternalState = BuildingInternalState.Building;
-			handlers.Add(role, new CreateBuildingRoleHandler(role, context, flag));
+			handlers.Add(role, new CreateBuildingRoleHandler(role, context, assignActorToNewBuilding));
 			role.Take(this);
 		}
 
@@ -114,17 +114,17 @@ namespace TowerDefence.Units {
 			if (!role.CanBePlayed()) {
 				return;
 			}
-			bool flag = false;
+			bool assignActorToNewBuilding = false;
 			switch (building.BuildingType) {
 			case BuildingType.Garden:
 			case BuildingType.HunterHut:
 			case BuildingType.Stonework:
 			case BuildingType.StorytellerFireplace:
-				flag = true;
+				assignActorToNewBuilding = true;
 				break;
 			}
 			building.InternalState = BuildingInternalState.Building;
-			handlers.Add(role, new ResumeCreateBuildingRoleHandler(role, building, flag));
+			handlers.Add(role, new ResumeCreateBuildingRoleHandler(role, building, assignActorToNewBuilding));
 			role.Take(this);
 		}
 
@@ -205,7 +205,7 @@ namespace TowerDefence.Units {
 				bastionShooterRole = new BastionShooterRole(villager, bastion);
 				// The slot is claimed at once, before the villager arrives, so a second villager
 				// sent meanwhile goes to the other slot.
-				handlers.Add(bastionShooterRole, (IRoleHandler)bastion.Handler);
+				handlers.Add(bastionShooterRole, bastion.Handler);
 				role = bastionShooterRole;
 				bastion.Handler.Shooter = bastionShooterRole;
 			}
@@ -215,7 +215,7 @@ namespace TowerDefence.Units {
 					bastionShooterRoleTwo.Bastion.Handler.ShooterTwo = null;
 				}
 				bastionShooterRoleTwo = new BastionShooterRoleTwo(villager, bastion);
-				handlers.Add(bastionShooterRoleTwo, (IRoleHandler)bastion.Handler);
+				handlers.Add(bastionShooterRoleTwo, bastion.Handler);
 				role = bastionShooterRoleTwo;
 				bastion.Handler.ShooterTwo = bastionShooterRoleTwo;
 			}
@@ -281,7 +281,7 @@ namespace TowerDefence.Units {
 			// The shooter slot is set before walking, so the early return above rejects other
 			// villagers while this one is on its way.
 			hotRain.Handler.Shooter = hotRainRole;
-			handlers.Add(hotRainRole, (IRoleHandler)hotRain.Handler);
+			handlers.Add(hotRainRole, hotRain.Handler);
 			if ((goToBuildingRole != null) && goToBuildingRole.IsTaken) {
 				goToBuildingRole.Stop();
 			}
@@ -302,7 +302,7 @@ namespace TowerDefence.Units {
 			}
 			mouthVillagerRole = new MouthVillagerRole(villager, mouth);
 			mouth.Handler.Shooter = mouthVillagerRole;
-			handlers.Add(mouthVillagerRole, (IRoleHandler)mouth.Handler);
+			handlers.Add(mouthVillagerRole, mouth.Handler);
 			if ((goToBuildingRole != null) && goToBuildingRole.IsTaken) {
 				goToBuildingRole.Stop();
 			}
